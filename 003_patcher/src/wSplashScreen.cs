@@ -1,0 +1,742 @@
+namespace patcher
+{
+	using System;
+	using System.Collections;
+	using System.Collections.Generic;
+	using System.ComponentModel;
+	using System.Diagnostics;
+	using System.Drawing;
+	using System.IO;
+	using System.Net;
+	using System.Net.Cache;
+	using System.Runtime.InteropServices;
+	using System.Security.Cryptography;
+	using System.Text;
+	using System.Windows.Forms;
+	using Microsoft.Win32;
+	using Newtonsoft.Json.Linq;
+
+	public class wSplashScreen : Form
+	{
+		private static char separatorChar = Path.DirectorySeparatorChar;
+		private static string baseDirectory = AppDomain.CurrentDomain.BaseDirectory;
+		private static string configPath = baseDirectory + StringResources.ResourceNames.yXUEGOvN4(4782);
+		private static string installPath = GetBriroLorPath();
+		private WebClient webClient = new WebClient();
+		private ArrayList fileList = new ArrayList();
+		private ArrayList downloadList = new ArrayList();
+		private int downloadIndex;
+		private string launchArgument = "";
+		private static string patchListUrl = "";
+		private static string patchBaseUrl = "";
+		private static bool cancelled;
+		private IContainer components;
+		private Label versionLabel;
+		private Timer timer;
+		private PictureBox loadingPictureBox;
+		private Label statusLabel;
+		private ProgressBar progressBar;
+
+		[DllImport("user32.dll", EntryPoint = "SendMessage")]
+		private static extern int SendMessage(IntPtr hWnd, int msg, int wParam, int lParam);
+
+		[DllImport("user32.dll", EntryPoint = "ReleaseCapture")]
+		private static extern bool ReleaseCapture();
+
+		[DllImport("user32.dll", EntryPoint = "GetWindowThreadProcessId", SetLastError = true)]
+		private static extern uint GetWindowThreadProcessId(IntPtr hWnd, out uint processId);
+
+		[DllImport("user32.dll", EntryPoint = "GetWindowThreadProcessId")]
+		private static extern uint GetWindowThreadProcessId(IntPtr hWnd, IntPtr processId);
+
+		[DllImport("kernel32.dll", EntryPoint = "GetCurrentThreadId")]
+		private static extern uint GetCurrentThreadId();
+
+		[DllImport("user32.dll", EntryPoint = "GetForegroundWindow")]
+		private static extern IntPtr GetForegroundWindow();
+
+		[DllImport("user32.dll", EntryPoint = "AttachThreadInput")]
+		private static extern bool AttachThreadInput(uint idAttach, uint idAttachTo, bool attach);
+
+		[DllImport("user32.dll", EntryPoint = "BringWindowToTop", SetLastError = true)]
+		private static extern bool BringWindowToTop(IntPtr hWnd);
+
+		[DllImport("user32.dll", EntryPoint = "BringWindowToTop", SetLastError = true)]
+		private static extern bool BringWindowToTop(HandleRef hWnd);
+
+		[DllImport("user32.dll", EntryPoint = "ShowWindow")]
+		private static extern bool ShowWindow(IntPtr hWnd, uint cmdShow);
+
+		public wSplashScreen()
+		{
+			InitializeComponent();
+			Init();
+		}
+
+		public wSplashScreen(string param)
+		{
+			launchArgument = param;
+			InitializeComponent();
+			Init();
+		}
+
+		public void Init()
+		{
+			try
+			{
+				string text = StringResources.ResourceNames.yXUEGOvN4(36);
+				RegistryKey registryKey = Registry.CurrentUser;
+				registryKey = Registry.CurrentUser.OpenSubKey(text, true);
+				if (registryKey == null)
+				{
+					Registry.CurrentUser.CreateSubKey(text);
+					registryKey = Registry.CurrentUser.OpenSubKey(text, true);
+				}
+				string text2 = (string)registryKey.GetValue(StringResources.ResourceNames.yXUEGOvN4(110));
+				if (string.IsNullOrEmpty(text2))
+				{
+					registryKey.SetValue(StringResources.ResourceNames.yXUEGOvN4(136), baseDirectory);
+					text2 = (string)registryKey.GetValue(StringResources.ResourceNames.yXUEGOvN4(162));
+				}
+			}
+			catch
+			{
+			}
+			statusLabel.Text = "";
+			Directory.SetCurrentDirectory(baseDirectory);
+			checkProcessOpen();
+		}
+
+		public void StartApp()
+		{
+			if (!cancelled)
+			{
+				try
+				{
+					statusLabel.Text = "";
+					if (launchArgument != null && launchArgument != "")
+					{
+						ProcessStartInfo processStartInfo = new ProcessStartInfo();
+						processStartInfo.FileName = StringResources.ResourceNames.yXUEGOvN4(188);
+						processStartInfo.UseShellExecute = false;
+						processStartInfo.RedirectStandardOutput = true;
+						processStartInfo.RedirectStandardError = true;
+						processStartInfo.Arguments = StringResources.ResourceNames.yXUEGOvN4(234) + launchArgument;
+						Process.Start(processStartInfo);
+					}
+					else
+					{
+						ProcessStartInfo processStartInfo2 = new ProcessStartInfo();
+						processStartInfo2.FileName = StringResources.ResourceNames.yXUEGOvN4(244);
+						processStartInfo2.UseShellExecute = false;
+						processStartInfo2.RedirectStandardOutput = true;
+						processStartInfo2.RedirectStandardError = true;
+						Process.Start(processStartInfo2);
+					}
+				}
+				catch (Exception ex)
+				{
+					MessageBox.Show(StringResources.ResourceNames.yXUEGOvN4(290) + Environment.NewLine + ex.Message);
+				}
+			}
+			Close();
+		}
+
+		public static string GetConfig(string element, string defaultValue, bool replace)
+		{
+			bool flag = false;
+			List<string> list = new List<string>();
+			using (StreamReader streamReader = new StreamReader(configPath))
+			{
+				string text;
+				while ((text = streamReader.ReadLine()) != null)
+				{
+					list.Add(text);
+				}
+			}
+			for (int i = 0; i < list.Count; i++)
+			{
+				if (list[i].StartsWith(element + StringResources.ResourceNames.yXUEGOvN4(356)))
+				{
+					if (!replace)
+					{
+						return list[i].Replace(element + StringResources.ResourceNames.yXUEGOvN4(362), "");
+					}
+					flag = true;
+					list[i] = element + StringResources.ResourceNames.yXUEGOvN4(368) + defaultValue;
+				}
+			}
+			if (!flag)
+			{
+				list.Add(element + StringResources.ResourceNames.yXUEGOvN4(374) + defaultValue);
+			}
+			File.WriteAllLines(configPath, list.ToArray());
+			return defaultValue;
+		}
+
+		public void UpdateLauncher()
+		{
+			try
+			{
+				try
+				{
+					progressBar.Visible = false;
+					if (GetConfig(StringResources.ResourceNames.yXUEGOvN4(380), StringResources.ResourceNames.yXUEGOvN4(392), false) == StringResources.ResourceNames.yXUEGOvN4(408))
+					{
+						WebRequest webRequest = WebRequest.Create(StringResources.ResourceNames.yXUEGOvN4(434) + DateTime.Now.ToString(StringResources.ResourceNames.yXUEGOvN4(542)));
+						webRequest.Timeout = 1800000;
+						webRequest.UseDefaultCredentials = true;
+						webRequest.Proxy.Credentials = webRequest.Credentials;
+						WebResponse response = webRequest.GetResponse();
+						StreamReader streamReader = new StreamReader(response.GetResponseStream());
+						string text = streamReader.ReadToEnd();
+						JObject jObject = JObject.Parse(text);
+						wSplashScreen.patchBaseUrl = (string)jObject[StringResources.ResourceNames.yXUEGOvN4(574)];
+						wSplashScreen.patchListUrl = (string)jObject[StringResources.ResourceNames.yXUEGOvN4(602)];
+					}
+					else if (GetConfig(StringResources.ResourceNames.yXUEGOvN4(638), StringResources.ResourceNames.yXUEGOvN4(650), false) == StringResources.ResourceNames.yXUEGOvN4(666))
+					{
+						WebRequest webRequest2 = WebRequest.Create(StringResources.ResourceNames.yXUEGOvN4(674) + DateTime.Now.ToString(StringResources.ResourceNames.yXUEGOvN4(778)));
+						webRequest2.Timeout = 1800000;
+						webRequest2.UseDefaultCredentials = true;
+						webRequest2.Proxy.Credentials = webRequest2.Credentials;
+						WebResponse response2 = webRequest2.GetResponse();
+						StreamReader streamReader2 = new StreamReader(response2.GetResponseStream());
+						string text2 = streamReader2.ReadToEnd();
+						JObject jObject2 = JObject.Parse(text2);
+						wSplashScreen.patchBaseUrl = (string)jObject2[StringResources.ResourceNames.yXUEGOvN4(810)];
+						wSplashScreen.patchListUrl = (string)jObject2[StringResources.ResourceNames.yXUEGOvN4(838)];
+					}
+					else if (GetConfig(StringResources.ResourceNames.yXUEGOvN4(874), StringResources.ResourceNames.yXUEGOvN4(886), false) == StringResources.ResourceNames.yXUEGOvN4(902))
+					{
+						WebRequest webRequest3 = WebRequest.Create(StringResources.ResourceNames.yXUEGOvN4(914) + DateTime.Now.ToString(StringResources.ResourceNames.yXUEGOvN4(1030)));
+						webRequest3.Timeout = 1800000;
+						webRequest3.UseDefaultCredentials = true;
+						webRequest3.Proxy.Credentials = webRequest3.Credentials;
+						WebResponse response3 = webRequest3.GetResponse();
+						StreamReader streamReader3 = new StreamReader(response3.GetResponseStream());
+						string text3 = streamReader3.ReadToEnd();
+						JObject jObject3 = JObject.Parse(text3);
+						wSplashScreen.patchBaseUrl = (string)jObject3[StringResources.ResourceNames.yXUEGOvN4(1062)];
+						wSplashScreen.patchListUrl = (string)jObject3[StringResources.ResourceNames.yXUEGOvN4(1090)];
+					}
+					else if (GetConfig(StringResources.ResourceNames.yXUEGOvN4(1126), StringResources.ResourceNames.yXUEGOvN4(1138), false) == StringResources.ResourceNames.yXUEGOvN4(1154))
+					{
+						WebRequest webRequest4 = WebRequest.Create(StringResources.ResourceNames.yXUEGOvN4(1166) + DateTime.Now.ToString(StringResources.ResourceNames.yXUEGOvN4(1282)));
+						webRequest4.Timeout = 1800000;
+						webRequest4.UseDefaultCredentials = true;
+						webRequest4.Proxy.Credentials = webRequest4.Credentials;
+						WebResponse response4 = webRequest4.GetResponse();
+						StreamReader streamReader4 = new StreamReader(response4.GetResponseStream());
+						string text4 = streamReader4.ReadToEnd();
+						JObject jObject4 = JObject.Parse(text4);
+						wSplashScreen.patchBaseUrl = (string)jObject4[StringResources.ResourceNames.yXUEGOvN4(1314)];
+						wSplashScreen.patchListUrl = (string)jObject4[StringResources.ResourceNames.yXUEGOvN4(1342)];
+					}
+					else
+					{
+						WebRequest webRequest5 = WebRequest.Create(StringResources.ResourceNames.yXUEGOvN4(1378) + DateTime.Now.ToString(StringResources.ResourceNames.yXUEGOvN4(1478)));
+						webRequest5.Timeout = 1800000;
+						webRequest5.UseDefaultCredentials = true;
+						webRequest5.Proxy.Credentials = webRequest5.Credentials;
+						WebResponse response5 = webRequest5.GetResponse();
+						StreamReader streamReader5 = new StreamReader(response5.GetResponseStream());
+						string text5 = streamReader5.ReadToEnd();
+						JObject jObject5 = JObject.Parse(text5);
+						wSplashScreen.patchBaseUrl = (string)jObject5[StringResources.ResourceNames.yXUEGOvN4(1510)];
+						wSplashScreen.patchListUrl = (string)jObject5[StringResources.ResourceNames.yXUEGOvN4(1538)];
+					}
+				}
+				catch
+				{
+					WebRequest webRequest6 = WebRequest.Create(StringResources.ResourceNames.yXUEGOvN4(1574) + DateTime.Now.ToString(StringResources.ResourceNames.yXUEGOvN4(1674)));
+					webRequest6.Timeout = 1800000;
+					webRequest6.UseDefaultCredentials = true;
+					webRequest6.Proxy.Credentials = webRequest6.Credentials;
+					WebResponse response6 = webRequest6.GetResponse();
+					StreamReader streamReader6 = new StreamReader(response6.GetResponseStream());
+					string text6 = streamReader6.ReadToEnd();
+					JObject jObject6 = JObject.Parse(text6);
+					wSplashScreen.patchBaseUrl = (string)jObject6[StringResources.ResourceNames.yXUEGOvN4(1706)];
+					wSplashScreen.patchListUrl = (string)jObject6[StringResources.ResourceNames.yXUEGOvN4(1734)];
+				}
+			}
+			finally
+			{
+				DoPatch();
+			}
+		}
+
+		public void DoPatch()
+		{
+			StreamReader streamReader = null;
+			try
+			{
+				streamReader = GetStreamReader(wSplashScreen.patchListUrl);
+			}
+			catch
+			{
+				StartApp();
+				return;
+			}
+			while (streamReader.Peek() >= 0)
+			{
+				string text = streamReader.ReadLine();
+				string[] array = text.Split(new char[]
+				{
+					':'
+				});
+				string text2 = baseDirectory + array[0].Replace('/', separatorChar);
+				if (!IsUnderBaseDirectory(text2))
+				{
+					continue;
+				}
+				string text3 = wSplashScreen.patchBaseUrl + array[0];
+				this.fileList.Add(string.Concat(new string[]
+				{
+					text2,
+					StringResources.ResourceNames.yXUEGOvN4(1770),
+					text3,
+					StringResources.ResourceNames.yXUEGOvN4(1776),
+					array[1]
+				}));
+			}
+			streamReader.Close();
+			string[] files = Directory.GetFiles(baseDirectory, StringResources.ResourceNames.yXUEGOvN4(1782), SearchOption.AllDirectories);
+			string[] array2 = (string[])this.fileList.ToArray(typeof(string));
+			for (int i = 0; i < files.Length; i++)
+			{
+				bool flag = false;
+				for (int j = 0; j < array2.Length; j++)
+				{
+					string text = array2[j];
+					char[] array3 = new char[]
+					{
+						'?'
+					};
+					string text2 = text.Split(array3)[0].Replace('/', separatorChar);
+					if (files[i] == text2 || files[i].Contains(StringResources.ResourceNames.yXUEGOvN4(1792)) || files[i].Contains(StringResources.ResourceNames.yXUEGOvN4(1836)))
+					{
+						flag = true;
+					}
+				}
+				if (!flag)
+				{
+					try
+					{
+						File.Exists(files[i]);
+					}
+					catch (Exception ex)
+					{
+						string message = ex.Message;
+					}
+				}
+			}
+			string[] array4 = (string[])this.fileList.ToArray(typeof(string));
+			foreach (string text3 in array4)
+			{
+				string text4 = text3;
+				char[] array5 = new char[]
+				{
+					'?'
+				};
+				string[] array6 = text4.Split(array5);
+				string text5 = array6[0];
+				string text6 = array6[1];
+				string text7 = array6[2];
+				string text8 = wSplashScreen.CheckSum(text5);
+				if (text8 != text7)
+				{
+					if (!text5.Contains(StringResources.ResourceNames.yXUEGOvN4(1846)) && !text5.Contains(StringResources.ResourceNames.yXUEGOvN4(1870)) || !File.Exists(text5))
+					{
+						this.downloadList.Add(text5 + StringResources.ResourceNames.yXUEGOvN4(1894) + text6);
+					}
+				}
+			}
+			downloadItem();
+		}
+
+		public void downloadItem()
+		{
+			if (downloadIndex >= downloadList.Count)
+			{
+				StartApp();
+				return;
+			}
+			webClient.DownloadFileCompleted -= webClient_DownloadFileCompleted;
+			webClient.DownloadFileCompleted += webClient_DownloadFileCompleted;
+			string text = (string)this.downloadList[this.downloadIndex++];
+			string text2 = text;
+			char[] array = new char[]
+			{
+				'?'
+			};
+			string[] array2 = text2.Split(array);
+			string text3 = array2[0];
+			string text4 = array2[1];
+			string destination = text3.Replace(StringResources.ResourceNames.yXUEGOvN4(1938), "").Replace(StringResources.ResourceNames.yXUEGOvN4(1950), StringResources.ResourceNames.yXUEGOvN4(1970));
+			if (!IsUnderBaseDirectory(text3) || !IsUnderBaseDirectory(destination))
+			{
+				downloadItem();
+				return;
+			}
+			try
+			{
+				if (!Directory.Exists(Path.GetDirectoryName(text3)))
+				{
+					Directory.CreateDirectory(Path.GetDirectoryName(text3));
+				}
+				webClient.DownloadFileAsync(new Uri(text4 + StringResources.ResourceNames.yXUEGOvN4(1900) + DateTime.Now.ToString(StringResources.ResourceNames.yXUEGOvN4(1906))), destination);
+			}
+			catch (Exception ex)
+			{
+				Console.Write(string.Concat(new string[]
+				{
+					StringResources.ResourceNames.yXUEGOvN4(1996),
+					text4,
+					StringResources.ResourceNames.yXUEGOvN4(2054),
+					text3,
+					ex.StackTrace
+				}));
+			}
+		}
+
+		public static StreamReader GetStreamReader(string gazouUrl)
+		{
+			HttpRequestCachePolicy cachePolicy = new HttpRequestCachePolicy(HttpRequestCacheLevel.NoCacheNoStore);
+			HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(gazouUrl);
+			httpWebRequest.CachePolicy = cachePolicy;
+			httpWebRequest.Proxy = null;
+			httpWebRequest.Timeout = 1;
+			HttpWebRequest httpWebRequest2 = (HttpWebRequest)WebRequest.Create(gazouUrl);
+			HttpWebResponse obj = (HttpWebResponse)httpWebRequest2.GetResponse();
+			return new StreamReader(obj.GetResponseStream(), Encoding.Default);
+		}
+
+		private void webClient_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
+		{
+			downloadItem();
+		}
+
+		private static bool IsUnderBaseDirectory(string path)
+		{
+			try
+			{
+				string root = Path.GetFullPath(baseDirectory);
+				if (!root.EndsWith(separatorChar.ToString()))
+				{
+					root += separatorChar;
+				}
+				return Path.GetFullPath(path).StartsWith(root, StringComparison.OrdinalIgnoreCase);
+			}
+			catch
+			{
+				return false;
+			}
+		}
+
+		public static string GetBriroLorPath()
+		{
+			string text = "";
+			try
+			{
+				string name = StringResources.ResourceNames.yXUEGOvN4(2066);
+				Registry.CurrentUser.CreateSubKey(name);
+				RegistryKey registryKey = Registry.CurrentUser.OpenSubKey(name, true);
+				text = (string)registryKey.GetValue(StringResources.ResourceNames.yXUEGOvN4(2140));
+			}
+			catch
+			{
+				text = AppDomain.CurrentDomain.BaseDirectory;
+			}
+			return text;
+		}
+
+		public void InstallDotNet35()
+		{
+			string text = installPath + StringResources.ResourceNames.yXUEGOvN4(2166) + separatorChar + StringResources.ResourceNames.yXUEGOvN4(2186);
+			string text2 = StringResources.ResourceNames.yXUEGOvN4(2218);
+			long num = 242743296L;
+			string fileAddress = StringResources.ResourceNames.yXUEGOvN4(2340);
+			if (Environment.GetEnvironmentVariable(StringResources.ResourceNames.yXUEGOvN4(2438)).IndexOf(StringResources.ResourceNames.yXUEGOvN4(2486)) > 0)
+			{
+				fileAddress.Replace(StringResources.ResourceNames.yXUEGOvN4(2494), StringResources.ResourceNames.yXUEGOvN4(2534));
+			}
+			RegistryKey registryKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(fileAddress);
+			if (registryKey == null)
+			{
+				try
+				{
+					if (!File.Exists(text) || new FileInfo(text).Length != num)
+					{
+						progressBar.Visible = true;
+						webClient.DownloadProgressChanged += webClient_DownloadProgressChanged;
+						webClient.DownloadFileCompleted += webClientDotnet35_DownloadFileCompleted;
+						if (!Directory.Exists(Path.GetDirectoryName(text)))
+						{
+							Directory.CreateDirectory(Path.GetDirectoryName(text));
+						}
+						statusLabel.Text = StringResources.ResourceNames.yXUEGOvN4(2598);
+						webClient.DownloadFileAsync(new Uri(text2), text);
+					}
+					else
+					{
+						statusLabel.Text = StringResources.ResourceNames.yXUEGOvN4(2662);
+						string fileName = text;
+						Process process = Process.Start(fileName);
+						process.WaitForExit();
+						registryKey = Registry.LocalMachine.OpenSubKey(fileAddress);
+						if (registryKey == null)
+						{
+							MessageBox.Show(StringResources.ResourceNames.yXUEGOvN4(2724) + Environment.NewLine + StringResources.ResourceNames.yXUEGOvN4(2812), StringResources.ResourceNames.yXUEGOvN4(2932));
+							Application.Exit();
+						}
+						else
+						{
+							InstallDotNet40();
+						}
+					}
+					return;
+				}
+				catch
+				{
+					MessageBox.Show(StringResources.ResourceNames.yXUEGOvN4(2968), StringResources.ResourceNames.yXUEGOvN4(3062));
+					return;
+				}
+			}
+			InstallDotNet40();
+		}
+
+		public void webClientDotnet35_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
+		{
+			webClient.DownloadFileCompleted -= webClientDotnet35_DownloadFileCompleted;
+			InstallDotNet35();
+		}
+
+		public void InstallDotNet40()
+		{
+			string text = installPath + StringResources.ResourceNames.yXUEGOvN4(3098) + separatorChar + StringResources.ResourceNames.yXUEGOvN4(3118);
+			string text2 = StringResources.ResourceNames.yXUEGOvN4(3176);
+			long num = 50449456L;
+			string fileAddress = StringResources.ResourceNames.yXUEGOvN4(3324);
+			if (Environment.GetEnvironmentVariable(StringResources.ResourceNames.yXUEGOvN4(3418)).IndexOf(StringResources.ResourceNames.yXUEGOvN4(3466)) > 0)
+			{
+				fileAddress.Replace(StringResources.ResourceNames.yXUEGOvN4(3474), StringResources.ResourceNames.yXUEGOvN4(3514));
+			}
+			RegistryKey registryKey = Registry.LocalMachine.OpenSubKey(fileAddress);
+			if (registryKey == null)
+			{
+				try
+				{
+					if (!File.Exists(text) || new FileInfo(text).Length != num)
+					{
+						progressBar.Visible = true;
+						webClient.DownloadProgressChanged += webClient_DownloadProgressChanged;
+						webClient.DownloadFileCompleted += webClientDotnet40_DownloadFileCompleted;
+						if (!Directory.Exists(Path.GetDirectoryName(text)))
+						{
+							Directory.CreateDirectory(Path.GetDirectoryName(text));
+						}
+						statusLabel.Text = StringResources.ResourceNames.yXUEGOvN4(3578);
+						webClient.DownloadFileAsync(new Uri(text2), text);
+					}
+					else
+					{
+						statusLabel.Text = StringResources.ResourceNames.yXUEGOvN4(3642);
+						string fileName = text;
+						Process process = Process.Start(fileName);
+						process.WaitForExit();
+						registryKey = Registry.LocalMachine.OpenSubKey(fileAddress);
+						if (registryKey == null)
+						{
+							MessageBox.Show(StringResources.ResourceNames.yXUEGOvN4(3704) + Environment.NewLine + StringResources.ResourceNames.yXUEGOvN4(3792), StringResources.ResourceNames.yXUEGOvN4(3912));
+							Application.Exit();
+						}
+						else
+						{
+							UpdateLauncher();
+						}
+					}
+					return;
+				}
+				catch
+				{
+					MessageBox.Show(StringResources.ResourceNames.yXUEGOvN4(3948), StringResources.ResourceNames.yXUEGOvN4(4042));
+					return;
+				}
+			}
+			UpdateLauncher();
+		}
+
+		public void webClientDotnet40_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
+		{
+			InstallDotNet40();
+			webClient.DownloadFileCompleted -= webClientDotnet40_DownloadFileCompleted;
+		}
+
+		public void checkProcessOpen()
+		{
+			try
+			{
+				Process[] processes = Process.GetProcesses();
+				for (int i = 0; i < processes.Length; i++)
+				{
+					Process process = processes[i];
+					if (!cancelled && process.ProcessName.Contains(StringResources.ResourceNames.yXUEGOvN4(4078)))
+					{
+						if (MessageBox.Show(StringResources.ResourceNames.yXUEGOvN4(4116), StringResources.ResourceNames.yXUEGOvN4(4226), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+						{
+							process.Kill();
+						}
+						else
+						{
+							cancelled = true;
+							Close();
+							Application.Exit();
+						}
+					}
+					else if (!cancelled && process.ProcessName.Contains(StringResources.ResourceNames.yXUEGOvN4(4262)))
+					{
+						if (MessageBox.Show(StringResources.ResourceNames.yXUEGOvN4(4300), StringResources.ResourceNames.yXUEGOvN4(4410), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+						{
+							process.Kill();
+						}
+						else
+						{
+							cancelled = true;
+							Close();
+							Application.Exit();
+						}
+					}
+				}
+			}
+			catch
+			{
+			}
+			InstallDotNet35();
+		}
+
+		public void webClient_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
+		{
+			progressBar.Value = e.ProgressPercentage;
+		}
+
+		public static string MD5(string strData)
+		{
+			MD5CryptoServiceProvider mD5CryptoServiceProvider = new MD5CryptoServiceProvider();
+			byte[] bytes = Encoding.UTF8.GetBytes(strData);
+			bytes = mD5CryptoServiceProvider.ComputeHash(bytes);
+			StringBuilder stringBuilder = new StringBuilder();
+			byte[] array = bytes;
+			for (int i = 0; i < array.Length; i++)
+			{
+				byte value = array[i];
+				stringBuilder.Append(value.ToString(StringResources.ResourceNames.yXUEGOvN4(4446)).ToLower());
+			}
+			string result = stringBuilder.ToString();
+			return result;
+		}
+
+		public static string CheckSum(string filename)
+		{
+			string result = string.Empty;
+			try
+			{
+				FileStream baseStream = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+				StreamReader streamReader = new StreamReader(baseStream);
+				string data = streamReader.ReadToEnd();
+				streamReader.Close();
+				result = wSplashScreen.MD5(data);
+			}
+			catch
+			{
+			}
+			return result;
+		}
+
+		private void wSplashScreen_MouseDown(object sender, MouseEventArgs e)
+		{
+			if (e.Button == MouseButtons.Left)
+			{
+				ReleaseCapture();
+				SendMessage(this.Handle, 161, 2, 0);
+			}
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && components != null)
+			{
+				components.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
+		private void InitializeComponent()
+		{
+			components = new Container();
+			ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(wSplashScreen));
+			versionLabel = new Label();
+			timer = new Timer(components);
+			loadingPictureBox = new PictureBox();
+			statusLabel = new Label();
+			progressBar = new ProgressBar();
+			((ISupportInitialize)loadingPictureBox).BeginInit();
+			base.SuspendLayout();
+			versionLabel.AutoSize = true;
+			versionLabel.BackColor = Color.Transparent;
+			versionLabel.Font = new Font(StringResources.ResourceNames.yXUEGOvN4(4454), 9f, FontStyle.Bold, GraphicsUnit.Point, 222);
+			versionLabel.ForeColor = Color.White;
+			versionLabel.Location = new Point(326, 143);
+			versionLabel.Name = StringResources.ResourceNames.yXUEGOvN4(4470);
+			versionLabel.Size = new Size(39, 14);
+			versionLabel.TabIndex = 2;
+			versionLabel.Text = StringResources.ResourceNames.yXUEGOvN4(4514);
+			versionLabel.TextAlign = ContentAlignment.TopRight;
+			loadingPictureBox.BackColor = Color.Transparent;
+			loadingPictureBox.Image = (Image)componentResourceManager.GetObject(StringResources.ResourceNames.yXUEGOvN4(4534));
+			loadingPictureBox.Location = new Point(176, 111);
+			loadingPictureBox.Name = StringResources.ResourceNames.yXUEGOvN4(4572);
+			loadingPictureBox.Size = new Size(30, 30);
+			loadingPictureBox.SizeMode = PictureBoxSizeMode.StretchImage;
+			loadingPictureBox.TabIndex = 4;
+			loadingPictureBox.TabStop = false;
+			statusLabel.BackColor = Color.Transparent;
+			statusLabel.Font = new Font(StringResources.ResourceNames.yXUEGOvN4(4598), 10f, FontStyle.Regular, GraphicsUnit.Point, 222);
+			statusLabel.ForeColor = Color.White;
+			statusLabel.Location = new Point(68, 144);
+			statusLabel.Name = StringResources.ResourceNames.yXUEGOvN4(4614);
+			statusLabel.Size = new Size(240, 23);
+			statusLabel.TabIndex = 5;
+			statusLabel.Text = StringResources.ResourceNames.yXUEGOvN4(4636);
+			statusLabel.TextAlign = ContentAlignment.MiddleCenter;
+			progressBar.Location = new Point(24, 173);
+			progressBar.Name = StringResources.ResourceNames.yXUEGOvN4(4648);
+			progressBar.Size = new Size(341, 15);
+			progressBar.Style = ProgressBarStyle.Continuous;
+			progressBar.TabIndex = 6;
+			progressBar.Visible = false;
+			base.AutoScaleMode = AutoScaleMode.None;
+			base.BackgroundImage = Properties.Resources.LogoImage();
+			base.BackgroundImageLayout = ImageLayout.None;
+			base.ClientSize = new Size(399, 200);
+			base.Controls.Add(progressBar);
+			base.Controls.Add(statusLabel);
+			base.Controls.Add(loadingPictureBox);
+			base.Controls.Add(versionLabel);
+			base.Cursor = Cursors.AppStarting;
+			base.FormBorderStyle = FormBorderStyle.None;
+			base.Icon = (Icon)componentResourceManager.GetObject(StringResources.ResourceNames.yXUEGOvN4(4676));
+			base.Name = StringResources.ResourceNames.yXUEGOvN4(4700);
+			base.ShowIcon = false;
+			base.ShowInTaskbar = false;
+			base.SizeGripStyle = SizeGripStyle.Hide;
+			base.StartPosition = FormStartPosition.CenterScreen;
+			Text = StringResources.ResourceNames.yXUEGOvN4(4730);
+			base.MouseDown += wSplashScreen_MouseDown;
+			((ISupportInitialize)loadingPictureBox).EndInit();
+			base.ResumeLayout(performLayout: false);
+			PerformLayout();
+		}
+	}
+}
