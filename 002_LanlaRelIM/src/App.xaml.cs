@@ -9,14 +9,13 @@ using Microsoft.Win32;
 using WinFormKeyDown = System.Windows.Forms.KeyEventArgs;
 using WinFormKeyPress = System.Windows.Forms.KeyPressEventArgs;
 using WinFormKeyUp = System.Windows.Forms.KeyEventArgs;
-using LanlaRel.IM.WS_GG_Launcher;
+using IxneLor.WS_GG_Launcher;
 using LanlaRel.IM.Manager;
 using GGOnlineLib.Logger;
 using GGOnlineLib.Localization;
 using System.Globalization;
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
-using GGOnlineLib.Utilities;
 
 
 
@@ -44,9 +43,10 @@ namespace LanlaRel.IM
 
         private void App_Startup(object sender, StartupEventArgs e)
         {
+            GlobalClass.ConfigFile = fileConf;
             // The timestamp query string gives every request a distinct URL, so a cached copy of
             // the switch is not reused.
-            System.Net.WebRequest client = System.Net.WebRequest.Create("http://config.example/IMConfig/ImConfig.txt?" + DateTime.Now.ToString("ddMMyyyyHHmmss"));
+            System.Net.WebRequest client = System.Net.WebRequest.Create(GlobalClass.GetConfig("imconfig", "http://127.0.0.1/IMConfig/ImConfig.txt", false) + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss"));
 
             // GetResponse can hold up startup for up to 20 seconds.
             client.Timeout = 20 * 1000;
@@ -349,15 +349,15 @@ namespace LanlaRel.IM
                 try
                 {
                     WS_GG_LauncherClient gIM_client = new WS_GG_LauncherClient();
-                    gIM_client.ws_insert_CYBEVIA_Session_Log(GlobalClass.PFUserNo, GlobalClass.MachineID, GlobalClass.ClientIP, GlobalClass.ProductVersion);
+                    gIM_client.ws_insert_GGIM_Session_Log(GlobalClass.PFUserNo, GlobalClass.MachineID, GlobalClass.ClientIP, GlobalClass.ProductVersion);
 
                   
-                    gIM_client.ws_insert_CYBEVIA_Login_Log(GlobalClass.PFUserNo, GlobalClass.MachineID, GlobalClass.ClientIP, GlobalClass.ProductVersion);
+                    gIM_client.ws_insert_GGIM_Login_Log(GlobalClass.PFUserNo, GlobalClass.MachineID, GlobalClass.ClientIP, GlobalClass.ProductVersion);
                     gIM_client.Close();
                 }
                 catch (Exception ex)
                 {
-                    Debug.WriteLine("Insert stat error ws_insert_CYBEVIA_Session_Log " + ex.Message);
+                    Debug.WriteLine("Insert stat error ws_insert_GGIM_Session_Log " + ex.Message);
                 }
                 window.Show();
             }
@@ -462,12 +462,12 @@ namespace LanlaRel.IM
                     try
                     {
                         WS_GG_LauncherClient gIM_client = new WS_GG_LauncherClient();
-                        gIM_client.ws_insert_CYBEVIA_VoiceChat_Log(GlobalClass.PFUserNo, GlobalClass.MachineID, GlobalClass.ClientIP, voice_type, 2, DateTime.Now.ToString());
+                        gIM_client.ws_insert_GGIM_VoiceChat_Log(GlobalClass.PFUserNo, GlobalClass.MachineID, GlobalClass.ClientIP, voice_type, 2, DateTime.Now.ToString());
                         gIM_client.Close();
                     }
                     catch (Exception ex)
                     {
-                        Debug.WriteLine("insert stat error ws_insert_CYBEVIA_VoiceChat_Log " + ex.Message);
+                        Debug.WriteLine("insert stat error ws_insert_GGIM_VoiceChat_Log " + ex.Message);
                     }
                 }
 
@@ -555,12 +555,12 @@ namespace LanlaRel.IM
                         try
                         {
                             WS_GG_LauncherClient gIM_client = new WS_GG_LauncherClient();
-                            gIM_client.ws_insert_CYBEVIA_VoiceChat_Log(GlobalClass.PFUserNo, GlobalClass.MachineID, GlobalClass.ClientIP, voice_type, 1, DateTime.Now.ToString());
+                            gIM_client.ws_insert_GGIM_VoiceChat_Log(GlobalClass.PFUserNo, GlobalClass.MachineID, GlobalClass.ClientIP, voice_type, 1, DateTime.Now.ToString());
                             gIM_client.Close();
                         }
                         catch (Exception ex)
                         {
-                            Debug.WriteLine("insert stat error ws_insert_CYBEVIA_VoiceChat_Log " + ex.Message);
+                            Debug.WriteLine("insert stat error ws_insert_GGIM_VoiceChat_Log " + ex.Message);
                         }
                     }
                     else
@@ -605,12 +605,12 @@ namespace LanlaRel.IM
             try
             {
                 WS_GG_LauncherClient gIM_client = new WS_GG_LauncherClient();
-                gIM_client.ws_insert_CYBEVIA_VoiceChat_Log(GlobalClass.PFUserNo, GlobalClass.MachineID, GlobalClass.ClientIP, from_voice_type, 2, DateTime.Now.ToString());
+                gIM_client.ws_insert_GGIM_VoiceChat_Log(GlobalClass.PFUserNo, GlobalClass.MachineID, GlobalClass.ClientIP, from_voice_type, 2, DateTime.Now.ToString());
                 gIM_client.Close();
             }
             catch (Exception ex)
             {
-                Debug.WriteLine("insert stat error ws_insert_CYBEVIA_VoiceChat_Log " + ex.Message);
+                Debug.WriteLine("insert stat error ws_insert_GGIM_VoiceChat_Log " + ex.Message);
             }
 
         }

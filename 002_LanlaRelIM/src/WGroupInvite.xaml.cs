@@ -111,7 +111,7 @@ namespace LanlaRel.IM
                             {
                                 //Check is member already
 
-                                JID jid_friend = new JID(this.RequestList[i].UIDFriend.ToString() + "@chat.example/Jabber.Net");
+                                JID jid_friend = new JID(this.RequestList[i].UIDFriend.ToString() + "@im.chat.example/Jabber.Net");
 
                                 // Looks up this friend's last known presence; a null result means
                                 // the friend is treated as offline.

@@ -4,7 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
-using LanlaRel.IM.WS_GG_Launcher;
+using IxneLor.WS_GG_Launcher;
 
 namespace LanlaRel.IM
 {

@@ -636,7 +636,7 @@ namespace LanlaRel.IM
                 TextStatus = MyCaption.Text;
                 WS_GG_Launcher.WS_GG_LauncherClient VelroNor = new WS_GG_Launcher.WS_GG_LauncherClient();
                 VelroNor.ws_friend_insert_textStatus_for_uid(GlobalClass.PFUserNo, TextStatus);
-                VelroNor.ws_insert_CYBEVIA_Change_Status_Log(GlobalClass.PFUserNo, GlobalClass.MachineID, GlobalClass.ClientIP, TextStatus);
+                VelroNor.ws_insert_GGIM_Change_Status_Log(GlobalClass.PFUserNo, GlobalClass.MachineID, GlobalClass.ClientIP, TextStatus);
                 Keyboard.ClearFocus();
                 VelroNor.Close();
             }
@@ -762,7 +762,7 @@ namespace LanlaRel.IM
                     myCodeName.Visibility = Visibility.Visible;
                     bnTest.Visibility = Visibility.Visible;
                 }
-                VelroNor.ws_insert_CYBEVIA_Change_Codename_Log(GlobalClass.PFUserNo, GlobalClass.MachineID, GlobalClass.ClientIP, EditCodename.Text);
+                VelroNor.ws_insert_GGIM_Change_Codename_Log(GlobalClass.PFUserNo, GlobalClass.MachineID, GlobalClass.ClientIP, EditCodename.Text);
 
                 VelroNor.Close();
             }

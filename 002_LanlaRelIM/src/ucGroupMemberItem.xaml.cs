@@ -1,4 +1,4 @@
-using LanlaRel.IM.WS_GG_Launcher;
+using IxneLor.WS_GG_Launcher;
 using System;
 using System.Windows;
 using System.Windows.Controls;

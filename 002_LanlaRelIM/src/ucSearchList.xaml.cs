@@ -7,7 +7,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.ComponentModel;
-using LanlaRel.IM.WS_GG_Launcher;
+using IxneLor.WS_GG_Launcher;
 using System.Windows.Threading;
 using Newtonsoft.Json.Linq;
 
@@ -50,7 +50,7 @@ namespace LanlaRel.IM
             {
                 // The timestamp query, e.g. 05032024143007, makes every request URL unique so no
                 // cache can hand back an older copy of the config.
-                WebRequest request = WebRequest.Create("http://config.example/IMConfig/ImConfig.txt?" + DateTime.Now.ToString("ddMMyyyyHHmmss"));
+                WebRequest request = WebRequest.Create(GlobalClass.GetConfig("imconfig", "http://127.0.0.1/IMConfig/ImConfig.txt", false) + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss"));
                 request.Timeout = 20000;
                 request.UseDefaultCredentials = true;
                 request.Proxy.Credentials = request.Credentials;

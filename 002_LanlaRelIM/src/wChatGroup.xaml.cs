@@ -158,7 +158,7 @@ namespace LanlaRel.IM
                     // The 2 marks this log entry as group chat. Logging happens only after
                     // PublicMessage succeeds, and an exception here is caught by the same handler,
                     // so it also triggers a rejoin and a second send.
-                    ws.ws_insert_CYBEVIA_TextChat_Log(GlobalClass.PFUserNo, GlobalClass.MachineID, GlobalClass.ClientIP, 2, text); //2=group
+                    ws.ws_insert_GGIM_TextChat_Log(GlobalClass.PFUserNo, GlobalClass.MachineID, GlobalClass.ClientIP, 2, text); //2=group
                     ws.Close();
 
                 }

@@ -8,7 +8,7 @@ using System.Windows.Input;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using System.IO;
-using LanlaRel.IM.WS_GG_Launcher;
+using IxneLor.WS_GG_Launcher;
 using System.IO.IsolatedStorage;
 using System.Net;
 using Facebook;

@@ -1,4 +1,4 @@
-using LanlaRel.IM.WS_GG_Launcher;
+using IxneLor.WS_GG_Launcher;
 using Newtonsoft.Json.Linq;
 using System;
 using System.ComponentModel;

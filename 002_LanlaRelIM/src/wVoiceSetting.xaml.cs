@@ -1,6 +1,6 @@
 namespace LanlaRel.IM
 {
-    using LanlaRel.IM.WS_GG_Launcher;
+    using IxneLor.WS_GG_Launcher;
     using System;
     using System.Windows;
     using System.Windows.Controls;
@@ -269,7 +269,7 @@ namespace LanlaRel.IM
                 // Reports the chosen hotkey through the WCF service. A failure is only written to
                 // debug output and leaves the setting unchanged.
                 WS_GG_LauncherClient ws = new WS_GG_LauncherClient();
-                ws.ws_insert_CYBEVIA_HotKey_Setting_Log(GlobalClass.PFUserNo, GlobalClass.MachineID, GlobalClass.ClientIP, strHotKey);
+                ws.ws_insert_GGIM_HotKey_Setting_Log(GlobalClass.PFUserNo, GlobalClass.MachineID, GlobalClass.ClientIP, strHotKey);
                 ws.Close();
             }
             catch (Exception ex)

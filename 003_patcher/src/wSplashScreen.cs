@@ -460,7 +460,7 @@ namespace patcher
 			string fileAddress = StringResources.ResourceNames.yXUEGOvN4(2340);
 			if (Environment.GetEnvironmentVariable(StringResources.ResourceNames.yXUEGOvN4(2438)).IndexOf(StringResources.ResourceNames.yXUEGOvN4(2486)) > 0)
 			{
-				fileAddress.Replace(StringResources.ResourceNames.yXUEGOvN4(2494), StringResources.ResourceNames.yXUEGOvN4(2534));
+				fileAddress = fileAddress.Replace(StringResources.ResourceNames.yXUEGOvN4(2494), StringResources.ResourceNames.yXUEGOvN4(2534));
 			}
 			RegistryKey registryKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(fileAddress);
 			if (registryKey == null)
@@ -521,7 +521,7 @@ namespace patcher
 			string fileAddress = StringResources.ResourceNames.yXUEGOvN4(3324);
 			if (Environment.GetEnvironmentVariable(StringResources.ResourceNames.yXUEGOvN4(3418)).IndexOf(StringResources.ResourceNames.yXUEGOvN4(3466)) > 0)
 			{
-				fileAddress.Replace(StringResources.ResourceNames.yXUEGOvN4(3474), StringResources.ResourceNames.yXUEGOvN4(3514));
+				fileAddress = fileAddress.Replace(StringResources.ResourceNames.yXUEGOvN4(3474), StringResources.ResourceNames.yXUEGOvN4(3514));
 			}
 			RegistryKey registryKey = Registry.LocalMachine.OpenSubKey(fileAddress);
 			if (registryKey == null)

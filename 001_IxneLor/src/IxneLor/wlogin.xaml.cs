@@ -1,4 +1,6 @@
 using GGOnlineLib;
+using Logger = GGOnlineLib.Logger;
+using Localization = GGOnlineLib.Localization;
 using LanlaRel;
 using System;
 using System.Collections;
@@ -30,7 +32,7 @@ namespace IxneLor
         private static string url = "http://center.cdn.example/ggonline/patch/patch1/";
         private const int WmNcLButtonDown = 161;
         private const int HtCaption = 2;
-        private static string gginstallpath = LanlaRel.GlobalClass.GetGGOnlinePath();
+        private static string gginstallpath = LanlaRel.GlobalClass.GetCYBEVIAPath();
         private int downloadCount;
         private static bool LoginComplete = false;
         private static int progress = 0;
@@ -209,7 +211,7 @@ namespace IxneLor
                 WebResponse response = (WebResponse)request.GetResponse();
                 StreamReader sr = new StreamReader(response.GetResponseStream());
                 string s = sr.ReadToEnd();
-                JSONObject.JSONObject job = JSONObject.JSONObject.CreateFromString(s);
+                Facebook.JSONObject job = Facebook.JSONObject.CreateFromString(s);
                 string ServiceOnOff = job.Dictionary["ServiceOnOff"].String;
                 string Msg = job.Dictionary["MSG"].String;
 
@@ -540,7 +542,7 @@ namespace IxneLor
                 WebResponse response = (WebResponse)request.GetResponse();
                 StreamReader sr = new StreamReader(response.GetResponseStream());
                 string s = sr.ReadToEnd();
-                JSONObject.JSONObject job = JSONObject.JSONObject.CreateFromString(s);
+                Facebook.JSONObject job = Facebook.JSONObject.CreateFromString(s);
                 url = job.Dictionary["PatchURL"].String;
                 version = job.Dictionary["PatchVersionURL"].String + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
             }
@@ -554,7 +556,7 @@ namespace IxneLor
                 WebResponse response = (WebResponse)request.GetResponse();
                 StreamReader sr = new StreamReader(response.GetResponseStream());
                 string s = sr.ReadToEnd();
-                JSONObject.JSONObject job = JSONObject.JSONObject.CreateFromString(s);
+                Facebook.JSONObject job = Facebook.JSONObject.CreateFromString(s);
                 url = job.Dictionary["PatchURL"].String;
                 version = job.Dictionary["PatchVersionURL"].String + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
             }
@@ -567,7 +569,7 @@ namespace IxneLor
                 WebResponse response = (WebResponse)request.GetResponse();
                 StreamReader sr = new StreamReader(response.GetResponseStream());
                 string s = sr.ReadToEnd();
-                JSONObject.JSONObject job = JSONObject.JSONObject.CreateFromString(s);
+                Facebook.JSONObject job = Facebook.JSONObject.CreateFromString(s);
                 url = job.Dictionary["PatchURL"].String;
                 version = job.Dictionary["PatchVersionURL"].String + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
             }
@@ -580,7 +582,7 @@ namespace IxneLor
                 WebResponse response = (WebResponse)request.GetResponse();
                 StreamReader sr = new StreamReader(response.GetResponseStream());
                 string s = sr.ReadToEnd();
-                JSONObject.JSONObject job = JSONObject.JSONObject.CreateFromString(s);
+                Facebook.JSONObject job = Facebook.JSONObject.CreateFromString(s);
                 url = job.Dictionary["PatchURL"].String;
                 version = job.Dictionary["PatchVersionURL"].String + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
             }
@@ -595,7 +597,7 @@ namespace IxneLor
                     WebResponse response = (WebResponse)request.GetResponse();
                     StreamReader sr = new StreamReader(response.GetResponseStream());
                     string s = sr.ReadToEnd();
-                    JSONObject.JSONObject job = JSONObject.JSONObject.CreateFromString(s);
+                    Facebook.JSONObject job = Facebook.JSONObject.CreateFromString(s);
                     url = job.Dictionary["PatchURL"].String;
                     version = job.Dictionary["PatchVersionURL"].String + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
                 }
@@ -813,7 +815,7 @@ namespace IxneLor
             {
                 try
                 {
-                    string feedFilePath = GlobalClass.GetGGOnlinePath() + "FeedNews.xml";
+                    string feedFilePath = GlobalClass.GetCYBEVIAPath() + "FeedNews.xml";
                     if (!File.Exists(feedFilePath))
                     {
                         WS_GG_Launcher.WS_GG_LauncherClient wsNewsContent = new WS_GG_Launcher.WS_GG_LauncherClient();
@@ -965,7 +967,7 @@ namespace IxneLor
             {
                 string deskDir = "C:\\Documents and Settings\\All Users\\Desktop";
 
-                string exeDir = GlobalClass.GetGGOnlinePath();
+                string exeDir = GlobalClass.GetCYBEVIAPath();
 
                 Shell32.Shell shl = new Shell32.Shell();
 
@@ -1002,7 +1004,7 @@ namespace IxneLor
                     {
                         string deskDir = "C:\\Documents and Settings\\All Users\\Start Menu\\Programs\\LanlaRel Online";
 
-                        string exeDir = GlobalClass.GetGGOnlinePath();
+                        string exeDir = GlobalClass.GetCYBEVIAPath();
 
                         Shell32.Shell shl = new Shell32.Shell();
 
@@ -1023,7 +1025,7 @@ namespace IxneLor
                     {
                         string deskDir = "C:\\ProgramData\\Microsoft\\Windows\\Start Menu\\Programs\\LanlaRel Online";
 
-                        string exeDir = GlobalClass.GetGGOnlinePath();
+                        string exeDir = GlobalClass.GetCYBEVIAPath();
 
                         Shell32.Shell shl = new Shell32.Shell();
 
@@ -1045,7 +1047,7 @@ namespace IxneLor
                 {
                     string deskDir = "C:\\ProgramData\\Microsoft\\Windows\\Start Menu\\Programs\\LanlaRel Online";
 
-                    string exeDir = GlobalClass.GetGGOnlinePath();
+                    string exeDir = GlobalClass.GetCYBEVIAPath();
 
                     Shell32.Shell shl = new Shell32.Shell();
 

@@ -18,7 +18,7 @@ using System.Windows.Media.Imaging;
 
 namespace LanlaRel
 {
-    class GlobalClass
+    public class GlobalClass
     {
         public static String UserName = "", UsernameAtSSO = "", Password = "", Channel = "";
         public static String ClientIP = "", ClientIP80 = "", ClientIP20000 = "";
@@ -68,7 +68,7 @@ namespace LanlaRel
         /// matching line is set to defaultValue, or one is appended. The file is rewritten on every
         /// path except a successful read.
         /// </summary>
-        public static string GetConfig(string element, string defaultValue, bool replace) {
+        public static string GetConfig(string element, string defaultValue, bool replace = false) {
             bool found = false;
             var FileLines = File.ReadAllLines(GlobalClass.ConfigFile).ToList();
 
@@ -699,7 +699,7 @@ namespace LanlaRel
             string CYBEVIA_BaseDir = "";
             try
             {
-                string keyName = "Software\\Example Publisher\\GGOnline";
+                string keyName = "Software\\DraviDex\\GGOnline";
                 RegistryKey key = Registry.CurrentUser;
                 key = Registry.CurrentUser.OpenSubKey(keyName, true);
                 CYBEVIA_BaseDir = (string)key.GetValue("InstallPath");

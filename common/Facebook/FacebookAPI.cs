@@ -1,0 +1,27 @@
+using System;
+using System.IO;
+using System.Net;
+
+namespace Facebook
+{
+    /// <summary>Calls the Facebook Graph API with a user's access token.</summary>
+    public class FacebookAPI
+    {
+        public string AccessToken { get; set; }
+
+        public FacebookAPI(string token)
+        {
+            AccessToken = token;
+        }
+
+        /// <summary>GETs relativePath (e.g. "/me") and parses the JSON answer.</summary>
+        public JSONObject Get(string relativePath)
+        {
+            WebRequest request = WebRequest.Create("https://graph.facebook.com" + relativePath + "?access_token=" + Uri.EscapeDataString(AccessToken));
+            request.Method = HttpVerb.GET.ToString();
+            using (WebResponse response = request.GetResponse())
+            using (StreamReader reader = new StreamReader(response.GetResponseStream()))
+                return JSONObject.CreateFromString(reader.ReadToEnd());
+        }
+    }
+}
