@@ -227,7 +227,7 @@ namespace LanlaRel.IM
             // same second give the same name.
             res += (ts3client.ts3client_setChannelVariableAsString(serverConnectionHandlerID, 0, ChannelProperties.CHANNEL_NAME, ClientID.ToString() + DateTime.UtcNow.ToString("yyyyMMddHHmmss")));
             res += (ts3client.ts3client_setChannelVariableAsString(serverConnectionHandlerID, 0, ChannelProperties.CHANNEL_PASSWORD, "<channel-password>"));
-            res += (ts3client.ts3client_setChannelVariableAsInt(serverConnectionHandlerID, 0, ChannelProperties.CHANNEL_CODEC, (int)CodecTypes.CODEC_SPEEX_NARROWBAND));
+            res += (ts3client.ts3client_setChannelVariableAsInt(serverConnectionHandlerID, 0, ChannelProperties.CHANNEL_CODEC, (int)SpeexCodec.CODEC_SPEEX_NARROWBAND));
             res += (ts3client.ts3client_setChannelVariableAsInt(serverConnectionHandlerID, 0, ChannelProperties.CHANNEL_CODEC_QUALITY, 7));
             res += (ts3client.ts3client_setChannelVariableAsInt(serverConnectionHandlerID, 0, ChannelProperties.CHANNEL_MAXCLIENTS, maxClients));
             res += (ts3client.ts3client_setChannelVariableAsInt(serverConnectionHandlerID, 0, ChannelProperties.CHANNEL_FLAG_SEMI_PERMANENT, 0));
@@ -521,12 +521,12 @@ namespace LanlaRel.IM
 
                 // Only a disconnect carrying ERROR_clientlib_not_initialized clears the flag.
                 // Other disconnects leave TS3_isConnect as it was.
-                if (newStatus == (int)ClientState.STATUS_DISCONNECTED && errorNumber == (uint)ERROR_code.ERROR_clientlib_not_initialized)
+                if (newStatus == (int)ConnectStatus.STATUS_DISCONNECTED && errorNumber == (uint)ERROR_code.ERROR_clientlib_not_initialized)
                 {
                     TS3_isConnect = false;
                 }
 
-                if (newStatus == (int)ClientState.STATUS_CONNECTED)
+                if (newStatus == (int)ConnectStatus.STATUS_CONNECTED)
                 {
                     TS3_isConnect = true;
                 }

@@ -5,6 +5,7 @@ namespace LanlaRel.IM
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Input;
+    using Voxer.TS3ClientLib;
 
     public partial class wVoiceSetting : Window
     {
