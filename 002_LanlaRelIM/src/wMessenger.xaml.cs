@@ -31,7 +31,6 @@ namespace LanlaRel.IM
         static readonly Dictionary<string, wChatWindow> chats = new Dictionary<string, wChatWindow>();
         static readonly Dictionary<string, wChatGroup> groups = new Dictionary<string, wChatGroup>();
         static readonly UnreadManager unread = new UnreadManager();
-        static WS_GG_Launcher.grouplist[] groupList;
         static wMessenger main;
         static H.NotifyIcon.TaskbarIcon tray;
 
@@ -125,7 +124,6 @@ namespace LanlaRel.IM
         /// <summary>The group list from the web service: join each room so its messages count as unread.</summary>
         public static void GroupChatList(WS_GG_Launcher.grouplist[] list)
         {
-            groupList = list;
             foreach (WS_GG_Launcher.grouplist gl in list) { JoinGroup(gl.RoomName); unread.Add(gl.RoomName + "@" + Conference, gl.UnreadCount); }
         }
 

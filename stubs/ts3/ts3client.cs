@@ -80,7 +80,8 @@ namespace Voxer.TS3ClientLib
             public Dictionary<ChannelProperties, string> NewChannel = new Dictionary<ChannelProperties, string>();
             public Dictionary<ClientProperties, int> Self = new Dictionary<ClientProperties, int>();
             public Dictionary<string, string> Playback = new Dictionary<string, string>();
-            public bool Playing, Capturing, Talking;
+            public HashSet<string> OpenDevices = new HashSet<string>();
+            public bool Talking;
         }
 
         // Voice servers outlive the client library, as remote servers do; they are keyed by host:port.
@@ -101,6 +102,22 @@ namespace Voxer.TS3ClientLib
         }
 
         private static IntPtr Text(string value) { return Marshal.StringToHGlobalAnsi(value); }
+
+        private static IntPtr Native(object device)
+        {
+            IntPtr result = Marshal.AllocHGlobal(Marshal.SizeOf(device));
+            Marshal.StructureToPtr(device, result, false);
+            return result;
+        }
+
+        private static uint Device(ulong handler, string device, bool open)
+        {
+            uint error = Find(handler, out Connection connection);
+            if (error != 0) return error;
+            if (open && !connection.OpenDevices.Add(device)) return Code(ERROR_code.ERROR_sound_device_in_use);
+            if (!open) connection.OpenDevices.Remove(device);
+            return error;
+        }
 
         private static void Leave(VoiceServer server, ushort client)
         {
@@ -213,7 +230,7 @@ namespace Voxer.TS3ClientLib
         public static uint ts3client_getServerVariableAsInt(ulong serverConnectionHandlerID, VirtualServerProperties flag, out int result)
         {
             uint error = Find(serverConnectionHandlerID, out Connection connection, true);
-            result = error != 0 ? 0 : flag == VirtualServerProperties.VIRTUALSERVER_CLIENTS_ONLINE ? connection.Server.Nicks.Count(n => connection.Server.ClientChannels.ContainsKey(n.Key))
+            result = error != 0 ? 0 : flag == VirtualServerProperties.VIRTUALSERVER_CLIENTS_ONLINE ? connection.Server.ClientChannels.Count
                 : flag == VirtualServerProperties.VIRTUALSERVER_CHANNELS_ONLINE ? connection.Server.Channels.Count : 0;
             return error;
         }
@@ -327,7 +344,7 @@ namespace Voxer.TS3ClientLib
         {
             uint error = Find(serverConnectionHandlerID, out Connection connection, true);
             if (error != 0) return error;
-            bool talking = connection.Capturing && (!connection.Self.TryGetValue(ClientProperties.CLIENT_INPUT_DEACTIVATED, out int off) || off == 0);
+            bool talking = connection.OpenDevices.Contains("capture") && (!connection.Self.TryGetValue(ClientProperties.CLIENT_INPUT_DEACTIVATED, out int off) || off == 0);
             if (talking != connection.Talking)
             {
                 connection.Talking = talking;
@@ -349,48 +366,34 @@ namespace Voxer.TS3ClientLib
 
         public static uint ts3client_getDefaultPlaybackDevice(IntPtr modeID, out IntPtr result)
         {
-            result = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(PlayBackDevice)));
-            Marshal.StructureToPtr(new PlayBackDevice { deviceName = DeviceName }, result, false);
+            result = Native(new PlayBackDevice { deviceName = DeviceName });
             return Code(ERROR_code.ERROR_ok);
         }
 
         public static uint ts3client_getDefaultCaptureDevice(IntPtr modeID, out IntPtr result)
         {
-            result = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(CapturDevice)));
-            Marshal.StructureToPtr(new CapturDevice { deviceName = DeviceName }, result, false);
+            result = Native(new CapturDevice { deviceName = DeviceName });
             return Code(ERROR_code.ERROR_ok);
         }
 
         public static uint ts3client_openPlaybackDevice(ulong serverConnectionHandlerID, string modeID, string playbackDevice)
         {
-            uint error = Find(serverConnectionHandlerID, out Connection connection);
-            if (error != 0) return error;
-            if (connection.Playing) return Code(ERROR_code.ERROR_sound_device_in_use);
-            connection.Playing = true;
-            return error;
+            return Device(serverConnectionHandlerID, "playback", true);
         }
 
         public static uint ts3client_closePlaybackDevice(ulong serverConnectionHandlerID)
         {
-            uint error = Find(serverConnectionHandlerID, out Connection connection);
-            if (error == 0) connection.Playing = false;
-            return error;
+            return Device(serverConnectionHandlerID, "playback", false);
         }
 
         public static uint ts3client_openCaptureDevice(ulong serverConnectionHandlerID, string modeID, string captureDevice)
         {
-            uint error = Find(serverConnectionHandlerID, out Connection connection);
-            if (error != 0) return error;
-            if (connection.Capturing) return Code(ERROR_code.ERROR_sound_device_in_use);
-            connection.Capturing = true;
-            return error;
+            return Device(serverConnectionHandlerID, "capture", true);
         }
 
         public static uint ts3client_closeCaptureDevice(ulong serverConnectionHandlerID)
         {
-            uint error = Find(serverConnectionHandlerID, out Connection connection);
-            if (error == 0) connection.Capturing = false;
-            return error;
+            return Device(serverConnectionHandlerID, "capture", false);
         }
 
         public static uint ts3client_setPlaybackConfigValue(ulong serverConnectionHandlerID, string ident, string value)
