@@ -82,7 +82,7 @@ namespace LanlaRel.IM
                         chkStartup.IsChecked = true;
                     }
                     if (chkRemember.IsChecked == true && chkStartup.IsChecked == true) {
-                        if (GlobalClass.GetConfig("auto", "false", false) == "true") {
+                        if (GlobalClass.GetConfig("autologin", "false", false) == "true") {
                             GGOnlineLib.Logger.Logger.ShowDebug("[LoginPage][Windows_Loaded] - Launcher auto login. ", GGOnlineLib.Logger.Logger.debuglogger);
                             this.login();
                         }
