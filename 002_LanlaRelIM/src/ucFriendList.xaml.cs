@@ -135,7 +135,7 @@ namespace LanlaRel.IM
                         if (contentPresenter != null)
                         {
                             DataTemplate myDataTemplate = contentPresenter.ContentTemplate;
-                            ucFriendItem item = (ucFriendItem)myDataTemplate.FindName("FriendListItem", contentPresenter);
+                            ucFriendItem item = (ucFriendItem)o;
 
                try
                {
@@ -224,7 +224,7 @@ namespace LanlaRel.IM
                             if (contentPresenter != null)
                             {
                                 DataTemplate myDataTemplate = contentPresenter.ContentTemplate;
-                                ucFriendItem item = (ucFriendItem)myDataTemplate.FindName("FriendListItem", contentPresenter);
+                                ucFriendItem item = (ucFriendItem)o;
 
                                 string styleName = "OfflineStyle";
                                 switch (e.Status)
@@ -288,6 +288,7 @@ namespace LanlaRel.IM
                         if (groupItems.Where(x => x.GroupName == groupName).FirstOrDefault() == null)
                         {
                             ucGroupItem GroupListItemInner = new ucGroupItem(jid, groupName);
+                            GroupListItemInner.MouseDoubleClick += GroupListItem_MouseDoubleClick;
                             groupItems.Add(GroupListItemInner);
                             GroupLists.ItemsSource = groupItems.OrderBy(x => x.CodeNameFriend);
                         }
@@ -332,6 +333,7 @@ namespace LanlaRel.IM
                     {
                         WS_GG_Launcher.grouplist row = item;
                         ucGroupItem GroupListItemInner = new ucGroupItem(row.RoomName + "@conference.im.chat.example", row.RoomName);
+                        GroupListItemInner.MouseDoubleClick += GroupListItem_MouseDoubleClick;
                         groupItems.Add(GroupListItemInner);
                     }
                 }
@@ -351,6 +353,7 @@ namespace LanlaRel.IM
                     {
                         WS_GG_Launcher.grouplist row = item;
                         ucGroupItem GroupListItemInner = new ucGroupItem(row.RoomName + "@conference.im.chat.example", row.RoomName);
+                        GroupListItemInner.MouseDoubleClick += GroupListItem_MouseDoubleClick;
                         groupItems.Add(GroupListItemInner);
                     }
                 }
@@ -388,6 +391,7 @@ namespace LanlaRel.IM
                 {
                     Debug.WriteLine(Environment.NewLine + i.ToString() + " : " + friendlistResult[i].UsernameFriend + "........................................." + sender + Environment.NewLine);
                     ucFriendItem friendListItem = new ucFriendItem(friendlistResult[i].UIDFriend, friendlistResult[i].UsernameFriend, friendlistResult[i].CodeNameFriend, friendlistResult[i].TextStatus, friendlistResult[i].ImgSourceFriend, friendlistResult[i].IDX);
+                    friendListItem.MouseDoubleClick += ucFriendItem_MouseDoubleClick;
                     items1.Add(friendListItem);
                 }
                 //คำสั่งนี้เป็นการบอกให้ control โชว์ข้อมูลใน collection items เป๊ะๆ
@@ -478,6 +482,7 @@ namespace LanlaRel.IM
                 foreach (WS_GG_Launcher.grouplist a in grouplistResult)
                 {
                     ucGroupItem GroupListItemInner = new ucGroupItem(a.RoomName + "@conference.im.chat.example", a.RoomName);
+                    GroupListItemInner.MouseDoubleClick += GroupListItem_MouseDoubleClick;
                     groupItems.Add(GroupListItemInner);
                 }
 
