@@ -98,7 +98,7 @@ namespace LanlaRel.IM
             return w;
         }
 
-        static wChatGroup JoinGroup(string roomName)
+        static wChatGroup JoinGroup(string roomName, bool listed = false)
         {
             wChatGroup g;
             if (groups.TryGetValue(roomName, out g)) return g;
@@ -110,7 +110,7 @@ namespace LanlaRel.IM
             room.OnParticipantLeave += (r, p) => g.AppendEventNoti(p.Nick + " left");
             room.JoinWithNoHistory();
             groups[roomName] = g;
-            if (OnGroupAdded != null) OnGroupAdded(main, roomName, room.JID.Bare);
+            if (!listed && OnGroupAdded != null) OnGroupAdded(main, roomName, room.JID.Bare);
             return g;
         }
 
@@ -121,10 +121,10 @@ namespace LanlaRel.IM
             g.Activate();
         }
 
-        /// <summary>The group list from the web service: join each room so its messages count as unread.</summary>
+        /// <summary>The group list from the web service: join each room so its messages count as unread; the list shows them already.</summary>
         public static void GroupChatList(WS_GG_Launcher.grouplist[] list)
         {
-            foreach (WS_GG_Launcher.grouplist gl in list) { JoinGroup(gl.RoomName); unread.Add(gl.RoomName + "@" + Conference, gl.UnreadCount); }
+            foreach (WS_GG_Launcher.grouplist gl in list) { JoinGroup(gl.RoomName, true); unread.Add(gl.RoomName + "@" + Conference, gl.UnreadCount); }
         }
 
         public static void GroupCreate(string name)
@@ -179,8 +179,7 @@ namespace LanlaRel.IM
         /// <summary>Sends a presence probe to each friend so their current status comes back.</summary>
         public static void RequestRoster()
         {
-            foreach (string uid in chats.Keys.ToList()) jabberClient.Write(new Presence(jabberClient.Document) { To = new JID(uid, Server, null), Type = PresenceType.probe });
-            jabberClient.Presence(PresenceType.available, null, null, 0);
+            foreach (ucFriendItem f in friendList.FriendLists.Items) jabberClient.Write(new Presence(jabberClient.Document) { To = new JID(f.UIDFriend, Server, null), Type = PresenceType.probe });
         }
 
         /// <summary>Tells a new friend that we are here, so each side sees the other's status.</summary>

@@ -72,6 +72,7 @@ namespace jabber.client
     public class JabberClient
     {
         private static readonly List<JabberClient> online = new List<JabberClient>();
+        private Pres last;
 
         public string User { get; set; }
         public string Server { get; set; }
@@ -103,6 +104,7 @@ namespace jabber.client
             lock (online) { if (!online.Contains(this)) online.Add(this); }
             IsAuthenticated = true;
             if (OnAuthenticate != null) OnAuthenticate(this);
+            foreach (JabberClient c in Others(null, true)) if (c.last != null) Receive(c.last);
             if (AutoPresence) Presence(PresenceType.available, null, null, 0);
         }
 
@@ -124,14 +126,22 @@ namespace jabber.client
             Write(p);
         }
 
-        /// <summary>Sends a stanza: a message to the clients of its bare To, a presence without To to all.</summary>
+        /// <summary>Sends a stanza: a message to the clients of its bare To, a presence without To to all.
+        /// A probe is answered, as a server does, with the last presence the probed client sent to all.</summary>
         public void Write(XmlElement elem)
         {
             Packet p = (Packet)elem;
             if (p.From == null) p.From = JID;
-            JabberClient[] to;
-            lock (online) to = online.Where(c => c != this && c.Server == Server && (p.To == null ? p is Pres : c.JID.BareJID == p.To.BareJID)).ToArray();
-            foreach (JabberClient c in to) c.Receive(p);
+            if (p is Pres && p.To == null) last = (Pres)p;
+            bool probe = p is Pres && ((Pres)p).Type == PresenceType.probe;
+            foreach (JabberClient c in Others(p.To, p is Pres))
+                if (!probe) c.Receive(p);
+                else if (c.last != null) Receive(c.last);
+        }
+
+        private JabberClient[] Others(JID to, bool toAll)
+        {
+            lock (online) return online.Where(c => c != this && c.Server == Server && (to == null ? toAll : c.JID.BareJID == to.BareJID)).ToArray();
         }
 
         internal void Receive(Packet p)
