@@ -27,7 +27,14 @@ namespace LanlaRel.IM
 
         void btnAccept_Click(object sender, RoutedEventArgs e)
         {
-            App.Talk_OpenAccept(host, Convert.ToUInt32(port), GlobalClass.PFUserNo.ToString(), Convert.ToUInt64(channelID), voiceType);
+            uint tsPort = Convert.ToUInt32(port);
+            ulong channel = Convert.ToUInt64(channelID);
+            // Opens off the UI thread and then applies the chosen talk mode, as the inviter's path does.
+            System.Threading.Tasks.Task.Run(() =>
+            {
+                App.Talk_OpenAccept(host, tsPort, GlobalClass.PFUserNo.ToString(), channel, voiceType);
+                if (GlobalClass.GetConfig("pttchecked", "false", false) == "true") App.wait2Push(); else App.wait2Talk();
+            });
             Close(true);
         }
 
