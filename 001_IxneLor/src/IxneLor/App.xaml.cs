@@ -25,6 +25,28 @@ namespace IxneLor {
         private bool isStartFromPatcher;
 
         /// <summary>
+        /// Reads InstallPath from HKCU, creating the key if absent. Returns null when the value is
+        /// missing, and the app base directory if any registry call throws.
+        /// </summary>
+        public string GetGGOnlinePath() {
+            string userRoot = "Software\\DraviDex\\GGOnline";
+            string path = "";
+            try {
+                RegistryKey key2 = Registry.CurrentUser;
+                // create subkey
+                key2 = Registry.CurrentUser.CreateSubKey(userRoot);
+                key2 = Registry.CurrentUser.OpenSubKey(userRoot, true);
+                //Get InstallPath
+                path = (string)key2.GetValue("InstallPath");
+
+
+            } catch (Exception ex) {
+                path = AppDomain.CurrentDomain.BaseDirectory;
+            }
+            return path;
+        }
+
+        /// <summary>
         /// Order matters: the registry check must run before BaseDirectory is read, and the working
         /// directory and config file must be set before any GetConfig call.
         /// </summary>
