@@ -30,9 +30,10 @@ public class CommonTests
     [Fact]
     public void EncryptDecrypt()
     {
-        string c = GlobalClass.Encrypt("alice", "pass", "salt1234", "IV_0123456789abc");
-        Assert.Equal("alice", GlobalClass.Decrypt(c, "pass", "salt1234", "IV_0123456789abc"));
-        Assert.NotEqual("alice", GlobalClass.Decrypt(c, "other", "salt1234", "IV_0123456789abc"));
+        // The values the launcher's remember-me passes (wlogin.xaml.cs).
+        string c = GlobalClass.Encrypt("alice", "<USER_PASSPHRASE>", "<USER_SALT>", "<USER_IV_000000>");
+        Assert.Equal("alice", GlobalClass.Decrypt(c, "<USER_PASSPHRASE>", "<USER_SALT>", "<USER_IV_000000>"));
+        Assert.NotEqual("alice", GlobalClass.Decrypt(c, "<PASS_PASSPHRASE>", "<PASS_SALT>", "<PASS_IV_000000>"));
     }
 
     [Fact]

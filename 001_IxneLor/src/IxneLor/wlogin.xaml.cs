@@ -75,9 +75,9 @@ namespace IxneLor
                 if (GlobalClass.GetConfig("rember", "false", false) == "true")
                 {
                     Logger.Logger.ShowDebug("[LoginPage][Windows_Loaded] - Checking for remember User & Password ", Logger.Logger.debuglogger);
-                    tbxUsername.Text = GlobalClass.Decrypt(GlobalClass.GetConfig("urember", "-", false), "<USER_PASSPHRASE>", "<USER_SALT>", "<USER_IV>");
+                    tbxUsername.Text = GlobalClass.Decrypt(GlobalClass.GetConfig("urember", "-", false), "<USER_PASSPHRASE>", "<USER_SALT>", "<USER_IV_000000>");
                     UWaterMarkLabel.Visibility = System.Windows.Visibility.Hidden;
-                    tbxPassword.Password = GlobalClass.Decrypt(GlobalClass.GetConfig("prember", "-", false), "<PASS_PASSPHRASE>", "<PASS_SALT>", "<PASS_IV>");
+                    tbxPassword.Password = GlobalClass.Decrypt(GlobalClass.GetConfig("prember", "-", false), "<PASS_PASSPHRASE>", "<PASS_SALT>", "<PASS_IV_000000>");
                     PWaterMarkLabel.Visibility = System.Windows.Visibility.Hidden;
                     chkRemember.IsChecked = true;
                 }
@@ -314,8 +314,8 @@ namespace IxneLor
                         Logger.Logger.ShowDebug("[LoginPage][worker_RunWorkerLoginGameCompleted]- Check Remember.", Logger.Logger.debuglogger);
                         if (GlobalClass.GetConfig("rember", chkRemember.IsChecked.ToString().ToLower(), true) == "true")
                         {
-                            GlobalClass.GetConfig("urember", GlobalClass.Encrypt(Username, "<USER_PASSPHRASE>", "<USER_SALT>", "<USER_IV>"), true);
-                            GlobalClass.GetConfig("prember", GlobalClass.Encrypt(Password, "<PASS_PASSPHRASE>", "<PASS_SALT>", "<PASS_IV>"), true);
+                            GlobalClass.GetConfig("urember", GlobalClass.Encrypt(Username, "<USER_PASSPHRASE>", "<USER_SALT>", "<USER_IV_000000>"), true);
+                            GlobalClass.GetConfig("prember", GlobalClass.Encrypt(Password, "<PASS_PASSPHRASE>", "<PASS_SALT>", "<PASS_IV_000000>"), true);
                         }
                         else
                         {
