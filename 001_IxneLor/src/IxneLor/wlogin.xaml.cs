@@ -423,7 +423,7 @@ namespace IxneLor
                 string codex = url.Replace("http://launcher.example/fb_login.html?code=", "");
                 try
                 {
-                    string token_url = "https://graph.facebook.com/oauth/access_token?client_id=<FACEBOOK_APP_ID>&redirect_uri=http://launcher.example/fb_login.html&client_secret=<FACEBOOK_APP_SECRET>&code=" + codex;
+                    string token_url = GlobalClass.GetConfig("fbgraph", "https://graph.facebook.com", false) + "/oauth/access_token?client_id=<FACEBOOK_APP_ID>&redirect_uri=http://launcher.example/fb_login.html&client_secret=<FACEBOOK_APP_SECRET>&code=" + codex;
                     WebRequest tokenRequest = WebRequest.Create(token_url);
                     tokenRequest.Method = "GET";
                     WebResponse tokenResponse = tokenRequest.GetResponse();
@@ -1135,8 +1135,18 @@ namespace IxneLor
             }
         }
 
+        /// <summary>Opens the Facebook sign-in dialog (config key fblogin); its redirect with a code goes to FacebookLogin, closing it brings the form back.</summary>
         private void FacebookLogin_Click(object sender, RoutedEventArgs e)
         {
+            string redirect = "http://launcher.example/fb_login.html";
+            WebBrowser browser = new WebBrowser();
+            Window fbWindow = new Window { Title = "Facebook", Width = 600, Height = 450, Content = browser };
+            browser.Navigated += (s, a) => { if (a.Uri != null && a.Uri.ToString().StartsWith(redirect + "?code=")) { FacebookLogin(a.Uri.ToString()); fbWindow.Close(); } };
+            fbWindow.Closed += (s, a) => { if (childOpen) FacebookLogin(""); };
+            childOpen = true;
+            this.Hide();
+            fbWindow.Show();
+            browser.Navigate(GlobalClass.GetConfig("fblogin", "https://www.facebook.com/dialog/oauth", false) + "?client_id=<FACEBOOK_APP_ID>&scope=email&redirect_uri=" + redirect);
         }
 
         #region "Event for Control"
