@@ -131,10 +131,9 @@ namespace LanlaRel.IM
                         // getting the ContentPresenter of myListBoxItem
                         ContentPresenter contentPresenter = FindVisualChild<ContentPresenter>(lbi);
 
-                        // Finding textBlock from the DataTemplate that is set on that ContentPresenter
+                        // The item is the ucFriendItem itself; only a realized container is styled
                         if (contentPresenter != null)
                         {
-                            DataTemplate myDataTemplate = contentPresenter.ContentTemplate;
                             ucFriendItem item = (ucFriendItem)o;
 
                try
@@ -220,10 +219,9 @@ namespace LanlaRel.IM
                             // getting the ContentPresenter of myListBoxItem
                             ContentPresenter contentPresenter = FindVisualChild<ContentPresenter>(lbi);
 
-                            // Finding textBlock from the DataTemplate that is set on that ContentPresenter
+                            // The item is the ucFriendItem itself; only a realized container is styled
                             if (contentPresenter != null)
                             {
-                                DataTemplate myDataTemplate = contentPresenter.ContentTemplate;
                                 ucFriendItem item = (ucFriendItem)o;
 
                                 string styleName = "OfflineStyle";
