@@ -423,7 +423,7 @@ namespace IxneLor
                 string codex = url.Replace("http://launcher.example/fb_login.html?code=", "");
                 try
                 {
-                    string token_url = GlobalClass.GetConfig("fbgraph", "https://graph.facebook.com", false) + "/oauth/access_token?client_id=<FACEBOOK_APP_ID>&redirect_uri=http://launcher.example/fb_login.html&client_secret=<FACEBOOK_APP_SECRET>&code=" + codex;
+                    string token_url = Facebook.FacebookAPI.GraphAddress + "/oauth/access_token?client_id=<FACEBOOK_APP_ID>&redirect_uri=http://launcher.example/fb_login.html&client_secret=<FACEBOOK_APP_SECRET>&code=" + codex;
                     WebRequest tokenRequest = WebRequest.Create(token_url);
                     tokenRequest.Method = "GET";
                     WebResponse tokenResponse = tokenRequest.GetResponse();
