@@ -29,13 +29,14 @@ namespace LanlaRel.IM
         {
             uint tsPort = Convert.ToUInt32(port);
             ulong channel = Convert.ToUInt64(channelID);
-            // Opens off the UI thread and then applies the chosen talk mode, as the inviter's path does.
+            // Opens off the UI thread and then applies the chosen talk mode, as the inviter's path does;
+            // closes on the UI thread once the call is joined, so OnClosed sees App.isTalk.
             System.Threading.Tasks.Task.Run(() =>
             {
                 App.Talk_OpenAccept(host, tsPort, GlobalClass.PFUserNo.ToString(), channel, voiceType);
                 if (GlobalClass.GetConfig("pttchecked", "false", false) == "true") App.wait2Push(); else App.wait2Talk();
+                Dispatcher.BeginInvoke(new Action(() => Close(true)));
             });
-            Close(true);
         }
 
         void btnDeny_Click(object sender, RoutedEventArgs e) { Close(false); }
