@@ -292,7 +292,7 @@ namespace LanlaRel.IM
             if (!String.IsNullOrEmpty(url)) {
                 string verifier = url.Replace("http://login.example/fb_login.html?code=", "");
                 try {
-                    string reqUrl = "https://graph.facebook.com/oauth/access_token?client_id=FACEBOOK_APP_ID&redirect_uri=http://login.example/fb_login.html&client_secret=FACEBOOK_APP_SECRET&code=" + verifier;
+                    string reqUrl = FacebookAPI.GraphAddress + "/oauth/access_token?client_id=FACEBOOK_APP_ID&redirect_uri=http://login.example/fb_login.html&client_secret=FACEBOOK_APP_SECRET&code=" + verifier;
                     WebRequest request = WebRequest.Create(reqUrl);
                     request.Method = "GET";
                     WebResponse response = request.GetResponse();
@@ -393,6 +393,9 @@ namespace LanlaRel.IM
         }
 
         private void FacebookLogin_Click(object sender, RoutedEventArgs e) {
+            this.childOpen = true;
+            this.Hide();
+            LoginDialog.Show("FACEBOOK_APP_ID", "http://login.example/fb_login.html", FacebookLogin);
         }
 
         private void header_MouseDown(object sender, MouseButtonEventArgs e) {

@@ -1135,18 +1135,12 @@ namespace IxneLor
             }
         }
 
-        /// <summary>Opens the Facebook sign-in dialog (config key fblogin); its redirect with a code goes to FacebookLogin, closing it brings the form back.</summary>
+        /// <summary>Hides the form and opens the Facebook sign-in dialog, whose redirect with a code goes to FacebookLogin.</summary>
         private void FacebookLogin_Click(object sender, RoutedEventArgs e)
         {
-            string redirect = "http://launcher.example/fb_login.html";
-            WebBrowser browser = new WebBrowser();
-            Window fbWindow = new Window { Title = "Facebook", Width = 600, Height = 450, Content = browser };
-            browser.Navigated += (s, a) => { if (a.Uri != null && a.Uri.ToString().StartsWith(redirect + "?code=")) { FacebookLogin(a.Uri.ToString()); fbWindow.Close(); } };
-            fbWindow.Closed += (s, a) => { if (childOpen) FacebookLogin(""); };
             childOpen = true;
             this.Hide();
-            fbWindow.Show();
-            browser.Navigate(GlobalClass.GetConfig("fblogin", "https://www.facebook.com/dialog/oauth", false) + "?client_id=<FACEBOOK_APP_ID>&scope=email&redirect_uri=" + redirect);
+            Facebook.LoginDialog.Show("<FACEBOOK_APP_ID>", "http://launcher.example/fb_login.html", FacebookLogin);
         }
 
         #region "Event for Control"
