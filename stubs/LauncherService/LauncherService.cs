@@ -250,7 +250,8 @@ namespace LauncherService
         public static ServiceHost Open(JObject data, string url)
         {
             ServiceHost host = new ServiceHost(new SignInService(data), new Uri(url));
-            host.AddServiceEndpoint(typeof(ISignInService), new BasicHttpBinding(), "");
+            // Pictures travel as base64 strings (avatar uploads up to 500 KB): no size or string quota below the client's.
+            host.AddServiceEndpoint(typeof(ISignInService), new BasicHttpBinding { MaxReceivedMessageSize = int.MaxValue, MaxBufferSize = int.MaxValue, ReaderQuotas = System.Xml.XmlDictionaryReaderQuotas.Max }, "");
             host.Open();
             return host;
         }
