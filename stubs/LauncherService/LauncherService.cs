@@ -75,7 +75,8 @@ namespace LauncherService
         public Authen ws_authen_platform_by_username_password_email_appid_machinekey_machinelauncherversion_machineip(string username, string password, string email, int appid, string machine_key, string machine_launcherversion, string machine_ip)
         {
             JToken user = data["users"].FirstOrDefault(u => (string)u["username"] == username);
-            if (user == null || (string)user["password"] != password)
+            // "password" is one MD5 or a list of them (a Facebook user's differs per program's salt).
+            if (user == null || !(user["password"] as JArray ?? new JArray(user["password"])).Values<string>().Contains(password))
                 return new Authen { Status = false, txtResult = user == null ? "unknown user" : "wrong password" };
             return new Authen { Status = true, PFUserID = (string)user["pfuserid"], PFUserNo = (int)user["pfuserno"], TokenID = Guid.NewGuid().ToString("N"), txtResult = "ok" };
         }
