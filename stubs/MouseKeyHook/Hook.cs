@@ -54,8 +54,7 @@ namespace Gma.System.MouseKeyHook
             /// <summary>Removes the hook and drops every subscriber; a second call does nothing.</summary>
             public void Dispose()
             {
-                if (handle == IntPtr.Zero) return;
-                UnhookWindowsHookEx(handle);
+                if (handle != IntPtr.Zero) UnhookWindowsHookEx(handle);
                 handle = IntPtr.Zero;
                 KeyDown = null; KeyUp = null;
             }
