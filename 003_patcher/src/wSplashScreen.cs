@@ -119,8 +119,8 @@ namespace patcher
 						ProcessStartInfo processStartInfo = new ProcessStartInfo();
 						processStartInfo.FileName = StringResources.ResourceNames.yXUEGOvN4(188);
 						processStartInfo.UseShellExecute = false;
-						processStartInfo.RedirectStandardOutput = true;
-						processStartInfo.RedirectStandardError = true;
+						processStartInfo.RedirectStandardOutput = false;
+						processStartInfo.RedirectStandardError = false;
 						processStartInfo.Arguments = StringResources.ResourceNames.yXUEGOvN4(234) + launchArgument;
 						Process.Start(processStartInfo);
 					}
@@ -129,8 +129,8 @@ namespace patcher
 						ProcessStartInfo processStartInfo2 = new ProcessStartInfo();
 						processStartInfo2.FileName = StringResources.ResourceNames.yXUEGOvN4(244);
 						processStartInfo2.UseShellExecute = false;
-						processStartInfo2.RedirectStandardOutput = true;
-						processStartInfo2.RedirectStandardError = true;
+						processStartInfo2.RedirectStandardOutput = false;
+						processStartInfo2.RedirectStandardError = false;
 						Process.Start(processStartInfo2);
 					}
 				}
@@ -286,6 +286,10 @@ namespace patcher
 				{
 					':'
 				});
+				if (array.Length < 2)
+				{
+					continue;
+				}
 				string text2 = baseDirectory + array[0].Replace('/', separatorChar);
 				if (!IsUnderBaseDirectory(text2))
 				{
@@ -398,6 +402,7 @@ namespace patcher
 					text3,
 					ex.StackTrace
 				}));
+				downloadItem();
 			}
 		}
 
@@ -510,6 +515,11 @@ namespace patcher
 		public void webClientDotnet35_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
 		{
 			webClient.DownloadFileCompleted -= webClientDotnet35_DownloadFileCompleted;
+			if (e.Error != null || e.Cancelled)
+			{
+				MessageBox.Show(StringResources.ResourceNames.yXUEGOvN4(2968), StringResources.ResourceNames.yXUEGOvN4(3062));
+				return;
+			}
 			InstallDotNet35();
 		}
 
@@ -570,6 +580,12 @@ namespace patcher
 
 		public void webClientDotnet40_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
 		{
+			if (e.Error != null || e.Cancelled)
+			{
+				webClient.DownloadFileCompleted -= webClientDotnet40_DownloadFileCompleted;
+				MessageBox.Show(StringResources.ResourceNames.yXUEGOvN4(3948), StringResources.ResourceNames.yXUEGOvN4(4042));
+				return;
+			}
 			InstallDotNet40();
 			webClient.DownloadFileCompleted -= webClientDotnet40_DownloadFileCompleted;
 		}
