@@ -35,9 +35,11 @@ namespace IxneLor {
                 RegistryKey key2 = Registry.CurrentUser;
                 // create subkey
                 key2 = Registry.CurrentUser.CreateSubKey(userRoot);
+                key2.Close();
                 key2 = Registry.CurrentUser.OpenSubKey(userRoot, true);
                 //Get InstallPath
                 path = (string)key2.GetValue("InstallPath");
+                key2.Close();
 
 
             } catch (Exception ex) {
@@ -52,9 +54,10 @@ namespace IxneLor {
         /// </summary>
         private void App_Startup(object sender, StartupEventArgs e) {
 
-            // Shutdown only requests exit, so the rest of this handler still runs after it.
+            // Shutdown only requests exit, so the handler returns after it.
             if (!IsRegistry()) {
                 App.Current.Shutdown();
+                return;
             }
 
             GlobalClass.BaseDirectory = GlobalClass.GetCYBEVIAPath();
@@ -72,12 +75,15 @@ namespace IxneLor {
                 // running.
                 if (System.Diagnostics.Process.GetProcessesByName("ggonline_launcher").Length > 1) {
                     App.Current.Shutdown(0);
+                    return;
                 }
                 if (System.Diagnostics.Process.GetProcessesByName("IxneLor").Length > 1) {
                     App.Current.Shutdown(0);
+                    return;
                 }
                 if (System.Diagnostics.Process.GetProcessesByName("ixnelor").Length > 1) {
                     App.Current.Shutdown(0);
+                    return;
                 }
 
                 // Only the first two arguments are read: "/p" first marks a start from the
@@ -106,7 +112,7 @@ namespace IxneLor {
                 if (!File.Exists(GlobalClass.BaseDirectory + "log" + GlobalClass.PathSeparator + "dxdiag.xml")) {
                     Process reqprocess = new Process();
                     string arguments = "/x \"" + GlobalClass.BaseDirectory + "log" + GlobalClass.PathSeparator + "dxdiag.xml\"";
-                    Process.Start("dxdiag.exe", arguments);
+                    Process.Start("dxdiag.exe", arguments)?.Dispose();
                     reqprocess.Close();
                     reqprocess.Dispose();
                 }
@@ -127,10 +133,10 @@ namespace IxneLor {
                     if (mid.Length > 3) {
                         GlobalClass.MachineID = mid;
                     } else {
-                        GlobalClass.MachineID = totalSeconds.ToString().Replace(".", "");
+                        GlobalClass.MachineID = totalSeconds.ToString(CultureInfo.InvariantCulture).Replace(".", "");
                     }
                 } catch (Exception ex) {
-                    GlobalClass.MachineID = totalSeconds.ToString().Replace(".", "");
+                    GlobalClass.MachineID = totalSeconds.ToString(CultureInfo.InvariantCulture).Replace(".", "");
                 }
 
                 // Only debug, development and qa modes log the client IP; every mode still calls
@@ -172,7 +178,7 @@ namespace IxneLor {
             RegistryKey key2 = Registry.CurrentUser;
             key2 = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(userRoot, true);
             if (key2 == null) {
-                Microsoft.Win32.Registry.CurrentUser.CreateSubKey(userRoot);
+                Microsoft.Win32.Registry.CurrentUser.CreateSubKey(userRoot).Close();
                 key2 = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(userRoot, true);
             }
             string FromPath = (string)key2.GetValue("InstallPath");
@@ -183,6 +189,7 @@ namespace IxneLor {
             } else {
                 // A non-empty param skips the path comparison.
                 if (!string.IsNullOrEmpty(param)) {
+                    key2.Close();
                     return true;
                 }
                 // Comparison ignores case since Windows paths do.
@@ -193,13 +200,16 @@ namespace IxneLor {
                     if (result == MessageBoxResult.Yes) {
                         key2.SetValue("InstallPath", path);
                         FromPath = (string)key2.GetValue("InstallPath");
+                        key2.Close();
                         return true;
                     } else {
+                        key2.Close();
                         return false;
                     }
                 }
             }
 
+            key2.Close();
             return true;
         }
 

@@ -605,7 +605,7 @@ namespace IxneLor
                 {
                     MessageBox.Show("Can not connect to server. Please check your internet connection." + Environment.NewLine + " And run LanlaRel Online again.", "LanlaRel Online");
                     System.Windows.Application.Current.Shutdown();
-
+                    return;
                 }
             }
             DoPatch();
@@ -622,7 +622,7 @@ namespace IxneLor
             {
                 MessageBox.Show("Version Check Error.");
                 System.Windows.Application.Current.Shutdown();
-
+                return;
             }
 
             while (SRPath.Peek() >= 0)
@@ -726,6 +726,7 @@ namespace IxneLor
                 catch (Exception ex)
                 {
                     Console.Write("Can't download file from : " + fileServer + " => " + fileLocal + ex.StackTrace);
+                    patchFailed();
                 }
             }
             else
@@ -793,6 +794,11 @@ namespace IxneLor
         private void webClient_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
             webClient.DownloadFileCompleted -= this.webClient_DownloadFileCompleted;
+            if (e.Error != null || e.Cancelled)
+            {
+                patchFailed();
+                return;
+            }
             this.Dispatcher.Invoke(new Action(() =>
             {
                 ProcessStatus.Value = 60;
@@ -804,6 +810,16 @@ namespace IxneLor
                 return;
             }));
             this.downloadItem();
+        }
+
+        // A file that did not download leaves the install unpatched, so the game is not started.
+        private void patchFailed()
+        {
+            this.Dispatcher.Invoke(new Action(() =>
+            {
+                MessageBox.Show("Patch Error." + Environment.NewLine + "Please check your internet connection and run LanlaRel Online again.", "LanlaRel Online");
+                System.Windows.Application.Current.Shutdown();
+            }));
         }
 
         #endregion
