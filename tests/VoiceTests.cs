@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Globalization;
 using System.Linq;
 using LanlaRel.IM;
 using Xunit;
@@ -31,7 +32,13 @@ public class VoiceTests
 			ts3.push_to_talk(handler, false);
 			Assert.Contains("Client \"42\" starts talking.", output.ToString());
 			Assert.Contains("Client \"42\" stops talking.", output.ToString());
+			// The volume the voice settings save, under a culture whose decimal separator is ",".
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			ts3.Device_Playback_Volume_Set(handler, 1234.5f);
+			CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+			Assert.Equal(1234.5f, ts3.Device_Playback_Volume_Get(handler));
 			Assert.Equal(0u, ts3.Server_Disconnect(handler));
+			Assert.False(ts3.TS3_isConnect);
 			Assert.Equal(0u, ts3.Lib_Destroy());
 			Assert.False(ts3.TS3_isInit);
 		}
@@ -42,13 +49,41 @@ public class VoiceTests
 	}
 
 	[Fact]
-	public void LibraryErrorOnConnectSurfacesAsTs3Exception()
+	public void LibraryErrorsOnConnectAndChannelCreateThrowAndAChannelNameErrorIsPrinted()
 	{
 		var ts3 = new ts3_interface();
+		var output = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(output);
 		ts3.Lib_Init("127.0.0.1", 9988);
 		try
 		{
 			Assert.Throws<ts3_exceptions>(() => ts3.Server_Connect(999, "127.0.0.1", 9988, "42"));
+			Assert.Throws<ts3_exceptions>(() => ts3.Channel_Create(999, 20));
+			ts3.onNewChannelEvent(999, 5, 0);
+			Assert.Contains("Error getting channel name in onNewChannelEvent: ERROR_connection_handler_not_found", output.ToString());
+		}
+		finally
+		{
+			Console.SetOut(console);
+			ts3.Lib_Destroy();
+		}
+	}
+
+	[Fact]
+	public void ConnectWithoutHostAndPortJoinsTheServerLibInitWasGiven()
+	{
+		var ts3 = new ts3_interface();
+		ts3.Lib_Init("127.0.0.1", 9989);
+		try
+		{
+			ts3.Server_New_ServerConnection(out ulong first);
+			ts3.Server_Connect(first, "127.0.0.1", 9989, "42");
+			ts3.Channel_Create(first, 20);
+			ulong created = ts3.ChannelID;
+			ts3.Server_New_ServerConnection(out ulong second);
+			ts3.Server_Connect(second);
+			Assert.Contains(ts3.Channel_GetList(second), c => c.ChannelID == created);
 		}
 		finally
 		{

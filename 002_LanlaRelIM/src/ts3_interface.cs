@@ -132,8 +132,8 @@ namespace LanlaRel.IM
         }
 
         /// <summary>
-        /// These parameters shadow the fields of the same name. Their defaults, null and 0, are
-        /// passed to the library as they are, not replaced by the values Lib_Init stored.
+        /// These parameters shadow the fields of the same name. Their defaults, null and 0, stand
+        /// for the host and port Lib_Init stored.
         /// </summary>
         public uint Server_Connect(UInt64 serverConnectionHandlerID, String TS3_HOST = null, uint TS3_PORT = 0, String NICK = null)
         {
@@ -146,22 +146,20 @@ namespace LanlaRel.IM
                 throw new ts3_exceptions(String.Format("Error creating identity: {0}", error));
             }
 
-            // The identity is copied into a managed string before the native buffer is released
-            // further down.
+            // The identity is copied into a managed string, then the native buffer is released.
             identity = Marshal.PtrToStringAnsi(identityPtr);
+            ts3client.ts3client_freeMemory(identityPtr);
 
             IntPtr serverPassword = IntPtr.Zero;
 
             // TS3_isConnect is not set here. Only onConnectStatusChangeEvent sets it, when the
             // library reports STATUS_CONNECTED.
-            error = ts3client.ts3client_startConnection(serverConnectionHandlerID, identity, TS3_HOST, TS3_PORT, NICK, serverPassword, "", TS3_PASSWORD);
+            error = ts3client.ts3client_startConnection(serverConnectionHandlerID, identity, TS3_HOST ?? this.TS3_HOST, TS3_PORT == 0 ? this.TS3_PORT : TS3_PORT, NICK, serverPassword, "", TS3_PASSWORD);
             if (error != (uint)ERROR_code.ERROR_ok)
             {
                 serverConnectionHandlerID = 0;
                 throw new ts3_exceptions(String.Format("Error connecting to server: 0x{0:X4}", error));
             }
-
-            ts3client.ts3client_freeMemory(identityPtr);
 
             return 0;
         }
@@ -214,7 +212,8 @@ namespace LanlaRel.IM
 
         /// <summary>
         /// Both flags are reset first. onNewChannelCreatedEvent sets TS3_isNewChannelCreated once
-        /// the server confirms the channel, so callers poll that flag after this returns.
+        /// the server confirms the channel, so callers poll that flag after this returns. A library
+        /// error on any step throws, as no channel will be confirmed.
         /// </summary>
         public uint Channel_Create(UInt64 serverConnectionHandlerID, int maxClients)
         {
@@ -236,6 +235,10 @@ namespace LanlaRel.IM
             // Creates the prepared channel under ChannelParentID, which holds whatever parent the
             // last channel callback stored.
             res += (ts3client.ts3client_flushChannelCreation(serverConnectionHandlerID, ChannelParentID));
+            if (res != 0)
+            {
+                throw new ts3_exceptions(String.Format("Error creating channel: {0}", res));
+            }
 
             return 0;
         }
@@ -278,6 +281,7 @@ namespace LanlaRel.IM
                     ts3client.ts3client_freeMemory(dest1);
                     list.Add(new Channel(result[i], name));
                 }
+                ts3client.ts3client_freeMemory((IntPtr)result);
             }
 
             return list;
@@ -303,6 +307,7 @@ namespace LanlaRel.IM
                     ts3client.ts3client_freeMemory(dest1);
                     list.Add(new Client(result[i], name));
                 }
+                ts3client.ts3client_freeMemory((IntPtr)result);
             }
 
             return list;
@@ -381,9 +386,9 @@ namespace LanlaRel.IM
         {
             uint result = 0;
 
-            // Formatted with two decimals using the current culture's number format, so 3.456
-            // becomes "3.46".
-            result = ts3client.ts3client_setPlaybackConfigValue(serverConnectionHandlerID, "volume_modifier", volume.ToString("n2"));
+            // Formatted with two decimals, a "." and no group separators whatever the culture, so
+            // 3.456 becomes "3.46".
+            result = ts3client.ts3client_setPlaybackConfigValue(serverConnectionHandlerID, "volume_modifier", volume.ToString("F2", System.Globalization.CultureInfo.InvariantCulture));
 
             return result;
         }
@@ -399,12 +404,11 @@ namespace LanlaRel.IM
 
         public uint Device_Capture_Default_Open(ulong serverConnectionHandlerID)
         {
-            // The device is opened before the flag is checked. When TS3_isUsedMichophone is
-            // already set, this call's result is dropped and ERROR_sound_device_in_use is
-            // returned.
-            uint result = ts3client.ts3client_openCaptureDevice(serverConnectionHandlerID, String.Empty, null);
+            // While TS3_isUsedMichophone is set, ERROR_sound_device_in_use is returned without
+            // touching the library.
             if (TS3_isUsedMichophone == false)
             {
+                uint result = ts3client.ts3client_openCaptureDevice(serverConnectionHandlerID, String.Empty, null);
                 if (result != (uint)ERROR_code.ERROR_ok)
                 {
                     throw new ts3_exceptions(String.Format("Error opening capture device: {0}", result));
@@ -519,9 +523,7 @@ namespace LanlaRel.IM
             {
                 Console.WriteLine("Connect status changed: {0} {1} 0x{2:X4}", serverConnectionHandlerID, newStatus, errorNumber);
 
-                // Only a disconnect carrying ERROR_clientlib_not_initialized clears the flag.
-                // Other disconnects leave TS3_isConnect as it was.
-                if (newStatus == (int)ConnectStatus.STATUS_DISCONNECTED && errorNumber == (uint)ERROR_code.ERROR_clientlib_not_initialized)
+                if (newStatus == (int)ConnectStatus.STATUS_DISCONNECTED)
                 {
                     TS3_isConnect = false;
                 }
@@ -566,7 +568,7 @@ namespace LanlaRel.IM
             else
             {
                 IntPtr dest2 = IntPtr.Zero;
-                if (ts3client.ts3client_getErrorMessage(error, dest2) == (int)ERROR_code.ERROR_ok)
+                if (ts3client.ts3client_getErrorMessage(error, out dest2) == (int)ERROR_code.ERROR_ok)
                 {
                     string msg = Marshal.PtrToStringAnsi(dest2);
                     Console.WriteLine("Error getting channel name in onNewChannelEvent: {0}", msg);

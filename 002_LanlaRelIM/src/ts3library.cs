@@ -616,4 +616,4 @@ public delegate void dummy1_type();
 /// The data array holds dataSize samples, so a handler should read only that many.
 /// </summary>
 [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-public delegate void onVoiceRecordDataEvent_type(float[] data, uint dataSize);
+public delegate void onVoiceRecordDataEvent_type([MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1)] float[] data, uint dataSize);

@@ -181,10 +181,9 @@ namespace Voxer.TS3ClientLib
             return Code(ERROR_code.ERROR_ok);
         }
 
-        public static uint ts3client_getErrorMessage(uint errorCode, IntPtr error)
+        public static uint ts3client_getErrorMessage(uint errorCode, out IntPtr error)
         {
-            if (error == IntPtr.Zero) return Code(ERROR_code.ERROR_parameter_invalid);
-            Marshal.WriteIntPtr(error, Text(((ERROR_code)errorCode).ToString()));
+            error = Text(((ERROR_code)errorCode).ToString());
             return Code(ERROR_code.ERROR_ok);
         }
 
@@ -407,7 +406,7 @@ namespace Voxer.TS3ClientLib
         {
             result = 0;
             uint error = Find(serverConnectionHandlerID, out Connection connection);
-            if (error == 0 && connection.Playback.TryGetValue(ident, out string value)) float.TryParse(value, out result);
+            if (error == 0 && connection.Playback.TryGetValue(ident, out string value)) float.TryParse(value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out result);
             return error;
         }
 
