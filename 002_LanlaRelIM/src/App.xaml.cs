@@ -53,23 +53,33 @@ namespace LanlaRel.IM
             client.UseDefaultCredentials = true;
             client.Proxy.Credentials = client.Credentials;
 
-            System.Net.WebResponse myWebResponse = client.GetResponse();
+            string flagOnOffService = null;
+            string msg = null;
+            try
+            {
+                using (System.Net.WebResponse myWebResponse = client.GetResponse())
+                using (System.IO.StreamReader myStreamReader = new System.IO.StreamReader(myWebResponse.GetResponseStream()))
+                {
+                    string myString = myStreamReader.ReadToEnd(); //This will be your string with data   
+                    JObject o = JObject.Parse(myString);
 
-            System.IO.StreamReader myStreamReader = new System.IO.StreamReader(myWebResponse.GetResponseStream());
+                    flagOnOffService = (string)o["ServiceOnOff"];
+                    msg = (string)o["MSG"];
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.ShowError(ex, Logger.defaultlogger);
+            }
 
-            string myString = myStreamReader.ReadToEnd(); //This will be your string with data   
-            JObject o = JObject.Parse(myString);
-
-            string flagOnOffService = (string)o["ServiceOnOff"];
-            string msg = (string)o["MSG"];
-
-            // Only the exact lowercase value "off" stops the app; a missing ServiceOnOff key reads
-            // as null and startup continues.
+            // Only the exact lowercase value "off" stops the app; a missing ServiceOnOff key, or a
+            // switch that cannot be read, reads as null and startup continues.
             if (flagOnOffService == "off")
             {
                 MessageBox.Show(msg, "LanlaRel Messenger", MessageBoxButton.OK, MessageBoxImage.Information, MessageBoxResult.OK);
 
                 Application.Current.Shutdown(0);
+                return;
             }
 
             Subscribe();
@@ -94,7 +104,7 @@ namespace LanlaRel.IM
                     // PFUserID, PFUserNo, SessionID and the hash. Fewer than eight raise
                     // IndexOutOfRangeException and a non-numeric PFUserNo raises FormatException;
                     // both land in the catch below, and fields assigned before the failure keep
-                    // their values.
+                    // their values, except SessionID, which is cleared so the login window opens.
                     if (e.Args[0] == "/p")
                     {
                         this.isStartFromLauncher = true;
@@ -129,6 +139,7 @@ namespace LanlaRel.IM
                         relogin = true;
                     }
                     relogin = true;
+                    GlobalClass.SessionID = "";
                 }
                 if (!isStartFromLauncher)
                 {
@@ -163,7 +174,7 @@ namespace LanlaRel.IM
                 if (!File.Exists(GlobalClass.BaseDirectory + "log" + GlobalClass.PathSeparator + "dxdiag.xml"))
                 {
                     Process p = new System.Diagnostics.Process();
-                    string option = "/x " + GlobalClass.BaseDirectory + @"log" + GlobalClass.PathSeparator + @"dxdiag.xml";
+                    string option = "/x \"" + GlobalClass.BaseDirectory + @"log" + GlobalClass.PathSeparator + @"dxdiag.xml""";
                     System.Diagnostics.Process.Start("dxdiag.exe", option);
                     p.Close();
                     p.Dispose();
@@ -178,8 +189,8 @@ namespace LanlaRel.IM
                 TimeSpan timeSpan = epochStart - (new DateTime(1970, 1, 1, 0, 0, 0));
                 // This fallback ID is used when the hardware ID is 3 characters or fewer or a
                 // getter throws. It is the seconds with the "." removed, e.g. 1700000000.5 becomes
-                // "17000000005", and it changes on every start. Only a "." separator is removed; a
-                // culture using "," keeps it.
+                // "17000000005", and it changes on every start. It is formatted with a "." whatever
+                // the culture.
                 double cur_timestamp = timeSpan.TotalSeconds;
                 try
                 {
@@ -190,11 +201,11 @@ namespace LanlaRel.IM
                     if (ses_composite.Length > 3)
                         GlobalClass.MachineID = ses_composite;
                     else
-                        GlobalClass.MachineID = cur_timestamp.ToString().Replace(".", "");
+                        GlobalClass.MachineID = cur_timestamp.ToString(CultureInfo.InvariantCulture).Replace(".", "");
                 }
                 catch
                 {
-                    GlobalClass.MachineID = cur_timestamp.ToString().Replace(".", "");
+                    GlobalClass.MachineID = cur_timestamp.ToString(CultureInfo.InvariantCulture).Replace(".", "");
                 }
 
                 // Only debug and development log the client IP; qa enables debug logging above but
@@ -442,9 +453,9 @@ namespace LanlaRel.IM
                         catch (Exception) { }
                     }
 
-                    // These spin loops block the calling thread, with no timeout, until the flags
-                    // are set.
-                    while (!ts3.TS3_isChannelCreated) { }
+                    // These waits block the calling thread until the flags are set, or throw when the
+                    // voice server does not answer in time.
+                    waitFor(() => ts3.TS3_isChannelCreated);
                     var current_channel_id = ts3.ChannelID;
                     // A channel ID of 1 or less, or the same ID as before this call, means there
                     // is no own channel yet. Channel_Create is repeated until the ID exceeds 1,
@@ -454,7 +465,7 @@ namespace LanlaRel.IM
                         while (!(ts3.ChannelID > 1))
                         {
                             ts3.Channel_Create(serverConnectionHandlerID, maxClients);
-                            while (!ts3.TS3_isNewChannelCreated) { }
+                            waitFor(() => ts3.TS3_isNewChannelCreated);
                         }
                     }
                     isTalk = true;
@@ -477,6 +488,8 @@ namespace LanlaRel.IM
             catch (Exception ex)
             {
                 Console.WriteLine("Talk_Open Error {0}",ex.Message);
+                // A session that failed to open is closed, so the next call starts a new one.
+                if (!isTalk && ts3 != null) Talk_Close(voice_type);
             }
 
             if (ts3 != null)
@@ -527,7 +540,7 @@ namespace LanlaRel.IM
                     catch (Exception) { }
                 }
 
-                while (!ts3.TS3_isChannelCreated) { }
+                waitFor(() => ts3.TS3_isChannelCreated);
                 // This fixed three-second pause sits between the channel flag and reading the
                 // channel list, and it blocks the calling thread.
                 Thread.Sleep(3000);
@@ -550,7 +563,7 @@ namespace LanlaRel.IM
                     if (isChannelAvailable)
                     {
                         ts3.Channel_Move(serverConnectionHandlerID, ts3.ClientID, ChannelID);
-                        while (!ts3.TS3_isChannelCreated) { }
+                        waitFor(() => ts3.TS3_isChannelCreated);
                         isTalk = true;
                         try
                         {
@@ -569,7 +582,12 @@ namespace LanlaRel.IM
                         Talk_Close(voice_type);
                     }
                 }
-                catch (Exception ex) { }
+                catch (Exception ex)
+                {
+                    Console.WriteLine("Talk_Open Error {0}", ex.Message);
+                    Talk_Close(voice_type);
+                    return;
+                }
 
 
                 
@@ -578,6 +596,7 @@ namespace LanlaRel.IM
             catch (Exception ex)
             {
                 Console.WriteLine("Talk_Open Error {0}", ex.Message);
+                if (!isTalk && ts3 != null) Talk_Close(voice_type);
             }
         }
 
@@ -613,6 +632,18 @@ namespace LanlaRel.IM
                 Debug.WriteLine("insert stat error ws_insert_GGIM_VoiceChat_Log " + ex.Message);
             }
 
+        }
+
+        // Waits for a flag the voice server's callbacks set; after 20 seconds without it the server
+        // is taken as not answering.
+        private static void waitFor(Func<bool> flag)
+        {
+            DateTime end = DateTime.Now.AddSeconds(20);
+            while (!flag())
+            {
+                if (DateTime.Now > end) throw new ts3_exceptions("Voice server did not answer.");
+                Thread.Sleep(10);
+            }
         }
 
         public static void Talk_Get_Info()

@@ -546,9 +546,9 @@ namespace LanlaRel
             req.CachePolicy = cacheRequestPolicy;
             req.Proxy = null;
             HttpWebResponse res = (HttpWebResponse)req.GetResponse();
+            long length = res.ContentLength;
             res.Close();
-            // ContentLength stays readable after Close because it comes from the headers.
-            return res.ContentLength;
+            return length;
         }
 
         /// <summary>
@@ -703,6 +703,7 @@ namespace LanlaRel
                 RegistryKey key = Registry.CurrentUser;
                 key = Registry.CurrentUser.OpenSubKey(keyName, true);
                 CYBEVIA_BaseDir = (string)key.GetValue("InstallPath");
+                key.Close();
 
                 if (CYBEVIA_BaseDir == null)
                     return System.AppDomain.CurrentDomain.BaseDirectory;

@@ -9,7 +9,7 @@ namespace LanlaRel.Sounds
         public static void Play()
         {
             SoundPlayer SndPlayer = new SoundPlayer();
-            SndPlayer.SoundLocation = @"pack://application:,,,/resource/audios/Received.wav";
+            SndPlayer.Stream = System.Windows.Application.GetResourceStream(new Uri("pack://application:,,,/resource/audios/Received.wav")).Stream;
             SndPlayer.Play();
         }
     }
