@@ -78,6 +78,7 @@ namespace LanlaRel.IM
                                                                                    Convert.ToInt32(this.UIDFriend),
                                                                                    this.UsernameFriend,
                                                                                    "testAdd");
+                ws_gg_launcher.Close();
                 if (FriendAdd.Status)
                 {
                     // Hidden rather than Collapsed keeps the Auto column's width, so the row

@@ -42,6 +42,7 @@ namespace LanlaRel.IM
             // A blocking service call during construction. uid must parse as Int64, or the
             // constructor throws.
             this.Codename = this.ws_gg_launcher.ws_friend_get_codename_for_uid(Convert.ToInt64(uid));
+            this.ws_gg_launcher.Close();
             this.InitializeComponent();
             this.DataContext = this;
         }

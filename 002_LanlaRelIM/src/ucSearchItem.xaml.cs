@@ -17,12 +17,8 @@ namespace LanlaRel.IM
         public static readonly DependencyProperty CodenameProperty =
             DependencyProperty.Register("Codename", typeof(string), typeof(ucSearchItem));
 
-        /// <summary>
-        /// Registered under the name TextStatus, while the XAML binds to the CLR wrapper Caption.
-        /// Both reach this same property, so a binding path must use Caption.
-        /// </summary>
         public static readonly DependencyProperty CaptionProperty =
-            DependencyProperty.Register("TextStatus", typeof(string), typeof(ucSearchItem));
+            DependencyProperty.Register("Caption", typeof(string), typeof(ucSearchItem));
 
         public static readonly DependencyProperty RequestStatusProperty =
             DependencyProperty.Register("RequestStatus", typeof(string), typeof(ucSearchItem));
@@ -108,14 +104,14 @@ namespace LanlaRel.IM
             set { SetValue(ImgProfileProperty, value); }
         }
         /// <summary>
-        /// Plain field with no change notification. The AddButton binding reads it when first
-        /// evaluated and does not see later assignments.
+        /// Backs the AddButton binding, so an assignment after DataContext is set still reaches it.
         /// </summary>
-        Visibility ii;
+        public static readonly DependencyProperty visibleProperty =
+            DependencyProperty.Register("visible", typeof(Visibility), typeof(ucSearchItem));
         public Visibility visible
         {
-            get { return ii; }
-            set { ii = value; }
+            get { return (Visibility)GetValue(visibleProperty); }
+            set { SetValue(visibleProperty, value); }
         }
 
 
@@ -205,6 +201,7 @@ namespace LanlaRel.IM
                     // the catch below shows the message.
                     WS_GG_Launcher.FriendResult result = sc.ws_friend_insert_friend_request(GlobalClass.PFUserNo, GlobalClass.UsernameAtSSO,
                         Convert.ToInt32(this.UID), this.Username, dialog.ResponseText);
+                    sc.Close();
 
                     // On success the button is hidden so the same user cannot be requested twice
                     // from this item, and the user is added to the roster.

@@ -153,6 +153,7 @@ namespace LanlaRel.IM
                 // IDX identifies the request record, not the user. "A" approves it, and the reject
                 // handler sends "R" for the same record.
                 WS_GG_Launcher.FriendResult result = ws.ws_friend_approve_reject_friend_status(this.IDX, "A");
+                ws.Close();
 
                 if (result.Status == true)
                 {
@@ -183,6 +184,7 @@ namespace LanlaRel.IM
             {
                 WS_GG_Launcher.WS_GG_LauncherClient ws = new WS_GG_Launcher.WS_GG_LauncherClient();
                 WS_GG_Launcher.FriendResult result = ws.ws_friend_approve_reject_friend_status(this.IDX, "R");
+                ws.Close();
                 // A rejection changes only the pending list, so the friend list and roster are
                 // left alone.
                 if (result.Status)
