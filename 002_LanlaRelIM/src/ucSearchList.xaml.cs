@@ -20,6 +20,8 @@ namespace LanlaRel.IM
         FriendRequestList[] requestList;
         private wMessenger parent;
         private static DispatcherTimer refreshTimer = new DispatcherTimer();
+        BackgroundWorker runningWorker;
+        bool searchAgain;
 
         public string SearchKeyword
         {
@@ -40,6 +42,10 @@ namespace LanlaRel.IM
             refreshTimer.Interval = TimeSpan.FromSeconds(40);
             refreshTimer.Tick += new EventHandler(timer_Tick);
             refreshTimer.Start();
+            // The shared timer would keep an unloaded control alive and ticking, so its handler is
+            // taken off on unload and put back, once, on load.
+            this.Unloaded += delegate { refreshTimer.Tick -= timer_Tick; };
+            this.Loaded += delegate { refreshTimer.Tick -= timer_Tick; refreshTimer.Tick += timer_Tick; };
             this.SearchKeyword = keyword;
             this.parent = parent;
         }
@@ -77,8 +83,10 @@ namespace LanlaRel.IM
             catch (Exception) { }
 
             // This runs on the UI thread and only refills the result and requestList fields. The
-            // panel is not redrawn until the next worker completes.
-            SearchFriend(this.SearchKeyword);
+            // panel is not redrawn until the next worker completes. While a worker runs it is
+            // filling those fields itself, so the tick leaves them alone.
+            if (runningWorker == null || !runningWorker.IsBusy)
+                SearchFriend(this.SearchKeyword);
         }
 
         public void RefreshSearchPage()
@@ -95,11 +103,33 @@ namespace LanlaRel.IM
             BackgroundWorker seacherWorker = new BackgroundWorker();
             seacherWorker.DoWork +=new DoWorkEventHandler(seacherWorker_DoWork);
             seacherWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(seacherWorker_RunWorkerCompleted);
+            StartWorker(seacherWorker);
+        }
+
+        /// <summary>
+        /// Runs one worker at a time, since they all fill the same fields and panel. A run asked for
+        /// while one is busy is made again, with the current keyword, when the busy one completes.
+        /// </summary>
+        void StartWorker(BackgroundWorker seacherWorker)
+        {
+            if (runningWorker != null && runningWorker.IsBusy)
+            {
+                searchAgain = true;
+                return;
+            }
+            runningWorker = seacherWorker;
             seacherWorker.RunWorkerAsync();
         }
 
         void seacherWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (searchAgain)
+            {
+                searchAgain = false;
+                Search(this.SearchKeyword);
+                return;
+            }
+
             // This handler runs on the UI thread, after SearchFriend has set at most one of the
             // two arrays.
             this.SearchLoad.Visibility = Visibility.Hidden;
@@ -157,18 +187,19 @@ namespace LanlaRel.IM
             BackgroundWorker seacherWorker = new BackgroundWorker();
             seacherWorker.DoWork += new DoWorkEventHandler(seacherWorker_DoWork);
             seacherWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(seacherWorker_RunWorkerCompleted);
-            seacherWorker.RunWorkerAsync();
+            StartWorker(seacherWorker);
         }
 
         void SearchFriend(string strKeyword)
         {
+            WS_GG_Launcher.WS_GG_LauncherClient wsConnect = null;
             try
             {
                 // Both fields are reset before each call so the completed handler sees only what
                 // this run fetched. The handler checks result first.
                 result = null;
                 requestList = null;
-                WS_GG_Launcher.WS_GG_LauncherClient wsConnect = new WS_GG_Launcher.WS_GG_LauncherClient();
+                wsConnect = new WS_GG_Launcher.WS_GG_LauncherClient();
                 // A keyword of only whitespace counts as empty and loads the pending requests
                 // instead of searching.
                 if (strKeyword.Trim() != "")
@@ -195,6 +226,7 @@ namespace LanlaRel.IM
             }
             catch (Exception)
             {
+                if (wsConnect != null) wsConnect.Abort();
                 MessageBox.Show("เกิดข้อผิดพลาด ไม่สามารถติดต่อ server ได้!");
             }
         }
