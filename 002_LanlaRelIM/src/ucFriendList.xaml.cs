@@ -34,6 +34,8 @@ namespace LanlaRel.IM
         //สำหรับเก็บ Result ที่ได้มาจาก Web Service
         private WS_GG_Launcher.FriendList[] friendlistResult;
         private WS_GG_Launcher.grouplist[] grouplistResult;
+        private BackgroundWorker runningWorker;
+        private bool searchAgain;
 
         public string SearchKeyword
         {
@@ -268,10 +270,10 @@ namespace LanlaRel.IM
         {
             try
             {
-                if (string.IsNullOrEmpty(SearchKeyword) || groupName.Contains(SearchKeyword))
+                // The group is kept whatever the search keyword, so it shows once the search is cleared
+                if (grouplistResult == null) grouplistResult = new WS_GG_Launcher.grouplist[0];
+                if (!grouplistResult.Any(x => x.RoomName == groupName))
                 {
-                    if (grouplistResult == null) grouplistResult = new WS_GG_Launcher.grouplist[0];
-
                     List<WS_GG_Launcher.grouplist> newGrp = grouplistResult.ToList();
 
                     newGrp.Add(new WS_GG_Launcher.grouplist()
@@ -280,7 +282,10 @@ namespace LanlaRel.IM
                         UnreadCount = 0
                     });
                     grouplistResult = newGrp.ToArray();
+                }
 
+                if (string.IsNullOrEmpty(SearchKeyword) || groupName.Contains(SearchKeyword))
+                {
                     GroupLists.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Background, new System.Action(() =>
                     {
                         if (groupItems.Where(x => x.GroupName == groupName).FirstOrDefault() == null)
@@ -301,10 +306,11 @@ namespace LanlaRel.IM
         {
             try
             {
-                do { } while (!wMessenger.IsConnected);
+                while (!wMessenger.IsConnected) System.Threading.Thread.Sleep(100);
 
                 WS_GG_Launcher.WS_GG_LauncherClient VelroNor = new WS_GG_Launcher.WS_GG_LauncherClient();
                 grouplistResult = VelroNor.ws_get_GroupList(GlobalClass.PFUserNo + "@im.chat.example");
+                VelroNor.Close();
             }
             catch (Exception)
             {}
@@ -321,7 +327,7 @@ namespace LanlaRel.IM
                 BackgroundWorker seacherWorker = new BackgroundWorker();
                 seacherWorker.DoWork += new DoWorkEventHandler(seacherWorker_DoWork);
                 seacherWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(seacherWorker_RunWorkerCompleted);
-                seacherWorker.RunWorkerAsync();
+                StartWorker(seacherWorker);
 
                 groupItems.Clear();
                 if (grouplistResult != null)
@@ -383,6 +389,12 @@ namespace LanlaRel.IM
 
         void seacherWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (searchAgain)
+            {
+                searchAgain = false;
+                getFriendList();
+                return;
+            }
             if (friendlistResult != null)
             {
                 for (int i = 0; i < friendlistResult.Length; i++)
@@ -456,6 +468,21 @@ namespace LanlaRel.IM
             BackgroundWorker seacherWorker = new BackgroundWorker();
             seacherWorker.DoWork += new DoWorkEventHandler(seacherWorker_DoWork);
             seacherWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(seacherWorker_RunWorkerCompleted);
+            StartWorker(seacherWorker);
+        }
+
+        /// <summary>
+        /// Runs one friend list worker at a time, since they all fill friendlistResult and items1. A
+        /// run asked for while one is busy is made again, with the current keyword, when it completes.
+        /// </summary>
+        void StartWorker(BackgroundWorker seacherWorker)
+        {
+            if (runningWorker != null && runningWorker.IsBusy)
+            {
+                searchAgain = true;
+                return;
+            }
+            runningWorker = seacherWorker;
             seacherWorker.RunWorkerAsync();
         }
 
