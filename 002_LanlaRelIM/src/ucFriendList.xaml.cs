@@ -382,6 +382,7 @@ namespace LanlaRel.IM
                 {
                     friendlistResult = VelroNor.ws_friend_getlist_friend_for_uid(GlobalClass.PFUserNo);
                 }
+                VelroNor.Close();
             }
             catch (Exception)
             { }
@@ -428,6 +429,7 @@ namespace LanlaRel.IM
                 WS_GG_Launcher.WS_GG_LauncherClient VelroNor = new WS_GG_Launcher.WS_GG_LauncherClient();
 
                 WS_GG_Launcher.Friend[] profileList = VelroNor.ws_friend_getlist_profile_for_uid(GlobalClass.PFUserNo);
+                VelroNor.Close();
                 Codename = profileList[0].CodeName;
                 TextStatus = profileList[0].TextStatus;
 
@@ -608,6 +610,7 @@ namespace LanlaRel.IM
                 WS_GG_Launcher.WS_GG_LauncherClient VelroNor = new WS_GG_Launcher.WS_GG_LauncherClient();
                 WS_GG_Launcher.FriendResult UnfriendResult = new WS_GG_Launcher.FriendResult();
                 UnfriendResult = VelroNor.ws_friend_delete_friend(GlobalClass.PFUserNo, GlobalClass.UsernameAtSSO, _selectedUID, _selectedUsername);
+                VelroNor.Close();
                 if (!UnfriendResult.Status)
                 {
                     throw new Exception(UnfriendResult.resultCode + " : " + UnfriendResult.resultMsg);
@@ -629,6 +632,7 @@ namespace LanlaRel.IM
                 WS_GG_Launcher.WS_GG_LauncherClient VelroNor = new WS_GG_Launcher.WS_GG_LauncherClient();
                 WS_GG_Launcher.FriendResult UnfriendResult = new WS_GG_Launcher.FriendResult();
                 UnfriendResult = VelroNor.ws_friend_insert_block_friend(GlobalClass.PFUserNo, GlobalClass.UsernameAtSSO, _selectedUID, _selectedUsername);
+                VelroNor.Close();
                 if (!UnfriendResult.Status)
                 {
                     throw new Exception(UnfriendResult.resultCode + " : " + UnfriendResult.resultMsg);
@@ -661,17 +665,20 @@ namespace LanlaRel.IM
         private void MyCaption_Submit(object sender, RoutedEventArgs e)
         {
             Debug.WriteLine(Environment.NewLine + "MyCaption_Submit : " + MyCaption.Text + "........................................." + sender + Environment.NewLine);
+            WS_GG_Launcher.WS_GG_LauncherClient VelroNor = null;
             try
             {
                 TextStatus = MyCaption.Text;
-                WS_GG_Launcher.WS_GG_LauncherClient VelroNor = new WS_GG_Launcher.WS_GG_LauncherClient();
+                VelroNor = new WS_GG_Launcher.WS_GG_LauncherClient();
                 VelroNor.ws_friend_insert_textStatus_for_uid(GlobalClass.PFUserNo, TextStatus);
                 VelroNor.ws_insert_GGIM_Change_Status_Log(GlobalClass.PFUserNo, GlobalClass.MachineID, GlobalClass.ClientIP, TextStatus);
                 Keyboard.ClearFocus();
                 VelroNor.Close();
             }
             catch (Exception)
-            { }
+            {
+                if (VelroNor != null) VelroNor.Abort();
+            }
         }
 
         private void FriendLists_Loaded(object sender, RoutedEventArgs e)
@@ -843,6 +850,9 @@ namespace LanlaRel.IM
                     catch (Exception ex)
                     {
                         System.Diagnostics.Debug.WriteLine("Can not get file server directory : " + ex.Message);
+                        VelroNor.Abort();
+                        MessageBox.Show("ไม่สามารถอัพโหลดรูปภาพโปรไฟล์ได้ กรุณาลองใหม่อีกครั้ง", "LanlaRel Online", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
+                        return;
                     }
 
                     //ส่งภาพไปเก็บไว้ใน FileServer
@@ -858,9 +868,15 @@ namespace LanlaRel.IM
 
                             myPicture.Source = new BitmapImage(new Uri(dialog.FileName));
                         }
+                        else
+                        {
+                            MessageBox.Show("ไม่สามารถอัพโหลดรูปภาพโปรไฟล์ได้ กรุณาลองใหม่อีกครั้ง", "LanlaRel Online", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
+                        }
+                        VelroNor.Close();
                     }
                     catch (Exception ex)
                     {
+                        VelroNor.Abort();
                         MessageBox.Show("ไม่สามารถอัพโหลดรูปภาพโปรไฟล์ได้ กรุณาลองใหม่อีกครั้ง", "LanlaRel Online", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
                     }
                 }
