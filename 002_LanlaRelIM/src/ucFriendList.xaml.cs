@@ -34,6 +34,8 @@ namespace LanlaRel.IM
         //สำหรับเก็บ Result ที่ได้มาจาก Web Service
         private WS_GG_Launcher.FriendList[] friendlistResult;
         private WS_GG_Launcher.grouplist[] grouplistResult;
+        private BackgroundWorker runningWorker;
+        private bool searchAgain;
 
         public string SearchKeyword
         {
@@ -268,10 +270,10 @@ namespace LanlaRel.IM
         {
             try
             {
-                if (string.IsNullOrEmpty(SearchKeyword) || groupName.Contains(SearchKeyword))
+                // The group is kept whatever the search keyword, so it shows once the search is cleared
+                if (grouplistResult == null) grouplistResult = new WS_GG_Launcher.grouplist[0];
+                if (!grouplistResult.Any(x => x.RoomName == groupName))
                 {
-                    if (grouplistResult == null) grouplistResult = new WS_GG_Launcher.grouplist[0];
-
                     List<WS_GG_Launcher.grouplist> newGrp = grouplistResult.ToList();
 
                     newGrp.Add(new WS_GG_Launcher.grouplist()
@@ -280,7 +282,10 @@ namespace LanlaRel.IM
                         UnreadCount = 0
                     });
                     grouplistResult = newGrp.ToArray();
+                }
 
+                if (string.IsNullOrEmpty(SearchKeyword) || groupName.Contains(SearchKeyword))
+                {
                     GroupLists.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Background, new System.Action(() =>
                     {
                         if (groupItems.Where(x => x.GroupName == groupName).FirstOrDefault() == null)
@@ -301,10 +306,11 @@ namespace LanlaRel.IM
         {
             try
             {
-                do { } while (!wMessenger.IsConnected);
+                while (!wMessenger.IsConnected) System.Threading.Thread.Sleep(100);
 
                 WS_GG_Launcher.WS_GG_LauncherClient VelroNor = new WS_GG_Launcher.WS_GG_LauncherClient();
                 grouplistResult = VelroNor.ws_get_GroupList(GlobalClass.PFUserNo + "@im.chat.example");
+                VelroNor.Close();
             }
             catch (Exception)
             {}
@@ -321,7 +327,7 @@ namespace LanlaRel.IM
                 BackgroundWorker seacherWorker = new BackgroundWorker();
                 seacherWorker.DoWork += new DoWorkEventHandler(seacherWorker_DoWork);
                 seacherWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(seacherWorker_RunWorkerCompleted);
-                seacherWorker.RunWorkerAsync();
+                StartWorker(seacherWorker);
 
                 groupItems.Clear();
                 if (grouplistResult != null)
@@ -376,6 +382,7 @@ namespace LanlaRel.IM
                 {
                     friendlistResult = VelroNor.ws_friend_getlist_friend_for_uid(GlobalClass.PFUserNo);
                 }
+                VelroNor.Close();
             }
             catch (Exception)
             { }
@@ -383,6 +390,12 @@ namespace LanlaRel.IM
 
         void seacherWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (searchAgain)
+            {
+                searchAgain = false;
+                getFriendList();
+                return;
+            }
             if (friendlistResult != null)
             {
                 for (int i = 0; i < friendlistResult.Length; i++)
@@ -416,6 +429,7 @@ namespace LanlaRel.IM
                 WS_GG_Launcher.WS_GG_LauncherClient VelroNor = new WS_GG_Launcher.WS_GG_LauncherClient();
 
                 WS_GG_Launcher.Friend[] profileList = VelroNor.ws_friend_getlist_profile_for_uid(GlobalClass.PFUserNo);
+                VelroNor.Close();
                 Codename = profileList[0].CodeName;
                 TextStatus = profileList[0].TextStatus;
 
@@ -456,6 +470,21 @@ namespace LanlaRel.IM
             BackgroundWorker seacherWorker = new BackgroundWorker();
             seacherWorker.DoWork += new DoWorkEventHandler(seacherWorker_DoWork);
             seacherWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(seacherWorker_RunWorkerCompleted);
+            StartWorker(seacherWorker);
+        }
+
+        /// <summary>
+        /// Runs one friend list worker at a time, since they all fill friendlistResult and items1. A
+        /// run asked for while one is busy is made again, with the current keyword, when it completes.
+        /// </summary>
+        void StartWorker(BackgroundWorker seacherWorker)
+        {
+            if (runningWorker != null && runningWorker.IsBusy)
+            {
+                searchAgain = true;
+                return;
+            }
+            runningWorker = seacherWorker;
             seacherWorker.RunWorkerAsync();
         }
 
@@ -581,6 +610,7 @@ namespace LanlaRel.IM
                 WS_GG_Launcher.WS_GG_LauncherClient VelroNor = new WS_GG_Launcher.WS_GG_LauncherClient();
                 WS_GG_Launcher.FriendResult UnfriendResult = new WS_GG_Launcher.FriendResult();
                 UnfriendResult = VelroNor.ws_friend_delete_friend(GlobalClass.PFUserNo, GlobalClass.UsernameAtSSO, _selectedUID, _selectedUsername);
+                VelroNor.Close();
                 if (!UnfriendResult.Status)
                 {
                     throw new Exception(UnfriendResult.resultCode + " : " + UnfriendResult.resultMsg);
@@ -602,6 +632,7 @@ namespace LanlaRel.IM
                 WS_GG_Launcher.WS_GG_LauncherClient VelroNor = new WS_GG_Launcher.WS_GG_LauncherClient();
                 WS_GG_Launcher.FriendResult UnfriendResult = new WS_GG_Launcher.FriendResult();
                 UnfriendResult = VelroNor.ws_friend_insert_block_friend(GlobalClass.PFUserNo, GlobalClass.UsernameAtSSO, _selectedUID, _selectedUsername);
+                VelroNor.Close();
                 if (!UnfriendResult.Status)
                 {
                     throw new Exception(UnfriendResult.resultCode + " : " + UnfriendResult.resultMsg);
@@ -634,17 +665,20 @@ namespace LanlaRel.IM
         private void MyCaption_Submit(object sender, RoutedEventArgs e)
         {
             Debug.WriteLine(Environment.NewLine + "MyCaption_Submit : " + MyCaption.Text + "........................................." + sender + Environment.NewLine);
+            WS_GG_Launcher.WS_GG_LauncherClient VelroNor = null;
             try
             {
                 TextStatus = MyCaption.Text;
-                WS_GG_Launcher.WS_GG_LauncherClient VelroNor = new WS_GG_Launcher.WS_GG_LauncherClient();
+                VelroNor = new WS_GG_Launcher.WS_GG_LauncherClient();
                 VelroNor.ws_friend_insert_textStatus_for_uid(GlobalClass.PFUserNo, TextStatus);
                 VelroNor.ws_insert_GGIM_Change_Status_Log(GlobalClass.PFUserNo, GlobalClass.MachineID, GlobalClass.ClientIP, TextStatus);
                 Keyboard.ClearFocus();
                 VelroNor.Close();
             }
             catch (Exception)
-            { }
+            {
+                if (VelroNor != null) VelroNor.Abort();
+            }
         }
 
         private void FriendLists_Loaded(object sender, RoutedEventArgs e)
@@ -816,6 +850,9 @@ namespace LanlaRel.IM
                     catch (Exception ex)
                     {
                         System.Diagnostics.Debug.WriteLine("Can not get file server directory : " + ex.Message);
+                        VelroNor.Abort();
+                        MessageBox.Show("ไม่สามารถอัพโหลดรูปภาพโปรไฟล์ได้ กรุณาลองใหม่อีกครั้ง", "LanlaRel Online", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
+                        return;
                     }
 
                     //ส่งภาพไปเก็บไว้ใน FileServer
@@ -831,9 +868,15 @@ namespace LanlaRel.IM
 
                             myPicture.Source = new BitmapImage(new Uri(dialog.FileName));
                         }
+                        else
+                        {
+                            MessageBox.Show("ไม่สามารถอัพโหลดรูปภาพโปรไฟล์ได้ กรุณาลองใหม่อีกครั้ง", "LanlaRel Online", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
+                        }
+                        VelroNor.Close();
                     }
                     catch (Exception ex)
                     {
+                        VelroNor.Abort();
                         MessageBox.Show("ไม่สามารถอัพโหลดรูปภาพโปรไฟล์ได้ กรุณาลองใหม่อีกครั้ง", "LanlaRel Online", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
                     }
                 }
