@@ -88,6 +88,7 @@ namespace LanlaRel.IM
                 WS_GG_Launcher.WS_GG_LauncherClient service = new WS_GG_Launcher.WS_GG_LauncherClient();
                 friendlistResult = null;
                 friendlistResult = service.ws_friend_getlist_friend_for_uid(GlobalClass.PFUserNo);
+                service.Close();
             }
             catch (Exception ex)
             {
@@ -117,11 +118,15 @@ namespace LanlaRel.IM
                                 // the friend is treated as offline.
                                 jabber.protocol.client.Presence p = wMessenger.PresenceM[jid_friend];
 
-                                // Repeats the join until the room reports participation, and this
-                                // blocks the UI thread until it does.
-                                while (!this.room.IsParticipating)
+                                // Asks to join once, then keeps the dispatcher running (so the
+                                // join response is processed) until the room reports participation.
+                                if (!this.room.IsParticipating)
                                 {
                                     this.room.JoinWithNoHistory();
+                                }
+                                while (!this.room.IsParticipating)
+                                {
+                                    iu.Invoke(DispatcherPriority.Background, new Action(delegate { }));
                                 }
                                 ParticipantCollection participants = this.room.Participants;
                                 bool contains = false;
