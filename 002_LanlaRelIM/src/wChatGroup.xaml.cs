@@ -45,6 +45,8 @@ namespace LanlaRel.IM
         public ObservableCollection<ucGroupMemberItem> gmembers = new ObservableCollection<ucGroupMemberItem>();
         WS_GG_Launcher.WS_GG_LauncherClient ws_gg_launcher = new WS_GG_Launcher.WS_GG_LauncherClient();
         int nMessage = 0;  
+        // Set when the group is left, so a pending send stops retrying and rejoining.
+        bool closed = false;
 
         public wChatGroup(Room room)
         {
@@ -144,9 +146,10 @@ namespace LanlaRel.IM
         {
             string text = e.Argument as string;
             bool send_success = false;
+            WS_GG_Launcher.WS_GG_LauncherClient ws = null;
             // The loop repeats until PublicMessage returns without throwing; any exception rejoins
-            // the room without history and tries the same text again, so this worker only finishes
-            // once the send succeeds.
+            // the room without history and, a second later, tries the same text again, so this
+            // worker only finishes once the send succeeds or the group is left.
             do
             {
                 try
@@ -154,17 +157,20 @@ namespace LanlaRel.IM
                     room.PublicMessage(text);
                     send_success = true;
 
-                    WS_GG_Launcher.WS_GG_LauncherClient ws = new WS_GG_Launcher.WS_GG_LauncherClient();
+                    ws = new WS_GG_Launcher.WS_GG_LauncherClient();
                     // The 2 marks this log entry as group chat. Logging happens only after
                     // PublicMessage succeeds, and an exception here is caught by the same handler,
-                    // so it also triggers a rejoin and a second send.
+                    // which aborts the client; the text is not sent again.
                     ws.ws_insert_GGIM_TextChat_Log(GlobalClass.PFUserNo, GlobalClass.MachineID, GlobalClass.ClientIP, 2, text); //2=group
                     ws.Close();
 
                 }
                 catch
                 {
+                    if (ws != null) ws.Abort();
+                    if (closed) return;
                     room.JoinWithNoHistory();
+                    System.Threading.Thread.Sleep(1000);
                 }
             }
             while (!send_success);
@@ -219,10 +225,9 @@ namespace LanlaRel.IM
                 // is active, here or in Window_Activated.
                 nMessage++;
                 ControlTemplate templateobj = this.Resources["TextBoxBaseControlTemplate"] as ControlTemplate;
-                // Any incoming text containing "Inviter" is treated as a voice invitation in JSON
-                // form, the same shape MenuItemvoiceinvite_Click builds, and is never shown as a
-                // normal chat line.
-                if (str.Contains("Inviter"))
+                // Incoming text that starts like the JSON MenuItemvoiceinvite_Click builds is
+                // treated as a voice invitation and is never shown as a normal chat line.
+                if (str.StartsWith("{\"TS3\":{\"Inviter\""))
                 {
                     bool isMine = false;
                     JSONObject obj = JSONObject.CreateFromString(str);
@@ -476,7 +481,7 @@ namespace LanlaRel.IM
                     room.PublicMessage(data);
                 }
             }
-            catch { }
+            catch (Exception ex) { MessageBox.Show(ex.Message, "VOICE CHAT", MessageBoxButton.OK, MessageBoxImage.Exclamation); }
         }
 
         private void MenuItemgroupinvite_Click(object sender, RoutedEventArgs e)
@@ -506,6 +511,7 @@ namespace LanlaRel.IM
 
             // The group is removed through the messenger first. Closing this window afterward
             // discards it rather than just hiding it.
+            closed = true;
             wMessenger.RemoveGroup(room);
             this.Close();
         }
