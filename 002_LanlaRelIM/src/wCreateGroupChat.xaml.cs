@@ -102,11 +102,12 @@ namespace LanlaRel.IM
             }
             catch (Exception ex)
             {
+                this.isValid = false;
+                System.Windows.MessageBox.Show(ex.Message);
             }
             finally
             {
-                // Closes on success, and also when GroupCreate throws, because isValid is still
-                // true at that point.
+                // Closes on success only; a failed check or a GroupCreate error keeps it open.
                 if (this.isValid == true)
                     this.Close();
             }

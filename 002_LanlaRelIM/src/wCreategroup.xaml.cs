@@ -37,13 +37,14 @@ namespace LanlaRel.IM
         }
 
         /// <summary>
-        /// Creates the group from the raw text box value with no name check, then closes at once;
-        /// RequestList is not used here.
+        /// Creates the group from the raw text box value with no name check, invites the friends
+        /// in RequestList to it, then closes at once.
         /// </summary>
         private void btnGroupInvite_Click(object sender, RoutedEventArgs e)
         {
             
             wMessenger.GroupCreate(this.txtGroupname.Text);
+            wMessenger.GroupInvite(this.RequestList);
             this.Close();
            
         }
@@ -143,14 +144,15 @@ namespace LanlaRel.IM
                 // behind.
                 friendlistResult = null;
                 friendlistResult = service.ws_friend_getlist_friend_for_uid(GlobalClass.PFUserNo);
+                service.Close();
             }
             catch (Exception ex)
             {
             }
         }
         /// <summary>
-        /// Adds the checked friend to RequestList. This window has no Unchecked handler, so
-        /// unchecking keeps the friend in the list, and checking again adds a duplicate.
+        /// Adds the checked friend to RequestList and hooks the check box's Unchecked event, so
+        /// unchecking removes the friend again and checking again adds no duplicate.
         /// </summary>
         private void ItemSelect_Check(object sender, RoutedEventArgs e)
         {
@@ -158,6 +160,14 @@ namespace LanlaRel.IM
             FriendList friend = (FriendList)cb.DataContext;
             string uid = friend.UIDFriend;
             this.RequestList.Add((FriendList)cb.DataContext);
+            cb.Unchecked -= ItemSelect_Unchecked;
+            cb.Unchecked += ItemSelect_Unchecked;
+        }
+
+        private void ItemSelect_Unchecked(object sender, RoutedEventArgs e)
+        {
+            CheckBox cb = sender as CheckBox;
+            this.RequestList.Remove((FriendList)cb.DataContext);
         }
     }
 }
