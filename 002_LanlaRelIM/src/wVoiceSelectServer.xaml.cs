@@ -53,18 +53,27 @@ namespace LanlaRel.IM
             // older list.
             String ts3serverlist_url = "http://launcher.example/IM_ON_OFF/ServerList.txt" + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
 
-            WebRequest req = WebRequest.Create(ts3serverlist_url);
-            // Timeout is in milliseconds. GetResponse blocks the constructor, and a timeout, an
-            // HTTP error or text that JObject.Parse rejects all throw out of the constructor.
-            req.Timeout = 20000; //20sec.
-            req.UseDefaultCredentials = true;
-            // With UseDefaultCredentials set, the logged-on user's credentials are also handed to
-            // the proxy.
-            req.Proxy.Credentials = req.Credentials;
-            WebResponse resp = req.GetResponse();
-            StreamReader sr = new StreamReader(resp.GetResponseStream());
-            String jsonText = sr.ReadToEnd();
-            JObject httpObj = JObject.Parse(jsonText);
+            try
+            {
+                WebRequest req = WebRequest.Create(ts3serverlist_url);
+                // Timeout is in milliseconds. GetResponse blocks the constructor; a timeout, an
+                // HTTP error or text that JObject.Parse rejects is only logged below.
+                req.Timeout = 20000; //20sec.
+                req.UseDefaultCredentials = true;
+                // With UseDefaultCredentials set, the logged-on user's credentials are also handed to
+                // the proxy.
+                req.Proxy.Credentials = req.Credentials;
+                WebResponse resp = req.GetResponse();
+                StreamReader sr = new StreamReader(resp.GetResponseStream());
+                String jsonText = sr.ReadToEnd();
+                sr.Close();
+                resp.Close();
+                JObject httpObj = JObject.Parse(jsonText);
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(" ServerList Error : " + ex.Message);
+            }
 
             //---------------------------------------------------------------------------
             //      frist load with default server (hard code)
@@ -82,12 +91,13 @@ namespace LanlaRel.IM
                 Host = voiceServer.ServerIPAddress;
                 Port = (uint)voiceServer.ServerPort;
 
-                // Each selection starts its own worker. Host and Port are fields shared with
-                // DoWork and RunWorkerCompleted.
+                // Host and Port are fields shared with DoWork and RunWorkerCompleted, so the list
+                // takes no further selection while this worker runs.
                 BackgroundWorker bgworker = new BackgroundWorker();
                 bgworker.DoWork += new DoWorkEventHandler(bgworker_DoWork);
                 bgworker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(bgworker_RunWorkerCompleted);
                 bgworker.RunWorkerAsync();
+                svServer.IsEnabled = false;
             }
             catch (Exception ex)
             {
@@ -132,8 +142,12 @@ namespace LanlaRel.IM
                     }
                     finally
                     {
-                        this.Close();
-                        DialogResult = false;
+                        e.Cancel = true;
+                        this.Dispatcher.Invoke(new Action(delegate
+                        {
+                            DialogResult = false;
+                            this.Close();
+                        }));
                     } 
                 }
             }
@@ -147,6 +161,9 @@ namespace LanlaRel.IM
         {
             try
             {
+                // DoWork cancels when the user left the current room instead; a window already
+                // closed (X during the join) takes no DialogResult.
+                if (e.Cancelled || !IsVisible) return;
                 // Only the group constructor sets group_parrent; otherwise the invite goes to the
                 // single chat partner.
                 if (this.group_parrent != null)
