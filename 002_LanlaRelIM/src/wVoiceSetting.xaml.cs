@@ -127,12 +127,12 @@ namespace LanlaRel.IM
             }
 
             //Slider
-            float init_volume = float.Parse(GlobalClass.GetConfig("MICHOPHINE_VOLUME", "100.00", false));
-            // The slider shows the device's playback volume, not the saved value. A changed Value
-            // raises valSpeaker_ValueChanged, which sets the device volume again and hands it to
-            // GetConfig.
             float volumeget = App.ts3.Device_Playback_Volume_Get(App.serverConnectionHandlerID);
-            this.valSpeaker.Value = volumeget;
+            float init_volume = float.Parse(GlobalClass.GetConfig("MICHOPHINE_VOLUME", volumeget.ToString("0.00"), false));
+            // The slider shows the saved volume, or the device's playback volume when none is
+            // saved. A changed Value raises valSpeaker_ValueChanged, which sets the device volume
+            // again and hands it to GetConfig.
+            this.valSpeaker.Value = init_volume;
             #endregion
         }
 
@@ -265,16 +265,18 @@ namespace LanlaRel.IM
             String strHotKey = GlobalClass.GetConfig("vhotkey", "", false);
             btnHotKey.Content = strHotKey;
             #region "Collect Hotkey cybevia stat to server"
+            WS_GG_LauncherClient ws = null;
             try
             {
                 // Reports the chosen hotkey through the WCF service. A failure is only written to
                 // debug output and leaves the setting unchanged.
-                WS_GG_LauncherClient ws = new WS_GG_LauncherClient();
+                ws = new WS_GG_LauncherClient();
                 ws.ws_insert_GGIM_HotKey_Setting_Log(GlobalClass.PFUserNo, GlobalClass.MachineID, GlobalClass.ClientIP, strHotKey);
                 ws.Close();
             }
             catch (Exception ex)
             {
+                if (ws != null) ws.Abort();
                 System.Diagnostics.Debug.WriteLine("Insert Hotkey stat error : " + ex.Message);
             }
             #endregion
