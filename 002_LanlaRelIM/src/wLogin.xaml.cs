@@ -64,6 +64,8 @@ namespace LanlaRel.IM
                         Stream myStreamReadRemote2 = response.GetResponseStream();
                         StreamReader reader = new StreamReader(myStreamReadRemote2);
                         string rawJSONSetting = reader.ReadToEnd();
+                        reader.Close();
+                        response.Close();
                         var jsonResSetting = JObject.Parse(rawJSONSetting);
                         DL_URL =(string)jsonResSetting["PatcherURL"]+"?"+DateTime.Now.ToString("ddMMyyyyHHmmss");
                     }
@@ -477,7 +479,7 @@ namespace LanlaRel.IM
                 GGOnlineLib.Logger.Logger.ShowDebug("[LoginPage][Startup] - Autorun. Is Check Autorun", GGOnlineLib.Logger.Logger.debuglogger);
                 if(chkStartup.IsChecked.Value==true ){
                     GlobalClass.GetConfig("startup", "true", true);
-                    if (System.Environment.OSVersion.Version.Major >= 6 && System.Environment.OSVersion.Version.Minor >= 2) {
+                    if (System.Environment.OSVersion.Version.Major > 6 || (System.Environment.OSVersion.Version.Major == 6 && System.Environment.OSVersion.Version.Minor >= 2)) {
                         GGOnlineLib.Logger.Logger.ShowDebug("[LoginPage][Startup] - Autorun. Is Win 8", GGOnlineLib.Logger.Logger.debuglogger);
                         WshShellClass wsh = new WshShellClass();
                         IWshShortcut shortcut = wsh.CreateShortcut(shortcutAddress) as IWshShortcut;
@@ -500,12 +502,13 @@ namespace LanlaRel.IM
                 } else {
                     GGOnlineLib.Logger.Logger.ShowDebug("[LoginPage][Startup] - Not Check Autorun", GGOnlineLib.Logger.Logger.debuglogger);
                     GlobalClass.GetConfig("startup", "false", true);
-                    if (System.Environment.OSVersion.Version.Major >= 6 && System.Environment.OSVersion.Version.Minor >= 2) {
+                    if (System.Environment.OSVersion.Version.Major > 6 || (System.Environment.OSVersion.Version.Major == 6 && System.Environment.OSVersion.Version.Minor >= 2)) {
                         GGOnlineLib.Logger.Logger.ShowDebug("[LoginPage][Startup] - Autorun. Is Win 8", GGOnlineLib.Logger.Logger.debuglogger);
                         System.IO.File.Delete(shortcutAddress);
+                        rkApp.Close();
                     } else {
                         GGOnlineLib.Logger.Logger.ShowDebug("[LoginPage][Startup] - Autorun. Not Win 8", GGOnlineLib.Logger.Logger.debuglogger);
-                        rkApp.DeleteValue("GGOnline", true);
+                        rkApp.DeleteValue("GGOnline", false);
                         rkApp.Close();
                     }
                 }
