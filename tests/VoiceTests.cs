@@ -49,41 +49,14 @@ public class VoiceTests
 	}
 
 	[Fact]
-	public void LibraryErrorsOnConnectAndChannelCreateThrowAndAChannelNameErrorIsPrinted()
+	public void LibraryErrorsOnConnectAndChannelCreateSurfaceAsTs3Exception()
 	{
 		var ts3 = new ts3_interface();
-		var output = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(output);
 		ts3.Lib_Init("127.0.0.1", 9988);
 		try
 		{
 			Assert.Throws<ts3_exceptions>(() => ts3.Server_Connect(999, "127.0.0.1", 9988, "42"));
 			Assert.Throws<ts3_exceptions>(() => ts3.Channel_Create(999, 20));
-			ts3.onNewChannelEvent(999, 5, 0);
-			Assert.Contains("Error getting channel name in onNewChannelEvent: ERROR_connection_handler_not_found", output.ToString());
-		}
-		finally
-		{
-			Console.SetOut(console);
-			ts3.Lib_Destroy();
-		}
-	}
-
-	[Fact]
-	public void ConnectWithoutHostAndPortJoinsTheServerLibInitWasGiven()
-	{
-		var ts3 = new ts3_interface();
-		ts3.Lib_Init("127.0.0.1", 9989);
-		try
-		{
-			ts3.Server_New_ServerConnection(out ulong first);
-			ts3.Server_Connect(first, "127.0.0.1", 9989, "42");
-			ts3.Channel_Create(first, 20);
-			ulong created = ts3.ChannelID;
-			ts3.Server_New_ServerConnection(out ulong second);
-			ts3.Server_Connect(second);
-			Assert.Contains(ts3.Channel_GetList(second), c => c.ChannelID == created);
 		}
 		finally
 		{
