@@ -34,8 +34,8 @@ namespace LanlaRel.IM
         //สำหรับเก็บ Result ที่ได้มาจาก Web Service
         private WS_GG_Launcher.FriendList[] friendlistResult;
         private WS_GG_Launcher.grouplist[] grouplistResult;
-        private BackgroundWorker runningWorker;
-        private bool searchAgain;
+        // One friend list worker at a time, since they all fill friendlistResult and items1.
+        private SingleWorker searchWorker = new SingleWorker();
 
         public string SearchKeyword
         {
@@ -327,7 +327,7 @@ namespace LanlaRel.IM
                 BackgroundWorker seacherWorker = new BackgroundWorker();
                 seacherWorker.DoWork += new DoWorkEventHandler(seacherWorker_DoWork);
                 seacherWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(seacherWorker_RunWorkerCompleted);
-                StartWorker(seacherWorker);
+                searchWorker.Start(seacherWorker);
 
                 groupItems.Clear();
                 if (grouplistResult != null)
@@ -390,9 +390,8 @@ namespace LanlaRel.IM
 
         void seacherWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            if (searchAgain)
+            if (searchWorker.TakeAgain())
             {
-                searchAgain = false;
                 getFriendList();
                 return;
             }
@@ -470,22 +469,7 @@ namespace LanlaRel.IM
             BackgroundWorker seacherWorker = new BackgroundWorker();
             seacherWorker.DoWork += new DoWorkEventHandler(seacherWorker_DoWork);
             seacherWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(seacherWorker_RunWorkerCompleted);
-            StartWorker(seacherWorker);
-        }
-
-        /// <summary>
-        /// Runs one friend list worker at a time, since they all fill friendlistResult and items1. A
-        /// run asked for while one is busy is made again, with the current keyword, when it completes.
-        /// </summary>
-        void StartWorker(BackgroundWorker seacherWorker)
-        {
-            if (runningWorker != null && runningWorker.IsBusy)
-            {
-                searchAgain = true;
-                return;
-            }
-            runningWorker = seacherWorker;
-            seacherWorker.RunWorkerAsync();
+            searchWorker.Start(seacherWorker);
         }
 
         public void RefreshGroupList()

@@ -20,8 +20,8 @@ namespace LanlaRel.IM
         FriendRequestList[] requestList;
         private wMessenger parent;
         private static DispatcherTimer refreshTimer = new DispatcherTimer();
-        BackgroundWorker runningWorker;
-        bool searchAgain;
+        // One search worker at a time, since they all fill the same fields and panel.
+        SingleWorker searchWorker = new SingleWorker();
 
         public string SearchKeyword
         {
@@ -85,7 +85,7 @@ namespace LanlaRel.IM
             // This runs on the UI thread and only refills the result and requestList fields. The
             // panel is not redrawn until the next worker completes. While a worker runs it is
             // filling those fields itself, so the tick leaves them alone.
-            if (runningWorker == null || !runningWorker.IsBusy)
+            if (!searchWorker.IsBusy)
                 SearchFriend(this.SearchKeyword);
         }
 
@@ -103,29 +103,13 @@ namespace LanlaRel.IM
             BackgroundWorker seacherWorker = new BackgroundWorker();
             seacherWorker.DoWork +=new DoWorkEventHandler(seacherWorker_DoWork);
             seacherWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(seacherWorker_RunWorkerCompleted);
-            StartWorker(seacherWorker);
-        }
-
-        /// <summary>
-        /// Runs one worker at a time, since they all fill the same fields and panel. A run asked for
-        /// while one is busy is made again, with the current keyword, when the busy one completes.
-        /// </summary>
-        void StartWorker(BackgroundWorker seacherWorker)
-        {
-            if (runningWorker != null && runningWorker.IsBusy)
-            {
-                searchAgain = true;
-                return;
-            }
-            runningWorker = seacherWorker;
-            seacherWorker.RunWorkerAsync();
+            searchWorker.Start(seacherWorker);
         }
 
         void seacherWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            if (searchAgain)
+            if (searchWorker.TakeAgain())
             {
-                searchAgain = false;
                 Search(this.SearchKeyword);
                 return;
             }
@@ -187,7 +171,7 @@ namespace LanlaRel.IM
             BackgroundWorker seacherWorker = new BackgroundWorker();
             seacherWorker.DoWork += new DoWorkEventHandler(seacherWorker_DoWork);
             seacherWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(seacherWorker_RunWorkerCompleted);
-            StartWorker(seacherWorker);
+            searchWorker.Start(seacherWorker);
         }
 
         void SearchFriend(string strKeyword)
