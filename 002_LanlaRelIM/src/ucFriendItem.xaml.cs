@@ -69,9 +69,10 @@ namespace LanlaRel.IM
         /// </summary>
         private void btnAddFriend_Click(object sender, RoutedEventArgs e)
         {
+            WS_GG_LauncherClient ws_gg_launcher = null;
             try
             {
-                WS_GG_LauncherClient ws_gg_launcher = new WS_GG_LauncherClient();
+                ws_gg_launcher = new WS_GG_LauncherClient();
                 FriendResult FriendAdd = ws_gg_launcher.ws_friend_insert_friend_request(
                                                                                    GlobalClass.PFUserNo,
                                                                                    GlobalClass.UsernameAtSSO,
@@ -97,6 +98,7 @@ namespace LanlaRel.IM
             }
             catch (Exception ex)
             {
+                if (ws_gg_launcher != null) ws_gg_launcher.Abort();
                 // Every failure, whether a service error, a parse error or a connection error,
                 // ends here as a message box.
                 MessageBox.Show(ex.Message);

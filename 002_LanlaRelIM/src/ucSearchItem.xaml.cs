@@ -194,9 +194,10 @@ namespace LanlaRel.IM
                 if (dialog.ResponseText == "Enter some text.") //default
                     dialog.ResponseText = "Send you request.";
 
+                WS_GG_Launcher.WS_GG_LauncherClient sc = null;
                 try
                 {
-                    WS_GG_Launcher.WS_GG_LauncherClient sc = new WS_GG_Launcher.WS_GG_LauncherClient();
+                    sc = new WS_GG_Launcher.WS_GG_LauncherClient();
                     // UID must parse as an integer. Otherwise Convert throws before the call and
                     // the catch below shows the message.
                     WS_GG_Launcher.FriendResult result = sc.ws_friend_insert_friend_request(GlobalClass.PFUserNo, GlobalClass.UsernameAtSSO,
@@ -229,6 +230,7 @@ namespace LanlaRel.IM
                 }
                 catch (Exception ex)
                 {
+                    if (sc != null) sc.Abort();
                     // Every failure ends here, including conversion errors, service faults and the
                     // exceptions thrown above, and only its message is shown.
                     MessageBox.Show(ex.Message);

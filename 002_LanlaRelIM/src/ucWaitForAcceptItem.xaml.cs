@@ -147,9 +147,10 @@ namespace LanlaRel.IM
 
         private void buttonAccept_Click(object sender, RoutedEventArgs e)
         {
+            WS_GG_Launcher.WS_GG_LauncherClient ws = null;
             try
             {
-                WS_GG_Launcher.WS_GG_LauncherClient ws = new WS_GG_Launcher.WS_GG_LauncherClient();
+                ws = new WS_GG_Launcher.WS_GG_LauncherClient();
                 // IDX identifies the request record, not the user. "A" approves it, and the reject
                 // handler sends "R" for the same record.
                 WS_GG_Launcher.FriendResult result = ws.ws_friend_approve_reject_friend_status(this.IDX, "A");
@@ -174,15 +175,17 @@ namespace LanlaRel.IM
             }
             catch
             {
+                if (ws != null) ws.Abort();
                 MessageBox.Show("Fail to accept request. please try again.");
             }
         }
 
         private void buttonReject_Click(object sender, RoutedEventArgs e)
         {
+            WS_GG_Launcher.WS_GG_LauncherClient ws = null;
             try
             {
-                WS_GG_Launcher.WS_GG_LauncherClient ws = new WS_GG_Launcher.WS_GG_LauncherClient();
+                ws = new WS_GG_Launcher.WS_GG_LauncherClient();
                 WS_GG_Launcher.FriendResult result = ws.ws_friend_approve_reject_friend_status(this.IDX, "R");
                 ws.Close();
                 // A rejection changes only the pending list, so the friend list and roster are
@@ -203,6 +206,7 @@ namespace LanlaRel.IM
             }
             catch
             {
+                if (ws != null) ws.Abort();
                 MessageBox.Show("Can not connect to server. Please try again.");
             }
 
