@@ -589,9 +589,10 @@ namespace LanlaRel.IM
         private void MenuItemUnfriend_Click(object sender, RoutedEventArgs e)
         {
             Debug.WriteLine(Environment.NewLine + "MenuItemUnfriend_Click........................................" + sender + Environment.NewLine);
+            WS_GG_Launcher.WS_GG_LauncherClient VelroNor = null;
             try
             {
-                WS_GG_Launcher.WS_GG_LauncherClient VelroNor = new WS_GG_Launcher.WS_GG_LauncherClient();
+                VelroNor = new WS_GG_Launcher.WS_GG_LauncherClient();
                 WS_GG_Launcher.FriendResult UnfriendResult = new WS_GG_Launcher.FriendResult();
                 UnfriendResult = VelroNor.ws_friend_delete_friend(GlobalClass.PFUserNo, GlobalClass.UsernameAtSSO, _selectedUID, _selectedUsername);
                 VelroNor.Close();
@@ -604,6 +605,7 @@ namespace LanlaRel.IM
             }
             catch (Exception ex)
             {
+                if (VelroNor != null) VelroNor.Abort();
                 MessageBox.Show(ex.Message);
             }
         }
@@ -611,9 +613,10 @@ namespace LanlaRel.IM
         private void MenuItemBlock_Click(object sender, RoutedEventArgs e)
         {
             Debug.WriteLine(Environment.NewLine + "MenuItemBlock_Click........................................." + sender + Environment.NewLine);
+            WS_GG_Launcher.WS_GG_LauncherClient VelroNor = null;
             try
             {
-                WS_GG_Launcher.WS_GG_LauncherClient VelroNor = new WS_GG_Launcher.WS_GG_LauncherClient();
+                VelroNor = new WS_GG_Launcher.WS_GG_LauncherClient();
                 WS_GG_Launcher.FriendResult UnfriendResult = new WS_GG_Launcher.FriendResult();
                 UnfriendResult = VelroNor.ws_friend_insert_block_friend(GlobalClass.PFUserNo, GlobalClass.UsernameAtSSO, _selectedUID, _selectedUsername);
                 VelroNor.Close();
@@ -626,6 +629,7 @@ namespace LanlaRel.IM
             }
             catch (Exception ex)
             {
+                if (VelroNor != null) VelroNor.Abort();
                 MessageBox.Show(ex.Message);
             }
         }
@@ -749,9 +753,10 @@ namespace LanlaRel.IM
 
         private void MenuItemChangeProfile_Click(object sender, RoutedEventArgs e)
         {
+            WS_GG_Launcher.WS_GG_LauncherClient VelroNor = null;
             try
             {
-                WS_GG_Launcher.WS_GG_LauncherClient VelroNor = new WS_GG_Launcher.WS_GG_LauncherClient();
+                VelroNor = new WS_GG_Launcher.WS_GG_LauncherClient();
                 EditCodename.Visibility = Visibility.Visible;
                 myCodeName.Visibility = Visibility.Collapsed;
                 bnTest.Visibility = Visibility.Collapsed;
@@ -761,14 +766,17 @@ namespace LanlaRel.IM
                 VelroNor.Close();
             }
             catch
-            {}
+            {
+                if (VelroNor != null) VelroNor.Abort();
+            }
         }
 
         private void EditCodename_Submit(object sender, RoutedEventArgs e)
         {
+            WS_GG_Launcher.WS_GG_LauncherClient VelroNor = null;
             try
             {
-                WS_GG_Launcher.WS_GG_LauncherClient VelroNor = new WS_GG_Launcher.WS_GG_LauncherClient();
+                VelroNor = new WS_GG_Launcher.WS_GG_LauncherClient();
                 string Err = VelroNor.ws_friend_update_codename(GlobalClass.PFUserNo, EditCodename.Text, GlobalClass.ClientIP);
 
                 if (Err != "")
@@ -788,7 +796,9 @@ namespace LanlaRel.IM
                 VelroNor.Close();
             }
             catch
-            { }
+            {
+                if (VelroNor != null) VelroNor.Abort();
+            }
         }
 
         private void UploadProfileImage()

@@ -59,8 +59,9 @@ namespace LanlaRel.IM
         {
             if (e.Key != Key.Return || InputTextBox.Text.Trim() == "") return;
             jabberClient.Write(new jabber.protocol.client.Message(jabberClient.Document) { To = MailID, Type = jabber.protocol.client.MessageType.chat, Body = InputTextBox.Text });
-            try { WS_GG_Launcher.WS_GG_LauncherClient ws = new WS_GG_Launcher.WS_GG_LauncherClient(); ws.ws_insert_GGIM_TextChat_Log(GlobalClass.PFUserNo, GlobalClass.MachineID, GlobalClass.ClientIP, 1, InputTextBox.Text); ws.Close(); }
-            catch (Exception ex) { Console.WriteLine("TextChat log : " + ex.Message); }
+            WS_GG_Launcher.WS_GG_LauncherClient ws = null;
+            try { ws = new WS_GG_Launcher.WS_GG_LauncherClient(); ws.ws_insert_GGIM_TextChat_Log(GlobalClass.PFUserNo, GlobalClass.MachineID, GlobalClass.ClientIP, 1, InputTextBox.Text); ws.Close(); }
+            catch (Exception ex) { if (ws != null) ws.Abort(); Console.WriteLine("TextChat log : " + ex.Message); }
             Add(InputTextBox.Text, HorizontalAlignment.Right);
             InputTextBox.Clear();
             e.Handled = true;

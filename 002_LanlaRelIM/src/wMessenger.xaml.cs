@@ -130,8 +130,9 @@ namespace LanlaRel.IM
         public static void GroupCreate(string name)
         {
             ShowChatGroupBox(name + "@" + Conference);
-            try { WS_GG_Launcher.WS_GG_LauncherClient ws = new WS_GG_Launcher.WS_GG_LauncherClient(); ws.ws_insert_GGIM_Group_Create_Log(GlobalClass.PFUserNo, GlobalClass.MachineID, GlobalClass.ClientIP, name); ws.Close(); }
-            catch (Exception ex) { Console.WriteLine("Group create log : " + ex.Message); }
+            WS_GG_Launcher.WS_GG_LauncherClient ws = null;
+            try { ws = new WS_GG_Launcher.WS_GG_LauncherClient(); ws.ws_insert_GGIM_Group_Create_Log(GlobalClass.PFUserNo, GlobalClass.MachineID, GlobalClass.ClientIP, name); ws.Close(); }
+            catch (Exception ex) { if (ws != null) ws.Abort(); Console.WriteLine("Group create log : " + ex.Message); }
         }
 
         public static void GroupInvite(List<FriendList> friends)
@@ -145,8 +146,9 @@ namespace LanlaRel.IM
         {
             room.Leave("leave");
             groups.Remove(room.JID.User);
-            try { WS_GG_Launcher.WS_GG_LauncherClient ws = new WS_GG_Launcher.WS_GG_LauncherClient(); ws.ws_delete_user_group(GlobalClass.PFUserNo + "@" + Server, room.JID.User); ws.ws_insert_GGIM_Group_Leave_Log(GlobalClass.PFUserNo, GlobalClass.MachineID, GlobalClass.ClientIP, room.JID.User); ws.Close(); }
-            catch (Exception ex) { Console.WriteLine("Remove group : " + ex.Message); }
+            WS_GG_Launcher.WS_GG_LauncherClient ws = null;
+            try { ws = new WS_GG_Launcher.WS_GG_LauncherClient(); ws.ws_delete_user_group(GlobalClass.PFUserNo + "@" + Server, room.JID.User); ws.ws_insert_GGIM_Group_Leave_Log(GlobalClass.PFUserNo, GlobalClass.MachineID, GlobalClass.ClientIP, room.JID.User); ws.Close(); }
+            catch (Exception ex) { if (ws != null) ws.Abort(); Console.WriteLine("Remove group : " + ex.Message); }
             friendList.RefreshGroupList();
         }
 
