@@ -84,19 +84,18 @@ namespace patcher
 		{
 			try
 			{
-				string text = StringResources.ResourceNames.yXUEGOvN4(36);
-				RegistryKey registryKey = Registry.CurrentUser;
-				registryKey = Registry.CurrentUser.OpenSubKey(text, true);
+				string keyName = StringResources.ResourceNames.yXUEGOvN4(36);
+				RegistryKey registryKey = Registry.CurrentUser.OpenSubKey(keyName, true);
 				if (registryKey == null)
 				{
-					Registry.CurrentUser.CreateSubKey(text);
-					registryKey = Registry.CurrentUser.OpenSubKey(text, true);
+					Registry.CurrentUser.CreateSubKey(keyName);
+					registryKey = Registry.CurrentUser.OpenSubKey(keyName, true);
 				}
-				string text2 = (string)registryKey.GetValue(StringResources.ResourceNames.yXUEGOvN4(110));
-				if (string.IsNullOrEmpty(text2))
+				string installedPath = (string)registryKey.GetValue(StringResources.ResourceNames.yXUEGOvN4(110));
+				if (string.IsNullOrEmpty(installedPath))
 				{
 					registryKey.SetValue(StringResources.ResourceNames.yXUEGOvN4(136), baseDirectory);
-					text2 = (string)registryKey.GetValue(StringResources.ResourceNames.yXUEGOvN4(162));
+					installedPath = (string)registryKey.GetValue(StringResources.ResourceNames.yXUEGOvN4(162));
 				}
 			}
 			catch
@@ -126,12 +125,12 @@ namespace patcher
 					}
 					else
 					{
-						ProcessStartInfo processStartInfo2 = new ProcessStartInfo();
-						processStartInfo2.FileName = StringResources.ResourceNames.yXUEGOvN4(244);
-						processStartInfo2.UseShellExecute = false;
-						processStartInfo2.RedirectStandardOutput = false;
-						processStartInfo2.RedirectStandardError = false;
-						Process.Start(processStartInfo2);
+						ProcessStartInfo processStartInfo = new ProcessStartInfo();
+						processStartInfo.FileName = StringResources.ResourceNames.yXUEGOvN4(244);
+						processStartInfo.UseShellExecute = false;
+						processStartInfo.RedirectStandardOutput = false;
+						processStartInfo.RedirectStandardError = false;
+						Process.Start(processStartInfo);
 					}
 				}
 				catch (Exception ex)
@@ -144,33 +143,33 @@ namespace patcher
 
 		public static string GetConfig(string element, string defaultValue, bool replace)
 		{
-			bool flag = false;
-			List<string> list = new List<string>();
+			bool found = false;
+			List<string> lines = new List<string>();
 			using (StreamReader streamReader = new StreamReader(configPath))
 			{
-				string text;
-				while ((text = streamReader.ReadLine()) != null)
+				string line;
+				while ((line = streamReader.ReadLine()) != null)
 				{
-					list.Add(text);
+					lines.Add(line);
 				}
 			}
-			for (int i = 0; i < list.Count; i++)
+			for (int i = 0; i < lines.Count; i++)
 			{
-				if (list[i].StartsWith(element + StringResources.ResourceNames.yXUEGOvN4(356)))
+				if (lines[i].StartsWith(element + StringResources.ResourceNames.yXUEGOvN4(356)))
 				{
 					if (!replace)
 					{
-						return list[i].Replace(element + StringResources.ResourceNames.yXUEGOvN4(362), "");
+						return lines[i].Replace(element + StringResources.ResourceNames.yXUEGOvN4(362), "");
 					}
-					flag = true;
-					list[i] = element + StringResources.ResourceNames.yXUEGOvN4(368) + defaultValue;
+					found = true;
+					lines[i] = element + StringResources.ResourceNames.yXUEGOvN4(368) + defaultValue;
 				}
 			}
-			if (!flag)
+			if (!found)
 			{
-				list.Add(element + StringResources.ResourceNames.yXUEGOvN4(374) + defaultValue);
+				lines.Add(element + StringResources.ResourceNames.yXUEGOvN4(374) + defaultValue);
 			}
-			File.WriteAllLines(configPath, list.ToArray());
+			File.WriteAllLines(configPath, lines.ToArray());
 			return defaultValue;
 		}
 
@@ -189,76 +188,76 @@ namespace patcher
 						webRequest.Proxy.Credentials = webRequest.Credentials;
 						WebResponse response = webRequest.GetResponse();
 						StreamReader streamReader = new StreamReader(response.GetResponseStream());
-						string text = streamReader.ReadToEnd();
-						JObject jObject = JObject.Parse(text);
+						string json = streamReader.ReadToEnd();
+						JObject jObject = JObject.Parse(json);
 						wSplashScreen.patchBaseUrl = (string)jObject[StringResources.ResourceNames.yXUEGOvN4(574)];
 						wSplashScreen.patchListUrl = (string)jObject[StringResources.ResourceNames.yXUEGOvN4(602)];
 					}
 					else if (GetConfig(StringResources.ResourceNames.yXUEGOvN4(638), StringResources.ResourceNames.yXUEGOvN4(650), false) == StringResources.ResourceNames.yXUEGOvN4(666))
 					{
-						WebRequest webRequest2 = WebRequest.Create(StringResources.ResourceNames.yXUEGOvN4(674) + DateTime.Now.ToString(StringResources.ResourceNames.yXUEGOvN4(778)));
-						webRequest2.Timeout = 1800000;
-						webRequest2.UseDefaultCredentials = true;
-						webRequest2.Proxy.Credentials = webRequest2.Credentials;
-						WebResponse response2 = webRequest2.GetResponse();
-						StreamReader streamReader2 = new StreamReader(response2.GetResponseStream());
-						string text2 = streamReader2.ReadToEnd();
-						JObject jObject2 = JObject.Parse(text2);
-						wSplashScreen.patchBaseUrl = (string)jObject2[StringResources.ResourceNames.yXUEGOvN4(810)];
-						wSplashScreen.patchListUrl = (string)jObject2[StringResources.ResourceNames.yXUEGOvN4(838)];
+						WebRequest webRequest = WebRequest.Create(StringResources.ResourceNames.yXUEGOvN4(674) + DateTime.Now.ToString(StringResources.ResourceNames.yXUEGOvN4(778)));
+						webRequest.Timeout = 1800000;
+						webRequest.UseDefaultCredentials = true;
+						webRequest.Proxy.Credentials = webRequest.Credentials;
+						WebResponse response = webRequest.GetResponse();
+						StreamReader streamReader = new StreamReader(response.GetResponseStream());
+						string json = streamReader.ReadToEnd();
+						JObject jObject = JObject.Parse(json);
+						wSplashScreen.patchBaseUrl = (string)jObject[StringResources.ResourceNames.yXUEGOvN4(810)];
+						wSplashScreen.patchListUrl = (string)jObject[StringResources.ResourceNames.yXUEGOvN4(838)];
 					}
 					else if (GetConfig(StringResources.ResourceNames.yXUEGOvN4(874), StringResources.ResourceNames.yXUEGOvN4(886), false) == StringResources.ResourceNames.yXUEGOvN4(902))
 					{
-						WebRequest webRequest3 = WebRequest.Create(StringResources.ResourceNames.yXUEGOvN4(914) + DateTime.Now.ToString(StringResources.ResourceNames.yXUEGOvN4(1030)));
-						webRequest3.Timeout = 1800000;
-						webRequest3.UseDefaultCredentials = true;
-						webRequest3.Proxy.Credentials = webRequest3.Credentials;
-						WebResponse response3 = webRequest3.GetResponse();
-						StreamReader streamReader3 = new StreamReader(response3.GetResponseStream());
-						string text3 = streamReader3.ReadToEnd();
-						JObject jObject3 = JObject.Parse(text3);
-						wSplashScreen.patchBaseUrl = (string)jObject3[StringResources.ResourceNames.yXUEGOvN4(1062)];
-						wSplashScreen.patchListUrl = (string)jObject3[StringResources.ResourceNames.yXUEGOvN4(1090)];
+						WebRequest webRequest = WebRequest.Create(StringResources.ResourceNames.yXUEGOvN4(914) + DateTime.Now.ToString(StringResources.ResourceNames.yXUEGOvN4(1030)));
+						webRequest.Timeout = 1800000;
+						webRequest.UseDefaultCredentials = true;
+						webRequest.Proxy.Credentials = webRequest.Credentials;
+						WebResponse response = webRequest.GetResponse();
+						StreamReader streamReader = new StreamReader(response.GetResponseStream());
+						string json = streamReader.ReadToEnd();
+						JObject jObject = JObject.Parse(json);
+						wSplashScreen.patchBaseUrl = (string)jObject[StringResources.ResourceNames.yXUEGOvN4(1062)];
+						wSplashScreen.patchListUrl = (string)jObject[StringResources.ResourceNames.yXUEGOvN4(1090)];
 					}
 					else if (GetConfig(StringResources.ResourceNames.yXUEGOvN4(1126), StringResources.ResourceNames.yXUEGOvN4(1138), false) == StringResources.ResourceNames.yXUEGOvN4(1154))
 					{
-						WebRequest webRequest4 = WebRequest.Create(StringResources.ResourceNames.yXUEGOvN4(1166) + DateTime.Now.ToString(StringResources.ResourceNames.yXUEGOvN4(1282)));
-						webRequest4.Timeout = 1800000;
-						webRequest4.UseDefaultCredentials = true;
-						webRequest4.Proxy.Credentials = webRequest4.Credentials;
-						WebResponse response4 = webRequest4.GetResponse();
-						StreamReader streamReader4 = new StreamReader(response4.GetResponseStream());
-						string text4 = streamReader4.ReadToEnd();
-						JObject jObject4 = JObject.Parse(text4);
-						wSplashScreen.patchBaseUrl = (string)jObject4[StringResources.ResourceNames.yXUEGOvN4(1314)];
-						wSplashScreen.patchListUrl = (string)jObject4[StringResources.ResourceNames.yXUEGOvN4(1342)];
+						WebRequest webRequest = WebRequest.Create(StringResources.ResourceNames.yXUEGOvN4(1166) + DateTime.Now.ToString(StringResources.ResourceNames.yXUEGOvN4(1282)));
+						webRequest.Timeout = 1800000;
+						webRequest.UseDefaultCredentials = true;
+						webRequest.Proxy.Credentials = webRequest.Credentials;
+						WebResponse response = webRequest.GetResponse();
+						StreamReader streamReader = new StreamReader(response.GetResponseStream());
+						string json = streamReader.ReadToEnd();
+						JObject jObject = JObject.Parse(json);
+						wSplashScreen.patchBaseUrl = (string)jObject[StringResources.ResourceNames.yXUEGOvN4(1314)];
+						wSplashScreen.patchListUrl = (string)jObject[StringResources.ResourceNames.yXUEGOvN4(1342)];
 					}
 					else
 					{
-						WebRequest webRequest5 = WebRequest.Create(StringResources.ResourceNames.yXUEGOvN4(1378) + DateTime.Now.ToString(StringResources.ResourceNames.yXUEGOvN4(1478)));
-						webRequest5.Timeout = 1800000;
-						webRequest5.UseDefaultCredentials = true;
-						webRequest5.Proxy.Credentials = webRequest5.Credentials;
-						WebResponse response5 = webRequest5.GetResponse();
-						StreamReader streamReader5 = new StreamReader(response5.GetResponseStream());
-						string text5 = streamReader5.ReadToEnd();
-						JObject jObject5 = JObject.Parse(text5);
-						wSplashScreen.patchBaseUrl = (string)jObject5[StringResources.ResourceNames.yXUEGOvN4(1510)];
-						wSplashScreen.patchListUrl = (string)jObject5[StringResources.ResourceNames.yXUEGOvN4(1538)];
+						WebRequest webRequest = WebRequest.Create(StringResources.ResourceNames.yXUEGOvN4(1378) + DateTime.Now.ToString(StringResources.ResourceNames.yXUEGOvN4(1478)));
+						webRequest.Timeout = 1800000;
+						webRequest.UseDefaultCredentials = true;
+						webRequest.Proxy.Credentials = webRequest.Credentials;
+						WebResponse response = webRequest.GetResponse();
+						StreamReader streamReader = new StreamReader(response.GetResponseStream());
+						string json = streamReader.ReadToEnd();
+						JObject jObject = JObject.Parse(json);
+						wSplashScreen.patchBaseUrl = (string)jObject[StringResources.ResourceNames.yXUEGOvN4(1510)];
+						wSplashScreen.patchListUrl = (string)jObject[StringResources.ResourceNames.yXUEGOvN4(1538)];
 					}
 				}
 				catch
 				{
-					WebRequest webRequest6 = WebRequest.Create(StringResources.ResourceNames.yXUEGOvN4(1574) + DateTime.Now.ToString(StringResources.ResourceNames.yXUEGOvN4(1674)));
-					webRequest6.Timeout = 1800000;
-					webRequest6.UseDefaultCredentials = true;
-					webRequest6.Proxy.Credentials = webRequest6.Credentials;
-					WebResponse response6 = webRequest6.GetResponse();
-					StreamReader streamReader6 = new StreamReader(response6.GetResponseStream());
-					string text6 = streamReader6.ReadToEnd();
-					JObject jObject6 = JObject.Parse(text6);
-					wSplashScreen.patchBaseUrl = (string)jObject6[StringResources.ResourceNames.yXUEGOvN4(1706)];
-					wSplashScreen.patchListUrl = (string)jObject6[StringResources.ResourceNames.yXUEGOvN4(1734)];
+					WebRequest webRequest = WebRequest.Create(StringResources.ResourceNames.yXUEGOvN4(1574) + DateTime.Now.ToString(StringResources.ResourceNames.yXUEGOvN4(1674)));
+					webRequest.Timeout = 1800000;
+					webRequest.UseDefaultCredentials = true;
+					webRequest.Proxy.Credentials = webRequest.Credentials;
+					WebResponse response = webRequest.GetResponse();
+					StreamReader streamReader = new StreamReader(response.GetResponseStream());
+					string json = streamReader.ReadToEnd();
+					JObject jObject = JObject.Parse(json);
+					wSplashScreen.patchBaseUrl = (string)jObject[StringResources.ResourceNames.yXUEGOvN4(1706)];
+					wSplashScreen.patchListUrl = (string)jObject[StringResources.ResourceNames.yXUEGOvN4(1734)];
 				}
 			}
 			finally
