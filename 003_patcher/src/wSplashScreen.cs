@@ -280,50 +280,48 @@ namespace patcher
 			}
 			while (streamReader.Peek() >= 0)
 			{
-				string text = streamReader.ReadLine();
-				string[] array = text.Split(new char[]
+				string line = streamReader.ReadLine();
+				string[] fields = line.Split(new char[]
 				{
 					':'
 				});
-				if (array.Length < 2)
+				if (fields.Length < 2)
 				{
 					continue;
 				}
-				string text2 = baseDirectory + array[0].Replace('/', separatorChar);
-				if (!IsUnderBaseDirectory(text2))
+				string filePath = baseDirectory + fields[0].Replace('/', separatorChar);
+				if (!IsUnderBaseDirectory(filePath))
 				{
 					continue;
 				}
-				string text3 = wSplashScreen.patchBaseUrl + array[0];
+				string fileUrl = wSplashScreen.patchBaseUrl + fields[0];
 				this.fileList.Add(string.Concat(new string[]
 				{
-					text2,
+					filePath,
 					StringResources.ResourceNames.yXUEGOvN4(1770),
-					text3,
+					fileUrl,
 					StringResources.ResourceNames.yXUEGOvN4(1776),
-					array[1]
+					fields[1]
 				}));
 			}
 			streamReader.Close();
 			string[] files = Directory.GetFiles(baseDirectory, StringResources.ResourceNames.yXUEGOvN4(1782), SearchOption.AllDirectories);
-			string[] array2 = (string[])this.fileList.ToArray(typeof(string));
+			string[] listedEntries = (string[])this.fileList.ToArray(typeof(string));
 			for (int i = 0; i < files.Length; i++)
 			{
-				bool flag = false;
-				for (int j = 0; j < array2.Length; j++)
+				bool listed = false;
+				for (int j = 0; j < listedEntries.Length; j++)
 				{
-					string text = array2[j];
-					char[] array3 = new char[]
+					string listedPath = listedEntries[j].Split(new char[]
 					{
 						'?'
-					};
-					string text2 = text.Split(array3)[0].Replace('/', separatorChar);
-					if (files[i] == text2 || files[i].Contains(StringResources.ResourceNames.yXUEGOvN4(1792)) || files[i].Contains(StringResources.ResourceNames.yXUEGOvN4(1836)))
+					})[0].Replace('/', separatorChar);
+					if (files[i] == listedPath || files[i].Contains(StringResources.ResourceNames.yXUEGOvN4(1792)) || files[i].Contains(StringResources.ResourceNames.yXUEGOvN4(1836)))
 					{
-						flag = true;
+						listed = true;
 					}
 				}
-				if (!flag)
+				if (!listed)
 				{
 					try
 					{
@@ -335,24 +333,22 @@ namespace patcher
 					}
 				}
 			}
-			string[] array4 = (string[])this.fileList.ToArray(typeof(string));
-			foreach (string text3 in array4)
+			string[] entries = (string[])this.fileList.ToArray(typeof(string));
+			foreach (string entry in entries)
 			{
-				string text4 = text3;
-				char[] array5 = new char[]
+				string[] fields = entry.Split(new char[]
 				{
 					'?'
-				};
-				string[] array6 = text4.Split(array5);
-				string text5 = array6[0];
-				string text6 = array6[1];
-				string text7 = array6[2];
-				string text8 = wSplashScreen.CheckSum(text5);
-				if (text8 != text7)
+				});
+				string filePath = fields[0];
+				string fileUrl = fields[1];
+				string listedChecksum = fields[2];
+				string checksum = wSplashScreen.CheckSum(filePath);
+				if (checksum != listedChecksum)
 				{
-					if (!text5.Contains(StringResources.ResourceNames.yXUEGOvN4(1846)) && !text5.Contains(StringResources.ResourceNames.yXUEGOvN4(1870)) || !File.Exists(text5))
+					if (!filePath.Contains(StringResources.ResourceNames.yXUEGOvN4(1846)) && !filePath.Contains(StringResources.ResourceNames.yXUEGOvN4(1870)) || !File.Exists(filePath))
 					{
-						this.downloadList.Add(text5 + StringResources.ResourceNames.yXUEGOvN4(1894) + text6);
+						this.downloadList.Add(filePath + StringResources.ResourceNames.yXUEGOvN4(1894) + fileUrl);
 					}
 				}
 			}
@@ -368,53 +364,51 @@ namespace patcher
 			}
 			webClient.DownloadFileCompleted -= webClient_DownloadFileCompleted;
 			webClient.DownloadFileCompleted += webClient_DownloadFileCompleted;
-			string text = (string)this.downloadList[this.downloadIndex++];
-			string text2 = text;
-			char[] array = new char[]
+			string item = (string)this.downloadList[this.downloadIndex++];
+			string[] fields = item.Split(new char[]
 			{
 				'?'
-			};
-			string[] array2 = text2.Split(array);
-			string text3 = array2[0];
-			string text4 = array2[1];
-			string destination = text3.Replace(StringResources.ResourceNames.yXUEGOvN4(1938), "").Replace(StringResources.ResourceNames.yXUEGOvN4(1950), StringResources.ResourceNames.yXUEGOvN4(1970));
-			if (!IsUnderBaseDirectory(text3) || !IsUnderBaseDirectory(destination))
+			});
+			string filePath = fields[0];
+			string fileUrl = fields[1];
+			string destination = filePath.Replace(StringResources.ResourceNames.yXUEGOvN4(1938), "").Replace(StringResources.ResourceNames.yXUEGOvN4(1950), StringResources.ResourceNames.yXUEGOvN4(1970));
+			if (!IsUnderBaseDirectory(filePath) || !IsUnderBaseDirectory(destination))
 			{
 				downloadItem();
 				return;
 			}
 			try
 			{
-				if (!Directory.Exists(Path.GetDirectoryName(text3)))
+				if (!Directory.Exists(Path.GetDirectoryName(filePath)))
 				{
-					Directory.CreateDirectory(Path.GetDirectoryName(text3));
+					Directory.CreateDirectory(Path.GetDirectoryName(filePath));
 				}
-				webClient.DownloadFileAsync(new Uri(text4 + StringResources.ResourceNames.yXUEGOvN4(1900) + DateTime.Now.ToString(StringResources.ResourceNames.yXUEGOvN4(1906))), destination);
+				webClient.DownloadFileAsync(new Uri(fileUrl + StringResources.ResourceNames.yXUEGOvN4(1900) + DateTime.Now.ToString(StringResources.ResourceNames.yXUEGOvN4(1906))), destination);
 			}
 			catch (Exception ex)
 			{
 				Console.Write(string.Concat(new string[]
 				{
 					StringResources.ResourceNames.yXUEGOvN4(1996),
-					text4,
+					fileUrl,
 					StringResources.ResourceNames.yXUEGOvN4(2054),
-					text3,
+					filePath,
 					ex.StackTrace
 				}));
 				downloadItem();
 			}
 		}
 
-		public static StreamReader GetStreamReader(string gazouUrl)
+		public static StreamReader GetStreamReader(string url)
 		{
 			HttpRequestCachePolicy cachePolicy = new HttpRequestCachePolicy(HttpRequestCacheLevel.NoCacheNoStore);
-			HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(gazouUrl);
+			HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(url);
 			httpWebRequest.CachePolicy = cachePolicy;
 			httpWebRequest.Proxy = null;
 			httpWebRequest.Timeout = 1;
-			HttpWebRequest httpWebRequest2 = (HttpWebRequest)WebRequest.Create(gazouUrl);
-			HttpWebResponse obj = (HttpWebResponse)httpWebRequest2.GetResponse();
-			return new StreamReader(obj.GetResponseStream(), Encoding.Default);
+			HttpWebRequest httpWebRequest2 = (HttpWebRequest)WebRequest.Create(url);
+			HttpWebResponse response = (HttpWebResponse)httpWebRequest2.GetResponse();
+			return new StreamReader(response.GetResponseStream(), Encoding.Default);
 		}
 
 		private void webClient_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
@@ -441,55 +435,54 @@ namespace patcher
 
 		public static string GetBriroLorPath()
 		{
-			string text = "";
+			string path = "";
 			try
 			{
-				string name = StringResources.ResourceNames.yXUEGOvN4(2066);
-				Registry.CurrentUser.CreateSubKey(name);
-				RegistryKey registryKey = Registry.CurrentUser.OpenSubKey(name, true);
-				text = (string)registryKey.GetValue(StringResources.ResourceNames.yXUEGOvN4(2140));
+				string keyName = StringResources.ResourceNames.yXUEGOvN4(2066);
+				Registry.CurrentUser.CreateSubKey(keyName);
+				RegistryKey registryKey = Registry.CurrentUser.OpenSubKey(keyName, true);
+				path = (string)registryKey.GetValue(StringResources.ResourceNames.yXUEGOvN4(2140));
 			}
 			catch
 			{
-				text = AppDomain.CurrentDomain.BaseDirectory;
+				path = AppDomain.CurrentDomain.BaseDirectory;
 			}
-			return text;
+			return path;
 		}
 
 		public void InstallDotNet35()
 		{
-			string text = installPath + StringResources.ResourceNames.yXUEGOvN4(2166) + separatorChar + StringResources.ResourceNames.yXUEGOvN4(2186);
-			string text2 = StringResources.ResourceNames.yXUEGOvN4(2218);
-			long num = 242743296L;
-			string fileAddress = StringResources.ResourceNames.yXUEGOvN4(2340);
+			string installerPath = installPath + StringResources.ResourceNames.yXUEGOvN4(2166) + separatorChar + StringResources.ResourceNames.yXUEGOvN4(2186);
+			string installerUrl = StringResources.ResourceNames.yXUEGOvN4(2218);
+			long installerSize = 242743296L;
+			string keyName = StringResources.ResourceNames.yXUEGOvN4(2340);
 			if (Environment.GetEnvironmentVariable(StringResources.ResourceNames.yXUEGOvN4(2438)).IndexOf(StringResources.ResourceNames.yXUEGOvN4(2486)) > 0)
 			{
-				fileAddress = fileAddress.Replace(StringResources.ResourceNames.yXUEGOvN4(2494), StringResources.ResourceNames.yXUEGOvN4(2534));
+				keyName = keyName.Replace(StringResources.ResourceNames.yXUEGOvN4(2494), StringResources.ResourceNames.yXUEGOvN4(2534));
 			}
-			RegistryKey registryKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(fileAddress);
+			RegistryKey registryKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(keyName);
 			if (registryKey == null)
 			{
 				try
 				{
-					if (!File.Exists(text) || new FileInfo(text).Length != num)
+					if (!File.Exists(installerPath) || new FileInfo(installerPath).Length != installerSize)
 					{
 						progressBar.Visible = true;
 						webClient.DownloadProgressChanged += webClient_DownloadProgressChanged;
 						webClient.DownloadFileCompleted += webClientDotnet35_DownloadFileCompleted;
-						if (!Directory.Exists(Path.GetDirectoryName(text)))
+						if (!Directory.Exists(Path.GetDirectoryName(installerPath)))
 						{
-							Directory.CreateDirectory(Path.GetDirectoryName(text));
+							Directory.CreateDirectory(Path.GetDirectoryName(installerPath));
 						}
 						statusLabel.Text = StringResources.ResourceNames.yXUEGOvN4(2598);
-						webClient.DownloadFileAsync(new Uri(text2), text);
+						webClient.DownloadFileAsync(new Uri(installerUrl), installerPath);
 					}
 					else
 					{
 						statusLabel.Text = StringResources.ResourceNames.yXUEGOvN4(2662);
-						string fileName = text;
-						Process process = Process.Start(fileName);
+						Process process = Process.Start(installerPath);
 						process.WaitForExit();
-						registryKey = Registry.LocalMachine.OpenSubKey(fileAddress);
+						registryKey = Registry.LocalMachine.OpenSubKey(keyName);
 						if (registryKey == null)
 						{
 							MessageBox.Show(StringResources.ResourceNames.yXUEGOvN4(2724) + Environment.NewLine + StringResources.ResourceNames.yXUEGOvN4(2812), StringResources.ResourceNames.yXUEGOvN4(2932));
@@ -524,38 +517,37 @@ namespace patcher
 
 		public void InstallDotNet40()
 		{
-			string text = installPath + StringResources.ResourceNames.yXUEGOvN4(3098) + separatorChar + StringResources.ResourceNames.yXUEGOvN4(3118);
-			string text2 = StringResources.ResourceNames.yXUEGOvN4(3176);
-			long num = 50449456L;
-			string fileAddress = StringResources.ResourceNames.yXUEGOvN4(3324);
+			string installerPath = installPath + StringResources.ResourceNames.yXUEGOvN4(3098) + separatorChar + StringResources.ResourceNames.yXUEGOvN4(3118);
+			string installerUrl = StringResources.ResourceNames.yXUEGOvN4(3176);
+			long installerSize = 50449456L;
+			string keyName = StringResources.ResourceNames.yXUEGOvN4(3324);
 			if (Environment.GetEnvironmentVariable(StringResources.ResourceNames.yXUEGOvN4(3418)).IndexOf(StringResources.ResourceNames.yXUEGOvN4(3466)) > 0)
 			{
-				fileAddress = fileAddress.Replace(StringResources.ResourceNames.yXUEGOvN4(3474), StringResources.ResourceNames.yXUEGOvN4(3514));
+				keyName = keyName.Replace(StringResources.ResourceNames.yXUEGOvN4(3474), StringResources.ResourceNames.yXUEGOvN4(3514));
 			}
-			RegistryKey registryKey = Registry.LocalMachine.OpenSubKey(fileAddress);
+			RegistryKey registryKey = Registry.LocalMachine.OpenSubKey(keyName);
 			if (registryKey == null)
 			{
 				try
 				{
-					if (!File.Exists(text) || new FileInfo(text).Length != num)
+					if (!File.Exists(installerPath) || new FileInfo(installerPath).Length != installerSize)
 					{
 						progressBar.Visible = true;
 						webClient.DownloadProgressChanged += webClient_DownloadProgressChanged;
 						webClient.DownloadFileCompleted += webClientDotnet40_DownloadFileCompleted;
-						if (!Directory.Exists(Path.GetDirectoryName(text)))
+						if (!Directory.Exists(Path.GetDirectoryName(installerPath)))
 						{
-							Directory.CreateDirectory(Path.GetDirectoryName(text));
+							Directory.CreateDirectory(Path.GetDirectoryName(installerPath));
 						}
 						statusLabel.Text = StringResources.ResourceNames.yXUEGOvN4(3578);
-						webClient.DownloadFileAsync(new Uri(text2), text);
+						webClient.DownloadFileAsync(new Uri(installerUrl), installerPath);
 					}
 					else
 					{
 						statusLabel.Text = StringResources.ResourceNames.yXUEGOvN4(3642);
-						string fileName = text;
-						Process process = Process.Start(fileName);
+						Process process = Process.Start(installerPath);
 						process.WaitForExit();
-						registryKey = Registry.LocalMachine.OpenSubKey(fileAddress);
+						registryKey = Registry.LocalMachine.OpenSubKey(keyName);
 						if (registryKey == null)
 						{
 							MessageBox.Show(StringResources.ResourceNames.yXUEGOvN4(3704) + Environment.NewLine + StringResources.ResourceNames.yXUEGOvN4(3792), StringResources.ResourceNames.yXUEGOvN4(3912));
@@ -638,18 +630,16 @@ namespace patcher
 
 		public static string MD5(string strData)
 		{
-			MD5CryptoServiceProvider mD5CryptoServiceProvider = new MD5CryptoServiceProvider();
+			MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
 			byte[] bytes = Encoding.UTF8.GetBytes(strData);
-			bytes = mD5CryptoServiceProvider.ComputeHash(bytes);
+			bytes = md5.ComputeHash(bytes);
 			StringBuilder stringBuilder = new StringBuilder();
-			byte[] array = bytes;
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < bytes.Length; i++)
 			{
-				byte value = array[i];
+				byte value = bytes[i];
 				stringBuilder.Append(value.ToString(StringResources.ResourceNames.yXUEGOvN4(4446)).ToLower());
 			}
-			string result = stringBuilder.ToString();
-			return result;
+			return stringBuilder.ToString();
 		}
 
 		public static string CheckSum(string filename)
@@ -657,8 +647,8 @@ namespace patcher
 			string result = string.Empty;
 			try
 			{
-				FileStream baseStream = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-				StreamReader streamReader = new StreamReader(baseStream);
+				FileStream fileStream = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+				StreamReader streamReader = new StreamReader(fileStream);
 				string data = streamReader.ReadToEnd();
 				streamReader.Close();
 				result = wSplashScreen.MD5(data);
