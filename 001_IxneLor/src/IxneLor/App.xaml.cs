@@ -32,14 +32,14 @@ namespace IxneLor {
             string userRoot = "Software\\DraviDex\\GGOnline";
             string path = "";
             try {
-                RegistryKey key2 = Registry.CurrentUser;
+                RegistryKey key = Registry.CurrentUser;
                 // create subkey
-                key2 = Registry.CurrentUser.CreateSubKey(userRoot);
-                key2.Close();
-                key2 = Registry.CurrentUser.OpenSubKey(userRoot, true);
+                key = Registry.CurrentUser.CreateSubKey(userRoot);
+                key.Close();
+                key = Registry.CurrentUser.OpenSubKey(userRoot, true);
                 //Get InstallPath
-                path = (string)key2.GetValue("InstallPath");
-                key2.Close();
+                path = (string)key.GetValue("InstallPath");
+                key.Close();
 
 
             } catch (Exception ex) {
@@ -102,10 +102,10 @@ namespace IxneLor {
                 //Set Language
                 string langcode = GlobalClass.GetConfig("language", "TH-th", false);
                 // An unknown culture name throws here and the login window never opens.
-                CultureInfo selcul = new CultureInfo(langcode);
+                CultureInfo culture = new CultureInfo(langcode);
                 string msgfile = GlobalClass.BaseDirectory + "launcher" + GlobalClass.PathSeparator + "resources" + GlobalClass.PathSeparator + "languages" + GlobalClass.PathSeparator + langcode + "_Message.xml";
-                LanguageDictionary.RegisterDictionary(selcul, new XmlLanguageDictionary(msgfile));
-                LanguageContext.Instance.Culture = selcul;
+                LanguageDictionary.RegisterDictionary(culture, new XmlLanguageDictionary(msgfile));
+                LanguageContext.Instance.Culture = culture;
 
                 // The hardware report is written once; its existence suppresses later runs. dxdiag
                 // is started without waiting, so the file may not exist yet on the next check.
@@ -160,8 +160,8 @@ namespace IxneLor {
 
                 // The country code is the language code string, such as "TH-th".
                 GlobalClass.CountryCode = langcode;
-                wLogin ww = new wLogin();
-                ww.Show();
+                wLogin loginWindow = new wLogin();
+                loginWindow.Show();
 
             } catch (Exception ex) {
                 Logger.ShowError(ex, Logger.defaultlogger);
@@ -175,41 +175,41 @@ namespace IxneLor {
         private bool IsRegistry() {
             string userRoot = "Software\\DraviDex\\GGOnline";
             //check registry
-            RegistryKey key2 = Registry.CurrentUser;
-            key2 = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(userRoot, true);
-            if (key2 == null) {
+            RegistryKey key = Registry.CurrentUser;
+            key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(userRoot, true);
+            if (key == null) {
                 Microsoft.Win32.Registry.CurrentUser.CreateSubKey(userRoot).Close();
-                key2 = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(userRoot, true);
+                key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(userRoot, true);
             }
-            string FromPath = (string)key2.GetValue("InstallPath");
+            string FromPath = (string)key.GetValue("InstallPath");
 
             if (string.IsNullOrEmpty(FromPath)) {
-                key2.SetValue("InstallPath", path);
-                FromPath = (string)key2.GetValue("InstallPath");
+                key.SetValue("InstallPath", path);
+                FromPath = (string)key.GetValue("InstallPath");
             } else {
                 // A non-empty param skips the path comparison.
                 if (!string.IsNullOrEmpty(param)) {
-                    key2.Close();
+                    key.Close();
                     return true;
                 }
                 // Comparison ignores case since Windows paths do.
                 if (FromPath.ToLower() != path.ToLower()) {
-                    string f = "File path has changed, do you want to change GGOnline to current path?\r\nfrom : %%PATH_FROM%%\r\nto : %%PATH_TO%%\r\n\r\nClick Yes if you want to change to new path.\r\nClick No if you want to keep old path.";
-                    f = f.Replace("%%PATH_FROM%%", FromPath).Replace("%%PATH_TO%%", path);
-                    MessageBoxResult result = MessageBox.Show(f, "Change running path", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.Yes);
+                    string message = "File path has changed, do you want to change GGOnline to current path?\r\nfrom : %%PATH_FROM%%\r\nto : %%PATH_TO%%\r\n\r\nClick Yes if you want to change to new path.\r\nClick No if you want to keep old path.";
+                    message = message.Replace("%%PATH_FROM%%", FromPath).Replace("%%PATH_TO%%", path);
+                    MessageBoxResult result = MessageBox.Show(message, "Change running path", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.Yes);
                     if (result == MessageBoxResult.Yes) {
-                        key2.SetValue("InstallPath", path);
-                        FromPath = (string)key2.GetValue("InstallPath");
-                        key2.Close();
+                        key.SetValue("InstallPath", path);
+                        FromPath = (string)key.GetValue("InstallPath");
+                        key.Close();
                         return true;
                     } else {
-                        key2.Close();
+                        key.Close();
                         return false;
                     }
                 }
             }
 
-            key2.Close();
+            key.Close();
             return true;
         }
 
