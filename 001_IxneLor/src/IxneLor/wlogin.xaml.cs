@@ -208,7 +208,7 @@ namespace IxneLor
                 request.Timeout = (20) * 1000;
                 request.UseDefaultCredentials = true;
                 request.Proxy.Credentials = request.Credentials;
-                WebResponse response = (WebResponse)request.GetResponse();
+                WebResponse response = request.GetResponse();
                 StreamReader sr = new StreamReader(response.GetResponseStream());
                 string s = sr.ReadToEnd();
                 Facebook.JSONObject job = Facebook.JSONObject.CreateFromString(s);
@@ -539,7 +539,7 @@ namespace IxneLor
                 request.Timeout = (20) * 1000;
                 request.UseDefaultCredentials = true;
                 request.Proxy.Credentials = request.Credentials;
-                WebResponse response = (WebResponse)request.GetResponse();
+                WebResponse response = request.GetResponse();
                 StreamReader sr = new StreamReader(response.GetResponseStream());
                 string s = sr.ReadToEnd();
                 Facebook.JSONObject job = Facebook.JSONObject.CreateFromString(s);
@@ -553,7 +553,7 @@ namespace IxneLor
                 request.UseDefaultCredentials = true;
                 request.Proxy.Credentials = request.Credentials;
 
-                WebResponse response = (WebResponse)request.GetResponse();
+                WebResponse response = request.GetResponse();
                 StreamReader sr = new StreamReader(response.GetResponseStream());
                 string s = sr.ReadToEnd();
                 Facebook.JSONObject job = Facebook.JSONObject.CreateFromString(s);
@@ -566,7 +566,7 @@ namespace IxneLor
                 request.Timeout = (20) * 1000;
                 request.UseDefaultCredentials = true;
                 request.Proxy.Credentials = request.Credentials;
-                WebResponse response = (WebResponse)request.GetResponse();
+                WebResponse response = request.GetResponse();
                 StreamReader sr = new StreamReader(response.GetResponseStream());
                 string s = sr.ReadToEnd();
                 Facebook.JSONObject job = Facebook.JSONObject.CreateFromString(s);
@@ -579,7 +579,7 @@ namespace IxneLor
                 request.Timeout = (20) * 1000;
                 request.UseDefaultCredentials = true;
                 request.Proxy.Credentials = request.Credentials;
-                WebResponse response = (WebResponse)request.GetResponse();
+                WebResponse response = request.GetResponse();
                 StreamReader sr = new StreamReader(response.GetResponseStream());
                 string s = sr.ReadToEnd();
                 Facebook.JSONObject job = Facebook.JSONObject.CreateFromString(s);
@@ -594,7 +594,7 @@ namespace IxneLor
                     request.Timeout = (20) * 1000;
                     request.UseDefaultCredentials = true;
                     request.Proxy.Credentials = request.Credentials;
-                    WebResponse response = (WebResponse)request.GetResponse();
+                    WebResponse response = request.GetResponse();
                     StreamReader sr = new StreamReader(response.GetResponseStream());
                     string s = sr.ReadToEnd();
                     Facebook.JSONObject job = Facebook.JSONObject.CreateFromString(s);
@@ -992,7 +992,7 @@ namespace IxneLor
                     File.Delete(deskDir + "\\" + name + ".lnk");
 
                 }
-                string shortcutAddress = (string)Path.Combine(deskDir, name + ".lnk");
+                string shortcutAddress = Path.Combine(deskDir, name + ".lnk");
                 IWshRuntimeLibrary.WshShell shell = new IWshRuntimeLibrary.WshShell();
                 IWshRuntimeLibrary.IWshShortcut shortcut = (IWshRuntimeLibrary.IWshShortcut)shell.CreateShortcut(shortcutAddress);
                 shortcut.Description = name;
@@ -1028,7 +1028,7 @@ namespace IxneLor
                         {
                             File.Delete(deskDir + "\\" + name + ".lnk");
                         }
-                        string shortcutAddress = (string)Path.Combine(deskDir, name + ".lnk");
+                        string shortcutAddress = Path.Combine(deskDir, name + ".lnk");
                         IWshRuntimeLibrary.WshShell shell = new IWshRuntimeLibrary.WshShell();
                         IWshRuntimeLibrary.IWshShortcut shortcut = (IWshRuntimeLibrary.IWshShortcut)shell.CreateShortcut(shortcutAddress);
                         shortcut.Description = name;
@@ -1049,7 +1049,7 @@ namespace IxneLor
                         {
                             File.Delete(deskDir + "\\" + name + ".lnk");
                         }
-                        string shortcutAddress = (string)Path.Combine(deskDir, name + ".lnk");
+                        string shortcutAddress = Path.Combine(deskDir, name + ".lnk");
                         IWshRuntimeLibrary.WshShell shell = new IWshRuntimeLibrary.WshShell();
                         IWshRuntimeLibrary.IWshShortcut shortcut = (IWshRuntimeLibrary.IWshShortcut)shell.CreateShortcut(shortcutAddress);
                         shortcut.Description = name;
@@ -1071,7 +1071,7 @@ namespace IxneLor
                     {
                         File.Delete(deskDir + "\\" + name + ".lnk");
                     }
-                    string shortcutAddress = (string)Path.Combine(deskDir, name + ".lnk");
+                    string shortcutAddress = Path.Combine(deskDir, name + ".lnk");
                     IWshRuntimeLibrary.WshShell shell = new IWshRuntimeLibrary.WshShell();
                     IWshRuntimeLibrary.IWshShortcut shortcut = (IWshRuntimeLibrary.IWshShortcut)shell.CreateShortcut(shortcutAddress);
                     shortcut.Description = name;
