@@ -390,7 +390,7 @@ namespace IxneLor
 
                 string Username = tbxUsername.Text.Trim().ToLower();
                 string Password = tbxPassword.Password;
-                string Mac = "";
+                string email = "";
                 string xPassword = GlobalClass.GetMD5(Password);
 
                 Logger.Logger.ShowDebug("[LoginPage][login] - Init. BackgroundWorker", Logger.Logger.debuglogger);
@@ -399,7 +399,7 @@ namespace IxneLor
                 worker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(worker_RunWorkerLoginGameCompleted);
 
                 Logger.Logger.ShowDebug("[LoginPage][login] - Start. BackgroundWorker", Logger.Logger.debuglogger);
-                object[] parms = new object[] { Username, xPassword, Mac, GlobalClass.FromAppID, 49, GlobalClass.MachineID, GlobalClass.ProductVersion, GlobalClass.ClientIP };
+                object[] parms = new object[] { Username, xPassword, email, GlobalClass.FromAppID, 49, GlobalClass.MachineID, GlobalClass.ProductVersion, GlobalClass.ClientIP };
                 worker.RunWorkerAsync(parms);
 
                 #region "function initial software"
@@ -478,10 +478,9 @@ namespace IxneLor
 
                         string Username = facebookID + "@fb";
                         string xPassword = GlobalClass.GetMD5(facebookID + "|<PASSWORD_SALT>");
-                        string Mac = email;
 
                         WS_GG_Launcher.WS_GG_LauncherClient wsLauncherHoster = new WS_GG_Launcher.WS_GG_LauncherClient();
-                        WS_GG_Launcher.Authen tsReturn = wsLauncherHoster.ws_authen_platform_by_username_password_email_appid_machinekey_machinelauncherversion_machineip(Username, xPassword, Mac, 36, GlobalClass.MachineID, GlobalClass.ProductVersion, GlobalClass.ClientIP);
+                        WS_GG_Launcher.Authen tsReturn = wsLauncherHoster.ws_authen_platform_by_username_password_email_appid_machinekey_machinelauncherversion_machineip(Username, xPassword, email, 36, GlobalClass.MachineID, GlobalClass.ProductVersion, GlobalClass.ClientIP);
                         if (tsReturn.Status)
                         {
                             Logger.Logger.ShowDebug("[LoginPage] - verified ok", Logger.Logger.debuglogger);
