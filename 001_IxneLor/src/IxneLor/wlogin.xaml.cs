@@ -253,8 +253,8 @@ namespace IxneLor
                 object[] args = e.Argument as object[];
 
                 Logger.Logger.ShowDebug("[LoginPage][worker_DoWork] - get session authen ", Logger.Logger.debuglogger);
-                WS_GG_Launcher.WS_GG_LauncherClient wsLauncherHoster = new WS_GG_Launcher.WS_GG_LauncherClient();
-                this._sessionAuthen = wsLauncherHoster.ws_authen_platform_by_username_password_email_appid_machinekey_machinelauncherversion_machineip(args[0].ToString(), args[1].ToString(), args[2].ToString(), int.Parse(args[4].ToString()), args[5].ToString(), args[6].ToString(), args[7].ToString());
+                WS_GG_Launcher.WS_GG_LauncherClient launcherClient = new WS_GG_Launcher.WS_GG_LauncherClient();
+                this._sessionAuthen = launcherClient.ws_authen_platform_by_username_password_email_appid_machinekey_machinelauncherversion_machineip(args[0].ToString(), args[1].ToString(), args[2].ToString(), int.Parse(args[4].ToString()), args[5].ToString(), args[6].ToString(), args[7].ToString());
                 Logger.Logger.ShowDebug("[LoginPage][worker_DoWork] - get session complete ", Logger.Logger.debuglogger);
             }
             catch (Exception ex)
@@ -279,24 +279,24 @@ namespace IxneLor
                 #region "Quick Login"
                 string Username = tbxUsername.Text;
                 string Password = tbxPassword.Password;
-                WS_GG_Launcher.Authen tsReturn = this._sessionAuthen;
+                WS_GG_Launcher.Authen authen = this._sessionAuthen;
 
                 Logger.Logger.ShowDebug("[LoginPage][worker_RunWorkerLoginGameCompleted]- Start Complete.", Logger.Logger.debuglogger);
-                if (tsReturn.Status)
+                if (authen.Status)
                 {
                     Logger.Logger.ShowDebug("[LoginPage][worker_RunWorkerLoginGameCompleted]- Add Data To Session.", Logger.Logger.debuglogger);
                     Logger.Logger.ShowDebug("[LoginPage] - verified ok", Logger.Logger.debuglogger);
                     GlobalClass.UserName = Username;
                     GlobalClass.Password = GlobalClass.GetMD5(Password);
                     GlobalClass.Channel = "0";
-                    GlobalClass.PFUserID = tsReturn.PFUserID;
-                    GlobalClass.PFUserNo = tsReturn.PFUserNo;
-                    GlobalClass.SessionID = tsReturn.TokenID;
+                    GlobalClass.PFUserID = authen.PFUserID;
+                    GlobalClass.PFUserNo = authen.PFUserNo;
+                    GlobalClass.SessionID = authen.TokenID;
                     try
                     {
-                        if (tsReturn.ConfigMode != null)
+                        if (authen.ConfigMode != null)
                         {
-                            GlobalClass.ConfigMode = tsReturn.ConfigMode;
+                            GlobalClass.ConfigMode = authen.ConfigMode;
                         }
                     }
                     catch
@@ -343,12 +343,12 @@ namespace IxneLor
                 }
                 else
                 {
-                    if (tsReturn.txtResult == "Your Account is suspended.")
+                    if (authen.txtResult == "Your Account is suspended.")
                     {
                         Logger.Logger.ShowDebug("[LoginPage][worker_RunWorkerLoginGameCompleted][E3-009] - your acciunt is suspended.", Logger.Logger.debuglogger);
                         MessageBox.Show(Localization.LanguageDictionary.Current.Translate<string>("pLogin_Alert_AccountSuspend", "Content"), Localization.LanguageDictionary.Current.Translate<string>("pLogin_Alert_AccountSuspend", "Header"), MessageBoxButton.OK, MessageBoxImage.Hand);
                     }
-                    else if (tsReturn.PFUserNo == -1004)
+                    else if (authen.PFUserNo == -1004)
                     {
                         Logger.Logger.ShowDebug("[LoginPage][worker_RunWorkerLoginGameCompleted][-1004] - Not SSO Account.", Logger.Logger.debuglogger);
                         MessageBox.Show("Your Account is not GG Passport, Please use GG Passport login to LanlaRel Online", Localization.LanguageDictionary.Current.Translate<string>("pLogin_Alert_AuthenError", "Header"), MessageBoxButton.OK, MessageBoxImage.Hand);
@@ -391,7 +391,7 @@ namespace IxneLor
                 string Username = tbxUsername.Text.Trim().ToLower();
                 string Password = tbxPassword.Password;
                 string email = "";
-                string xPassword = GlobalClass.GetMD5(Password);
+                string passwordHash = GlobalClass.GetMD5(Password);
 
                 Logger.Logger.ShowDebug("[LoginPage][login] - Init. BackgroundWorker", Logger.Logger.debuglogger);
                 BackgroundWorker worker = new BackgroundWorker();
@@ -399,7 +399,7 @@ namespace IxneLor
                 worker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(worker_RunWorkerLoginGameCompleted);
 
                 Logger.Logger.ShowDebug("[LoginPage][login] - Start. BackgroundWorker", Logger.Logger.debuglogger);
-                object[] parms = new object[] { Username, xPassword, email, GlobalClass.FromAppID, 49, GlobalClass.MachineID, GlobalClass.ProductVersion, GlobalClass.ClientIP };
+                object[] parms = new object[] { Username, passwordHash, email, GlobalClass.FromAppID, 49, GlobalClass.MachineID, GlobalClass.ProductVersion, GlobalClass.ClientIP };
                 worker.RunWorkerAsync(parms);
 
                 #region "function initial software"
@@ -420,10 +420,10 @@ namespace IxneLor
             this.Show();
             if (!string.IsNullOrEmpty(url))
             {
-                string codex = url.Replace("http://launcher.example/fb_login.html?code=", "");
+                string code = url.Replace("http://launcher.example/fb_login.html?code=", "");
                 try
                 {
-                    string token_url = Facebook.FacebookAPI.GraphAddress + "/oauth/access_token?client_id=<FACEBOOK_APP_ID>&redirect_uri=http://launcher.example/fb_login.html&client_secret=<FACEBOOK_APP_SECRET>&code=" + codex;
+                    string token_url = Facebook.FacebookAPI.GraphAddress + "/oauth/access_token?client_id=<FACEBOOK_APP_ID>&redirect_uri=http://launcher.example/fb_login.html&client_secret=<FACEBOOK_APP_SECRET>&code=" + code;
                     WebRequest tokenRequest = WebRequest.Create(token_url);
                     tokenRequest.Method = "GET";
                     WebResponse tokenResponse = tokenRequest.GetResponse();
@@ -439,8 +439,8 @@ namespace IxneLor
                     {
                         token = tokengetdata.Substring(tokengetdata.IndexOf('=') + 1);
                     }
-                    Facebook.FacebookAPI ggApiRead = new Facebook.FacebookAPI(token);
-                    Facebook.JSONObject me = ggApiRead.Get("/me");
+                    Facebook.FacebookAPI facebookApi = new Facebook.FacebookAPI(token);
+                    Facebook.JSONObject me = facebookApi.Get("/me");
                     string facebookID = "";
                     string facebookName = "";
                     string email = "";
@@ -477,19 +477,19 @@ namespace IxneLor
                         GlobalClass.GetConfig("prember", "-", true);
 
                         string Username = facebookID + "@fb";
-                        string xPassword = GlobalClass.GetMD5(facebookID + "|<PASSWORD_SALT>");
+                        string passwordHash = GlobalClass.GetMD5(facebookID + "|<PASSWORD_SALT>");
 
-                        WS_GG_Launcher.WS_GG_LauncherClient wsLauncherHoster = new WS_GG_Launcher.WS_GG_LauncherClient();
-                        WS_GG_Launcher.Authen tsReturn = wsLauncherHoster.ws_authen_platform_by_username_password_email_appid_machinekey_machinelauncherversion_machineip(Username, xPassword, email, 36, GlobalClass.MachineID, GlobalClass.ProductVersion, GlobalClass.ClientIP);
-                        if (tsReturn.Status)
+                        WS_GG_Launcher.WS_GG_LauncherClient launcherClient = new WS_GG_Launcher.WS_GG_LauncherClient();
+                        WS_GG_Launcher.Authen authen = launcherClient.ws_authen_platform_by_username_password_email_appid_machinekey_machinelauncherversion_machineip(Username, passwordHash, email, 36, GlobalClass.MachineID, GlobalClass.ProductVersion, GlobalClass.ClientIP);
+                        if (authen.Status)
                         {
                             Logger.Logger.ShowDebug("[LoginPage] - verified ok", Logger.Logger.debuglogger);
                             GlobalClass.UserName = Username;
-                            GlobalClass.Password = xPassword;
+                            GlobalClass.Password = passwordHash;
                             GlobalClass.Channel = "0";
-                            GlobalClass.PFUserID = tsReturn.PFUserID;
-                            GlobalClass.PFUserNo = tsReturn.PFUserNo;
-                            GlobalClass.SessionID = tsReturn.TokenID;
+                            GlobalClass.PFUserID = authen.PFUserID;
+                            GlobalClass.PFUserNo = authen.PFUserNo;
+                            GlobalClass.SessionID = authen.TokenID;
 
                             if (GlobalClass.PFUserNo > 0 && GlobalClass.PFUserID.Length > 3 && GlobalClass.SessionID.Length > 10)
                             {
@@ -508,7 +508,7 @@ namespace IxneLor
                         }
                         else
                         {
-                            if (tsReturn.txtResult == "Your Account is suspended.")
+                            if (authen.txtResult == "Your Account is suspended.")
                             {
                                 Logger.Logger.ShowDebug("[LoginPage][btnLogin_Click][E3-009] - your acciunt is suspended.", Logger.Logger.debuglogger);
                                 MessageBox.Show(Localization.LanguageDictionary.Current.Translate<string>("pLogin_Alert_AccountSuspend", "Content"), Localization.LanguageDictionary.Current.Translate<string>("pLogin_Alert_AccountSuspend", "Header"), MessageBoxButton.OK, MessageBoxImage.Hand);
@@ -833,10 +833,10 @@ namespace IxneLor
                     string feedFilePath = GlobalClass.GetCYBEVIAPath() + "FeedNews.xml";
                     if (!File.Exists(feedFilePath))
                     {
-                        WS_GG_Launcher.WS_GG_LauncherClient wsNewsContent = new WS_GG_Launcher.WS_GG_LauncherClient();
-                        DataTable feedNews = ConvertToDataTable(wsNewsContent.ws_getnewslist_by_game_language_count_all("TH", 4));
+                        WS_GG_Launcher.WS_GG_LauncherClient launcherClient = new WS_GG_Launcher.WS_GG_LauncherClient();
+                        DataTable feedNews = ConvertToDataTable(launcherClient.ws_getnewslist_by_game_language_count_all("TH", 4));
                         feedNews.TableName = "FeedNews";
-                        wsNewsContent.Close();
+                        launcherClient.Close();
 
                         DataSet feedData = new DataSet();
                         feedData.Tables.Add(feedNews);
@@ -848,10 +848,10 @@ namespace IxneLor
                     }
                     else
                     {
-                        WS_GG_Launcher.WS_GG_LauncherClient wsNewsContent = new WS_GG_Launcher.WS_GG_LauncherClient();
-                        DataTable feedNews = ConvertToDataTable(wsNewsContent.ws_getnewslist_by_game_language_count_all("TH", 4));
+                        WS_GG_Launcher.WS_GG_LauncherClient launcherClient = new WS_GG_Launcher.WS_GG_LauncherClient();
+                        DataTable feedNews = ConvertToDataTable(launcherClient.ws_getnewslist_by_game_language_count_all("TH", 4));
                         feedNews.TableName = "FeedNews";
-                        wsNewsContent.Close();
+                        launcherClient.Close();
 
                         DataSet feedData = new DataSet();
                         feedData.Tables.Add(feedNews);
