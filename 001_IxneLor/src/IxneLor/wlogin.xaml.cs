@@ -28,8 +28,8 @@ namespace IxneLor
         private static string GAC_Path = @"C:\Windows\Microsoft.NET\assembly\GAC_32\";
         private static string hashvalue = "";
         private static string Data = "";
-        private static string version = "http://launcher.example/patch/versioninfo.dat?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
-        private static string url = "http://center.cdn.example/ggonline/patch/patch1/";
+        private static string patchVersionUrl = "http://launcher.example/patch/versioninfo.dat?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
+        private static string patchUrl = "http://center.cdn.example/ggonline/patch/patch1/";
         private const int WmNcLButtonDown = 161;
         private const int HtCaption = 2;
         private static string gginstallpath = LanlaRel.GlobalClass.GetCYBEVIAPath();
@@ -542,8 +542,8 @@ namespace IxneLor
                 StreamReader sr = new StreamReader(response.GetResponseStream());
                 string s = sr.ReadToEnd();
                 Facebook.JSONObject job = Facebook.JSONObject.CreateFromString(s);
-                url = job.Dictionary["PatchURL"].String;
-                version = job.Dictionary["PatchVersionURL"].String + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
+                patchUrl = job.Dictionary["PatchURL"].String;
+                patchVersionUrl = job.Dictionary["PatchVersionURL"].String + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
             }
             else if (GlobalClass.ConfigMode == "qa")
             {
@@ -556,8 +556,8 @@ namespace IxneLor
                 StreamReader sr = new StreamReader(response.GetResponseStream());
                 string s = sr.ReadToEnd();
                 Facebook.JSONObject job = Facebook.JSONObject.CreateFromString(s);
-                url = job.Dictionary["PatchURL"].String;
-                version = job.Dictionary["PatchVersionURL"].String + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
+                patchUrl = job.Dictionary["PatchURL"].String;
+                patchVersionUrl = job.Dictionary["PatchVersionURL"].String + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
             }
             else if (GlobalClass.ConfigMode == "mis1")
             {
@@ -569,8 +569,8 @@ namespace IxneLor
                 StreamReader sr = new StreamReader(response.GetResponseStream());
                 string s = sr.ReadToEnd();
                 Facebook.JSONObject job = Facebook.JSONObject.CreateFromString(s);
-                url = job.Dictionary["PatchURL"].String;
-                version = job.Dictionary["PatchVersionURL"].String + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
+                patchUrl = job.Dictionary["PatchURL"].String;
+                patchVersionUrl = job.Dictionary["PatchVersionURL"].String + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
             }
             else if (GlobalClass.ConfigMode == "mis2")
             {
@@ -582,8 +582,8 @@ namespace IxneLor
                 StreamReader sr = new StreamReader(response.GetResponseStream());
                 string s = sr.ReadToEnd();
                 Facebook.JSONObject job = Facebook.JSONObject.CreateFromString(s);
-                url = job.Dictionary["PatchURL"].String;
-                version = job.Dictionary["PatchVersionURL"].String + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
+                patchUrl = job.Dictionary["PatchURL"].String;
+                patchVersionUrl = job.Dictionary["PatchVersionURL"].String + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
             }
             else
             {
@@ -597,8 +597,8 @@ namespace IxneLor
                     StreamReader sr = new StreamReader(response.GetResponseStream());
                     string s = sr.ReadToEnd();
                     Facebook.JSONObject job = Facebook.JSONObject.CreateFromString(s);
-                    url = job.Dictionary["PatchURL"].String;
-                    version = job.Dictionary["PatchVersionURL"].String + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
+                    patchUrl = job.Dictionary["PatchURL"].String;
+                    patchVersionUrl = job.Dictionary["PatchVersionURL"].String + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
                 }
                 catch
                 {
@@ -615,7 +615,7 @@ namespace IxneLor
             StreamReader SRPath = null;
             try
             {
-                SRPath = GlobalClass.GetStreamReader(version);
+                SRPath = GlobalClass.GetStreamReader(patchVersionUrl);
             }
             catch
             {
@@ -638,7 +638,7 @@ namespace IxneLor
                     continue;
                 }
 
-                string fileServer = url + text[0];
+                string fileServer = patchUrl + text[0];
 
                 fileList.Add(fileLocal + '?' + fileServer + '?' + text[1]);
             }
