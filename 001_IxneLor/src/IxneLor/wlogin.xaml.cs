@@ -612,10 +612,10 @@ namespace IxneLor
 
         public void DoPatch()
         {
-            StreamReader SRPath = null;
+            StreamReader versionReader = null;
             try
             {
-                SRPath = GlobalClass.GetStreamReader(patchVersionUrl);
+                versionReader = GlobalClass.GetStreamReader(patchVersionUrl);
             }
             catch
             {
@@ -624,25 +624,25 @@ namespace IxneLor
                 return;
             }
 
-            while (SRPath.Peek() >= 0)
+            while (versionReader.Peek() >= 0)
             {
-                string s = SRPath.ReadLine();
+                string line = versionReader.ReadLine();
 
-                string[] text = s.Split(':');
+                string[] fields = line.Split(':');
 
-                string fileLocal = path + text[0].Replace('/', pathSeparator);
+                string fileLocal = path + fields[0].Replace('/', pathSeparator);
 
                 if (!IsInsideBase(fileLocal) || !IsInsideBase(fileLocal.Replace(".ext", "").Replace(".exe.cfg", ".exe.config")))
                 {
-                    Logger.Logger.ShowDebug("[Patcher][DoPatch] - Skip entry outside install folder : " + text[0], Logger.Logger.debuglogger);
+                    Logger.Logger.ShowDebug("[Patcher][DoPatch] - Skip entry outside install folder : " + fields[0], Logger.Logger.debuglogger);
                     continue;
                 }
 
-                string fileServer = patchUrl + text[0];
+                string fileServer = patchUrl + fields[0];
 
-                fileList.Add(fileLocal + '?' + fileServer + '?' + text[1]);
+                fileList.Add(fileLocal + '?' + fileServer + '?' + fields[1]);
             }
-            SRPath.Close();
+            versionReader.Close();
 
 
             string[] deleteList = System.IO.Directory.GetFiles(path, "*.*", SearchOption.AllDirectories);
@@ -677,15 +677,15 @@ namespace IxneLor
                 }
             }
 
-            foreach (string s in (string[])fileList.ToArray(typeof(string)))
+            foreach (string entry in (string[])fileList.ToArray(typeof(string)))
             {
-                string[] text = s.Split('?');
+                string[] fields = entry.Split('?');
 
-                string fileLocal = text[0];
+                string fileLocal = fields[0];
 
-                string fileServer = text[1];
+                string fileServer = fields[1];
 
-                string fileSum = text[2];
+                string fileSum = fields[2];
 
                 string fileLocalMD5 = GlobalClass.CheckSum(fileLocal);
 
@@ -708,11 +708,11 @@ namespace IxneLor
             if (downloadCount < downloadList.Count)
             {
                 webClient.DownloadFileCompleted += new AsyncCompletedEventHandler(this.webClient_DownloadFileCompleted);
-                string c = (string)downloadList[downloadCount];
+                string entry = (string)downloadList[downloadCount];
                 downloadCount++;
-                string[] text = c.Split('?');
-                string fileLocal = text[0];
-                string fileServer = text[1];
+                string[] fields = entry.Split('?');
+                string fileLocal = fields[0];
+                string fileServer = fields[1];
 
                 try
                 {
@@ -731,8 +731,8 @@ namespace IxneLor
             else
             {
                 progressbarUpdate(85, "Patch Succeed");
-                DirectoryInfo DI = new System.IO.DirectoryInfo(path + "launcher\\");
-                foreach (FileInfo fileToDecompress in DI.GetFiles("*.gz"))
+                DirectoryInfo launcherDir = new System.IO.DirectoryInfo(path + "launcher\\");
+                foreach (FileInfo fileToDecompress in launcherDir.GetFiles("*.gz"))
                 {
                     Decompress(fileToDecompress);
                 }
