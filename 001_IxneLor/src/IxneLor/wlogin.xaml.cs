@@ -210,10 +210,10 @@ namespace IxneLor
                 request.Proxy.Credentials = request.Credentials;
                 WebResponse response = request.GetResponse();
                 StreamReader sr = new StreamReader(response.GetResponseStream());
-                string s = sr.ReadToEnd();
-                Facebook.JSONObject job = Facebook.JSONObject.CreateFromString(s);
-                string ServiceOnOff = job.Dictionary["ServiceOnOff"].String;
-                string Msg = job.Dictionary["MSG"].String;
+                string json = sr.ReadToEnd();
+                Facebook.JSONObject imConfig = Facebook.JSONObject.CreateFromString(json);
+                string ServiceOnOff = imConfig.Dictionary["ServiceOnOff"].String;
+                string Msg = imConfig.Dictionary["MSG"].String;
 
                 if (ServiceOnOff == "on")
                 {
@@ -540,10 +540,10 @@ namespace IxneLor
                 request.Proxy.Credentials = request.Credentials;
                 WebResponse response = request.GetResponse();
                 StreamReader sr = new StreamReader(response.GetResponseStream());
-                string s = sr.ReadToEnd();
-                Facebook.JSONObject job = Facebook.JSONObject.CreateFromString(s);
-                patchUrl = job.Dictionary["PatchURL"].String;
-                patchVersionUrl = job.Dictionary["PatchVersionURL"].String + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
+                string json = sr.ReadToEnd();
+                Facebook.JSONObject patchSetting = Facebook.JSONObject.CreateFromString(json);
+                patchUrl = patchSetting.Dictionary["PatchURL"].String;
+                patchVersionUrl = patchSetting.Dictionary["PatchVersionURL"].String + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
             }
             else if (GlobalClass.ConfigMode == "qa")
             {
@@ -554,10 +554,10 @@ namespace IxneLor
 
                 WebResponse response = request.GetResponse();
                 StreamReader sr = new StreamReader(response.GetResponseStream());
-                string s = sr.ReadToEnd();
-                Facebook.JSONObject job = Facebook.JSONObject.CreateFromString(s);
-                patchUrl = job.Dictionary["PatchURL"].String;
-                patchVersionUrl = job.Dictionary["PatchVersionURL"].String + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
+                string json = sr.ReadToEnd();
+                Facebook.JSONObject patchSetting = Facebook.JSONObject.CreateFromString(json);
+                patchUrl = patchSetting.Dictionary["PatchURL"].String;
+                patchVersionUrl = patchSetting.Dictionary["PatchVersionURL"].String + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
             }
             else if (GlobalClass.ConfigMode == "mis1")
             {
@@ -567,10 +567,10 @@ namespace IxneLor
                 request.Proxy.Credentials = request.Credentials;
                 WebResponse response = request.GetResponse();
                 StreamReader sr = new StreamReader(response.GetResponseStream());
-                string s = sr.ReadToEnd();
-                Facebook.JSONObject job = Facebook.JSONObject.CreateFromString(s);
-                patchUrl = job.Dictionary["PatchURL"].String;
-                patchVersionUrl = job.Dictionary["PatchVersionURL"].String + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
+                string json = sr.ReadToEnd();
+                Facebook.JSONObject patchSetting = Facebook.JSONObject.CreateFromString(json);
+                patchUrl = patchSetting.Dictionary["PatchURL"].String;
+                patchVersionUrl = patchSetting.Dictionary["PatchVersionURL"].String + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
             }
             else if (GlobalClass.ConfigMode == "mis2")
             {
@@ -580,10 +580,10 @@ namespace IxneLor
                 request.Proxy.Credentials = request.Credentials;
                 WebResponse response = request.GetResponse();
                 StreamReader sr = new StreamReader(response.GetResponseStream());
-                string s = sr.ReadToEnd();
-                Facebook.JSONObject job = Facebook.JSONObject.CreateFromString(s);
-                patchUrl = job.Dictionary["PatchURL"].String;
-                patchVersionUrl = job.Dictionary["PatchVersionURL"].String + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
+                string json = sr.ReadToEnd();
+                Facebook.JSONObject patchSetting = Facebook.JSONObject.CreateFromString(json);
+                patchUrl = patchSetting.Dictionary["PatchURL"].String;
+                patchVersionUrl = patchSetting.Dictionary["PatchVersionURL"].String + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
             }
             else
             {
@@ -595,10 +595,10 @@ namespace IxneLor
                     request.Proxy.Credentials = request.Credentials;
                     WebResponse response = request.GetResponse();
                     StreamReader sr = new StreamReader(response.GetResponseStream());
-                    string s = sr.ReadToEnd();
-                    Facebook.JSONObject job = Facebook.JSONObject.CreateFromString(s);
-                    patchUrl = job.Dictionary["PatchURL"].String;
-                    patchVersionUrl = job.Dictionary["PatchVersionURL"].String + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
+                    string json = sr.ReadToEnd();
+                    Facebook.JSONObject patchSetting = Facebook.JSONObject.CreateFromString(json);
+                    patchUrl = patchSetting.Dictionary["PatchURL"].String;
+                    patchVersionUrl = patchSetting.Dictionary["PatchVersionURL"].String + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
                 }
                 catch
                 {
