@@ -1017,17 +1017,17 @@ namespace IxneLor
                 {
                     if (System.Environment.OSVersion.Version.Minor.ToString() == "1")
                     {
-                        string deskDir = "C:\\Documents and Settings\\All Users\\Start Menu\\Programs\\LanlaRel Online";
+                        string startMenuDir = "C:\\Documents and Settings\\All Users\\Start Menu\\Programs\\LanlaRel Online";
 
                         string exeDir = GlobalClass.GetCYBEVIAPath();
 
                         Shell32.Shell shl = new Shell32.Shell();
 
-                        if (File.Exists(deskDir + "\\" + name + ".lnk"))
+                        if (File.Exists(startMenuDir + "\\" + name + ".lnk"))
                         {
-                            File.Delete(deskDir + "\\" + name + ".lnk");
+                            File.Delete(startMenuDir + "\\" + name + ".lnk");
                         }
-                        string shortcutAddress = Path.Combine(deskDir, name + ".lnk");
+                        string shortcutAddress = Path.Combine(startMenuDir, name + ".lnk");
                         IWshRuntimeLibrary.WshShell shell = new IWshRuntimeLibrary.WshShell();
                         IWshRuntimeLibrary.IWshShortcut shortcut = (IWshRuntimeLibrary.IWshShortcut)shell.CreateShortcut(shortcutAddress);
                         shortcut.Description = name;
@@ -1038,17 +1038,17 @@ namespace IxneLor
                     }
                     else
                     {
-                        string deskDir = "C:\\ProgramData\\Microsoft\\Windows\\Start Menu\\Programs\\LanlaRel Online";
+                        string startMenuDir = "C:\\ProgramData\\Microsoft\\Windows\\Start Menu\\Programs\\LanlaRel Online";
 
                         string exeDir = GlobalClass.GetCYBEVIAPath();
 
                         Shell32.Shell shl = new Shell32.Shell();
 
-                        if (File.Exists(deskDir + "\\" + name + ".lnk"))
+                        if (File.Exists(startMenuDir + "\\" + name + ".lnk"))
                         {
-                            File.Delete(deskDir + "\\" + name + ".lnk");
+                            File.Delete(startMenuDir + "\\" + name + ".lnk");
                         }
-                        string shortcutAddress = Path.Combine(deskDir, name + ".lnk");
+                        string shortcutAddress = Path.Combine(startMenuDir, name + ".lnk");
                         IWshRuntimeLibrary.WshShell shell = new IWshRuntimeLibrary.WshShell();
                         IWshRuntimeLibrary.IWshShortcut shortcut = (IWshRuntimeLibrary.IWshShortcut)shell.CreateShortcut(shortcutAddress);
                         shortcut.Description = name;
@@ -1060,17 +1060,17 @@ namespace IxneLor
                 }
                 else
                 {
-                    string deskDir = "C:\\ProgramData\\Microsoft\\Windows\\Start Menu\\Programs\\LanlaRel Online";
+                    string startMenuDir = "C:\\ProgramData\\Microsoft\\Windows\\Start Menu\\Programs\\LanlaRel Online";
 
                     string exeDir = GlobalClass.GetCYBEVIAPath();
 
                     Shell32.Shell shl = new Shell32.Shell();
 
-                    if (File.Exists(deskDir + "\\" + name + ".lnk"))
+                    if (File.Exists(startMenuDir + "\\" + name + ".lnk"))
                     {
-                        File.Delete(deskDir + "\\" + name + ".lnk");
+                        File.Delete(startMenuDir + "\\" + name + ".lnk");
                     }
-                    string shortcutAddress = Path.Combine(deskDir, name + ".lnk");
+                    string shortcutAddress = Path.Combine(startMenuDir, name + ".lnk");
                     IWshRuntimeLibrary.WshShell shell = new IWshRuntimeLibrary.WshShell();
                     IWshRuntimeLibrary.IWshShortcut shortcut = (IWshRuntimeLibrary.IWshShortcut)shell.CreateShortcut(shortcutAddress);
                     shortcut.Description = name;
@@ -1213,8 +1213,8 @@ namespace IxneLor
 
         private void btnCloseApplication_Click(object sender, RoutedEventArgs e)
         {
-            MessageBoxResult btn = MessageBox.Show(Localization.LanguageDictionary.Current.Translate<string>("pMain_Alert_CloseWindows", "Content"), Localization.LanguageDictionary.Current.Translate<string>("pMain_btnLogout", "Text"), MessageBoxButton.YesNo, MessageBoxImage.Question);
-            if (btn == MessageBoxResult.Yes)
+            MessageBoxResult result = MessageBox.Show(Localization.LanguageDictionary.Current.Translate<string>("pMain_Alert_CloseWindows", "Content"), Localization.LanguageDictionary.Current.Translate<string>("pMain_btnLogout", "Text"), MessageBoxButton.YesNo, MessageBoxImage.Question);
+            if (result == MessageBoxResult.Yes)
             {
                 System.Windows.Application.Current.Shutdown(0);
             }
