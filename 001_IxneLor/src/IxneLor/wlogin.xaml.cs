@@ -104,7 +104,7 @@ namespace IxneLor
 
                 BackgroundWorker news = new BackgroundWorker();
                 news.DoWork += new DoWorkEventHandler(NewsUpdateWorker_DoWork);
-                news.RunWorkerCompleted += new RunWorkerCompletedEventHandler(NewsUpdateWorker_RunWorkerLoginGameCompleted);
+                news.RunWorkerCompleted += new RunWorkerCompletedEventHandler(NewsUpdateWorker_RunWorkerCompleted);
                 news.RunWorkerAsync();
 
                 try
@@ -133,7 +133,7 @@ namespace IxneLor
             }
         }
 
-        private void NewsUpdateWorker_RunWorkerLoginGameCompleted(object sender, RunWorkerCompletedEventArgs e)
+        private void NewsUpdateWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
         }
 
