@@ -28,8 +28,8 @@ namespace IxneLor
         private static string GAC_Path = @"C:\Windows\Microsoft.NET\assembly\GAC_32\";
         private static string hashvalue = "";
         private static string Data = "";
-        private static string version = "http://launcher.example/patch/versioninfo.dat?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
-        private static string url = "http://center.cdn.example/ggonline/patch/patch1/";
+        private static string patchVersionUrl = "http://launcher.example/patch/versioninfo.dat?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
+        private static string patchUrl = "http://center.cdn.example/ggonline/patch/patch1/";
         private const int WmNcLButtonDown = 161;
         private const int HtCaption = 2;
         private static string gginstallpath = LanlaRel.GlobalClass.GetCYBEVIAPath();
@@ -104,7 +104,7 @@ namespace IxneLor
 
                 BackgroundWorker news = new BackgroundWorker();
                 news.DoWork += new DoWorkEventHandler(NewsUpdateWorker_DoWork);
-                news.RunWorkerCompleted += new RunWorkerCompletedEventHandler(NewsUpdateWorker_RunWorkerLoginGameCompleted);
+                news.RunWorkerCompleted += new RunWorkerCompletedEventHandler(NewsUpdateWorker_RunWorkerCompleted);
                 news.RunWorkerAsync();
 
                 try
@@ -133,7 +133,7 @@ namespace IxneLor
             }
         }
 
-        private void NewsUpdateWorker_RunWorkerLoginGameCompleted(object sender, RunWorkerCompletedEventArgs e)
+        private void NewsUpdateWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
         }
 
@@ -208,12 +208,12 @@ namespace IxneLor
                 request.Timeout = (20) * 1000;
                 request.UseDefaultCredentials = true;
                 request.Proxy.Credentials = request.Credentials;
-                WebResponse response = (WebResponse)request.GetResponse();
+                WebResponse response = request.GetResponse();
                 StreamReader sr = new StreamReader(response.GetResponseStream());
-                string s = sr.ReadToEnd();
-                Facebook.JSONObject job = Facebook.JSONObject.CreateFromString(s);
-                string ServiceOnOff = job.Dictionary["ServiceOnOff"].String;
-                string Msg = job.Dictionary["MSG"].String;
+                string json = sr.ReadToEnd();
+                Facebook.JSONObject imConfig = Facebook.JSONObject.CreateFromString(json);
+                string ServiceOnOff = imConfig.Dictionary["ServiceOnOff"].String;
+                string Msg = imConfig.Dictionary["MSG"].String;
 
                 if (ServiceOnOff == "on")
                 {
@@ -253,8 +253,8 @@ namespace IxneLor
                 object[] args = e.Argument as object[];
 
                 Logger.Logger.ShowDebug("[LoginPage][worker_DoWork] - get session authen ", Logger.Logger.debuglogger);
-                WS_GG_Launcher.WS_GG_LauncherClient wsLauncherHoster = new WS_GG_Launcher.WS_GG_LauncherClient();
-                this._sessionAuthen = wsLauncherHoster.ws_authen_platform_by_username_password_email_appid_machinekey_machinelauncherversion_machineip(args[0].ToString(), args[1].ToString(), args[2].ToString(), int.Parse(args[4].ToString()), args[5].ToString(), args[6].ToString(), args[7].ToString());
+                WS_GG_Launcher.WS_GG_LauncherClient launcherClient = new WS_GG_Launcher.WS_GG_LauncherClient();
+                this._sessionAuthen = launcherClient.ws_authen_platform_by_username_password_email_appid_machinekey_machinelauncherversion_machineip(args[0].ToString(), args[1].ToString(), args[2].ToString(), int.Parse(args[4].ToString()), args[5].ToString(), args[6].ToString(), args[7].ToString());
                 Logger.Logger.ShowDebug("[LoginPage][worker_DoWork] - get session complete ", Logger.Logger.debuglogger);
             }
             catch (Exception ex)
@@ -279,24 +279,24 @@ namespace IxneLor
                 #region "Quick Login"
                 string Username = tbxUsername.Text;
                 string Password = tbxPassword.Password;
-                WS_GG_Launcher.Authen tsReturn = this._sessionAuthen;
+                WS_GG_Launcher.Authen authen = this._sessionAuthen;
 
                 Logger.Logger.ShowDebug("[LoginPage][worker_RunWorkerLoginGameCompleted]- Start Complete.", Logger.Logger.debuglogger);
-                if (tsReturn.Status)
+                if (authen.Status)
                 {
                     Logger.Logger.ShowDebug("[LoginPage][worker_RunWorkerLoginGameCompleted]- Add Data To Session.", Logger.Logger.debuglogger);
                     Logger.Logger.ShowDebug("[LoginPage] - verified ok", Logger.Logger.debuglogger);
                     GlobalClass.UserName = Username;
                     GlobalClass.Password = GlobalClass.GetMD5(Password);
                     GlobalClass.Channel = "0";
-                    GlobalClass.PFUserID = tsReturn.PFUserID;
-                    GlobalClass.PFUserNo = tsReturn.PFUserNo;
-                    GlobalClass.SessionID = tsReturn.TokenID;
+                    GlobalClass.PFUserID = authen.PFUserID;
+                    GlobalClass.PFUserNo = authen.PFUserNo;
+                    GlobalClass.SessionID = authen.TokenID;
                     try
                     {
-                        if (tsReturn.ConfigMode != null)
+                        if (authen.ConfigMode != null)
                         {
-                            GlobalClass.ConfigMode = tsReturn.ConfigMode;
+                            GlobalClass.ConfigMode = authen.ConfigMode;
                         }
                     }
                     catch
@@ -343,12 +343,12 @@ namespace IxneLor
                 }
                 else
                 {
-                    if (tsReturn.txtResult == "Your Account is suspended.")
+                    if (authen.txtResult == "Your Account is suspended.")
                     {
                         Logger.Logger.ShowDebug("[LoginPage][worker_RunWorkerLoginGameCompleted][E3-009] - your acciunt is suspended.", Logger.Logger.debuglogger);
                         MessageBox.Show(Localization.LanguageDictionary.Current.Translate<string>("pLogin_Alert_AccountSuspend", "Content"), Localization.LanguageDictionary.Current.Translate<string>("pLogin_Alert_AccountSuspend", "Header"), MessageBoxButton.OK, MessageBoxImage.Hand);
                     }
-                    else if (tsReturn.PFUserNo == -1004)
+                    else if (authen.PFUserNo == -1004)
                     {
                         Logger.Logger.ShowDebug("[LoginPage][worker_RunWorkerLoginGameCompleted][-1004] - Not SSO Account.", Logger.Logger.debuglogger);
                         MessageBox.Show("Your Account is not GG Passport, Please use GG Passport login to LanlaRel Online", Localization.LanguageDictionary.Current.Translate<string>("pLogin_Alert_AuthenError", "Header"), MessageBoxButton.OK, MessageBoxImage.Hand);
@@ -390,8 +390,8 @@ namespace IxneLor
 
                 string Username = tbxUsername.Text.Trim().ToLower();
                 string Password = tbxPassword.Password;
-                string Mac = "";
-                string xPassword = GlobalClass.GetMD5(Password);
+                string email = "";
+                string passwordHash = GlobalClass.GetMD5(Password);
 
                 Logger.Logger.ShowDebug("[LoginPage][login] - Init. BackgroundWorker", Logger.Logger.debuglogger);
                 BackgroundWorker worker = new BackgroundWorker();
@@ -399,7 +399,7 @@ namespace IxneLor
                 worker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(worker_RunWorkerLoginGameCompleted);
 
                 Logger.Logger.ShowDebug("[LoginPage][login] - Start. BackgroundWorker", Logger.Logger.debuglogger);
-                object[] parms = new object[] { Username, xPassword, Mac, GlobalClass.FromAppID, 49, GlobalClass.MachineID, GlobalClass.ProductVersion, GlobalClass.ClientIP };
+                object[] parms = new object[] { Username, passwordHash, email, GlobalClass.FromAppID, 49, GlobalClass.MachineID, GlobalClass.ProductVersion, GlobalClass.ClientIP };
                 worker.RunWorkerAsync(parms);
 
                 #region "function initial software"
@@ -420,10 +420,10 @@ namespace IxneLor
             this.Show();
             if (!string.IsNullOrEmpty(url))
             {
-                string codex = url.Replace("http://launcher.example/fb_login.html?code=", "");
+                string code = url.Replace("http://launcher.example/fb_login.html?code=", "");
                 try
                 {
-                    string token_url = Facebook.FacebookAPI.GraphAddress + "/oauth/access_token?client_id=<FACEBOOK_APP_ID>&redirect_uri=http://launcher.example/fb_login.html&client_secret=<FACEBOOK_APP_SECRET>&code=" + codex;
+                    string token_url = Facebook.FacebookAPI.GraphAddress + "/oauth/access_token?client_id=<FACEBOOK_APP_ID>&redirect_uri=http://launcher.example/fb_login.html&client_secret=<FACEBOOK_APP_SECRET>&code=" + code;
                     WebRequest tokenRequest = WebRequest.Create(token_url);
                     tokenRequest.Method = "GET";
                     WebResponse tokenResponse = tokenRequest.GetResponse();
@@ -439,8 +439,8 @@ namespace IxneLor
                     {
                         token = tokengetdata.Substring(tokengetdata.IndexOf('=') + 1);
                     }
-                    Facebook.FacebookAPI ggApiRead = new Facebook.FacebookAPI(token);
-                    Facebook.JSONObject me = ggApiRead.Get("/me");
+                    Facebook.FacebookAPI facebookApi = new Facebook.FacebookAPI(token);
+                    Facebook.JSONObject me = facebookApi.Get("/me");
                     string facebookID = "";
                     string facebookName = "";
                     string email = "";
@@ -477,20 +477,19 @@ namespace IxneLor
                         GlobalClass.GetConfig("prember", "-", true);
 
                         string Username = facebookID + "@fb";
-                        string xPassword = GlobalClass.GetMD5(facebookID + "|<PASSWORD_SALT>");
-                        string Mac = email;
+                        string passwordHash = GlobalClass.GetMD5(facebookID + "|<PASSWORD_SALT>");
 
-                        WS_GG_Launcher.WS_GG_LauncherClient wsLauncherHoster = new WS_GG_Launcher.WS_GG_LauncherClient();
-                        WS_GG_Launcher.Authen tsReturn = wsLauncherHoster.ws_authen_platform_by_username_password_email_appid_machinekey_machinelauncherversion_machineip(Username, xPassword, Mac, 36, GlobalClass.MachineID, GlobalClass.ProductVersion, GlobalClass.ClientIP);
-                        if (tsReturn.Status)
+                        WS_GG_Launcher.WS_GG_LauncherClient launcherClient = new WS_GG_Launcher.WS_GG_LauncherClient();
+                        WS_GG_Launcher.Authen authen = launcherClient.ws_authen_platform_by_username_password_email_appid_machinekey_machinelauncherversion_machineip(Username, passwordHash, email, 36, GlobalClass.MachineID, GlobalClass.ProductVersion, GlobalClass.ClientIP);
+                        if (authen.Status)
                         {
                             Logger.Logger.ShowDebug("[LoginPage] - verified ok", Logger.Logger.debuglogger);
                             GlobalClass.UserName = Username;
-                            GlobalClass.Password = xPassword;
+                            GlobalClass.Password = passwordHash;
                             GlobalClass.Channel = "0";
-                            GlobalClass.PFUserID = tsReturn.PFUserID;
-                            GlobalClass.PFUserNo = tsReturn.PFUserNo;
-                            GlobalClass.SessionID = tsReturn.TokenID;
+                            GlobalClass.PFUserID = authen.PFUserID;
+                            GlobalClass.PFUserNo = authen.PFUserNo;
+                            GlobalClass.SessionID = authen.TokenID;
 
                             if (GlobalClass.PFUserNo > 0 && GlobalClass.PFUserID.Length > 3 && GlobalClass.SessionID.Length > 10)
                             {
@@ -509,7 +508,7 @@ namespace IxneLor
                         }
                         else
                         {
-                            if (tsReturn.txtResult == "Your Account is suspended.")
+                            if (authen.txtResult == "Your Account is suspended.")
                             {
                                 Logger.Logger.ShowDebug("[LoginPage][btnLogin_Click][E3-009] - your acciunt is suspended.", Logger.Logger.debuglogger);
                                 MessageBox.Show(Localization.LanguageDictionary.Current.Translate<string>("pLogin_Alert_AccountSuspend", "Content"), Localization.LanguageDictionary.Current.Translate<string>("pLogin_Alert_AccountSuspend", "Header"), MessageBoxButton.OK, MessageBoxImage.Hand);
@@ -539,12 +538,12 @@ namespace IxneLor
                 request.Timeout = (20) * 1000;
                 request.UseDefaultCredentials = true;
                 request.Proxy.Credentials = request.Credentials;
-                WebResponse response = (WebResponse)request.GetResponse();
+                WebResponse response = request.GetResponse();
                 StreamReader sr = new StreamReader(response.GetResponseStream());
-                string s = sr.ReadToEnd();
-                Facebook.JSONObject job = Facebook.JSONObject.CreateFromString(s);
-                url = job.Dictionary["PatchURL"].String;
-                version = job.Dictionary["PatchVersionURL"].String + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
+                string json = sr.ReadToEnd();
+                Facebook.JSONObject patchSetting = Facebook.JSONObject.CreateFromString(json);
+                patchUrl = patchSetting.Dictionary["PatchURL"].String;
+                patchVersionUrl = patchSetting.Dictionary["PatchVersionURL"].String + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
             }
             else if (GlobalClass.ConfigMode == "qa")
             {
@@ -553,12 +552,12 @@ namespace IxneLor
                 request.UseDefaultCredentials = true;
                 request.Proxy.Credentials = request.Credentials;
 
-                WebResponse response = (WebResponse)request.GetResponse();
+                WebResponse response = request.GetResponse();
                 StreamReader sr = new StreamReader(response.GetResponseStream());
-                string s = sr.ReadToEnd();
-                Facebook.JSONObject job = Facebook.JSONObject.CreateFromString(s);
-                url = job.Dictionary["PatchURL"].String;
-                version = job.Dictionary["PatchVersionURL"].String + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
+                string json = sr.ReadToEnd();
+                Facebook.JSONObject patchSetting = Facebook.JSONObject.CreateFromString(json);
+                patchUrl = patchSetting.Dictionary["PatchURL"].String;
+                patchVersionUrl = patchSetting.Dictionary["PatchVersionURL"].String + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
             }
             else if (GlobalClass.ConfigMode == "mis1")
             {
@@ -566,12 +565,12 @@ namespace IxneLor
                 request.Timeout = (20) * 1000;
                 request.UseDefaultCredentials = true;
                 request.Proxy.Credentials = request.Credentials;
-                WebResponse response = (WebResponse)request.GetResponse();
+                WebResponse response = request.GetResponse();
                 StreamReader sr = new StreamReader(response.GetResponseStream());
-                string s = sr.ReadToEnd();
-                Facebook.JSONObject job = Facebook.JSONObject.CreateFromString(s);
-                url = job.Dictionary["PatchURL"].String;
-                version = job.Dictionary["PatchVersionURL"].String + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
+                string json = sr.ReadToEnd();
+                Facebook.JSONObject patchSetting = Facebook.JSONObject.CreateFromString(json);
+                patchUrl = patchSetting.Dictionary["PatchURL"].String;
+                patchVersionUrl = patchSetting.Dictionary["PatchVersionURL"].String + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
             }
             else if (GlobalClass.ConfigMode == "mis2")
             {
@@ -579,12 +578,12 @@ namespace IxneLor
                 request.Timeout = (20) * 1000;
                 request.UseDefaultCredentials = true;
                 request.Proxy.Credentials = request.Credentials;
-                WebResponse response = (WebResponse)request.GetResponse();
+                WebResponse response = request.GetResponse();
                 StreamReader sr = new StreamReader(response.GetResponseStream());
-                string s = sr.ReadToEnd();
-                Facebook.JSONObject job = Facebook.JSONObject.CreateFromString(s);
-                url = job.Dictionary["PatchURL"].String;
-                version = job.Dictionary["PatchVersionURL"].String + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
+                string json = sr.ReadToEnd();
+                Facebook.JSONObject patchSetting = Facebook.JSONObject.CreateFromString(json);
+                patchUrl = patchSetting.Dictionary["PatchURL"].String;
+                patchVersionUrl = patchSetting.Dictionary["PatchVersionURL"].String + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
             }
             else
             {
@@ -594,12 +593,12 @@ namespace IxneLor
                     request.Timeout = (20) * 1000;
                     request.UseDefaultCredentials = true;
                     request.Proxy.Credentials = request.Credentials;
-                    WebResponse response = (WebResponse)request.GetResponse();
+                    WebResponse response = request.GetResponse();
                     StreamReader sr = new StreamReader(response.GetResponseStream());
-                    string s = sr.ReadToEnd();
-                    Facebook.JSONObject job = Facebook.JSONObject.CreateFromString(s);
-                    url = job.Dictionary["PatchURL"].String;
-                    version = job.Dictionary["PatchVersionURL"].String + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
+                    string json = sr.ReadToEnd();
+                    Facebook.JSONObject patchSetting = Facebook.JSONObject.CreateFromString(json);
+                    patchUrl = patchSetting.Dictionary["PatchURL"].String;
+                    patchVersionUrl = patchSetting.Dictionary["PatchVersionURL"].String + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss");
                 }
                 catch
                 {
@@ -613,10 +612,10 @@ namespace IxneLor
 
         public void DoPatch()
         {
-            StreamReader SRPath = null;
+            StreamReader versionReader = null;
             try
             {
-                SRPath = GlobalClass.GetStreamReader(version);
+                versionReader = GlobalClass.GetStreamReader(patchVersionUrl);
             }
             catch
             {
@@ -625,25 +624,25 @@ namespace IxneLor
                 return;
             }
 
-            while (SRPath.Peek() >= 0)
+            while (versionReader.Peek() >= 0)
             {
-                string s = SRPath.ReadLine();
+                string line = versionReader.ReadLine();
 
-                string[] text = s.Split(':');
+                string[] fields = line.Split(':');
 
-                string fileLocal = path + text[0].Replace('/', pathSeparator);
+                string fileLocal = path + fields[0].Replace('/', pathSeparator);
 
                 if (!IsInsideBase(fileLocal) || !IsInsideBase(fileLocal.Replace(".ext", "").Replace(".exe.cfg", ".exe.config")))
                 {
-                    Logger.Logger.ShowDebug("[Patcher][DoPatch] - Skip entry outside install folder : " + text[0], Logger.Logger.debuglogger);
+                    Logger.Logger.ShowDebug("[Patcher][DoPatch] - Skip entry outside install folder : " + fields[0], Logger.Logger.debuglogger);
                     continue;
                 }
 
-                string fileServer = url + text[0];
+                string fileServer = patchUrl + fields[0];
 
-                fileList.Add(fileLocal + '?' + fileServer + '?' + text[1]);
+                fileList.Add(fileLocal + '?' + fileServer + '?' + fields[1]);
             }
-            SRPath.Close();
+            versionReader.Close();
 
 
             string[] deleteList = System.IO.Directory.GetFiles(path, "*.*", SearchOption.AllDirectories);
@@ -678,15 +677,15 @@ namespace IxneLor
                 }
             }
 
-            foreach (string s in (string[])fileList.ToArray(typeof(string)))
+            foreach (string entry in (string[])fileList.ToArray(typeof(string)))
             {
-                string[] text = s.Split('?');
+                string[] fields = entry.Split('?');
 
-                string fileLocal = text[0];
+                string fileLocal = fields[0];
 
-                string fileServer = text[1];
+                string fileServer = fields[1];
 
-                string fileSum = text[2];
+                string fileSum = fields[2];
 
                 string fileLocalMD5 = GlobalClass.CheckSum(fileLocal);
 
@@ -709,11 +708,11 @@ namespace IxneLor
             if (downloadCount < downloadList.Count)
             {
                 webClient.DownloadFileCompleted += new AsyncCompletedEventHandler(this.webClient_DownloadFileCompleted);
-                string c = (string)downloadList[downloadCount];
+                string entry = (string)downloadList[downloadCount];
                 downloadCount++;
-                string[] text = c.Split('?');
-                string fileLocal = text[0];
-                string fileServer = text[1];
+                string[] fields = entry.Split('?');
+                string fileLocal = fields[0];
+                string fileServer = fields[1];
 
                 try
                 {
@@ -732,8 +731,8 @@ namespace IxneLor
             else
             {
                 progressbarUpdate(85, "Patch Succeed");
-                DirectoryInfo DI = new System.IO.DirectoryInfo(path + "launcher\\");
-                foreach (FileInfo fileToDecompress in DI.GetFiles("*.gz"))
+                DirectoryInfo launcherDir = new System.IO.DirectoryInfo(path + "launcher\\");
+                foreach (FileInfo fileToDecompress in launcherDir.GetFiles("*.gz"))
                 {
                     Decompress(fileToDecompress);
                 }
@@ -834,10 +833,10 @@ namespace IxneLor
                     string feedFilePath = GlobalClass.GetCYBEVIAPath() + "FeedNews.xml";
                     if (!File.Exists(feedFilePath))
                     {
-                        WS_GG_Launcher.WS_GG_LauncherClient wsNewsContent = new WS_GG_Launcher.WS_GG_LauncherClient();
-                        DataTable feedNews = ConvertToDataTable(wsNewsContent.ws_getnewslist_by_game_language_count_all("TH", 4));
+                        WS_GG_Launcher.WS_GG_LauncherClient launcherClient = new WS_GG_Launcher.WS_GG_LauncherClient();
+                        DataTable feedNews = ConvertToDataTable(launcherClient.ws_getnewslist_by_game_language_count_all("TH", 4));
                         feedNews.TableName = "FeedNews";
-                        wsNewsContent.Close();
+                        launcherClient.Close();
 
                         DataSet feedData = new DataSet();
                         feedData.Tables.Add(feedNews);
@@ -849,10 +848,10 @@ namespace IxneLor
                     }
                     else
                     {
-                        WS_GG_Launcher.WS_GG_LauncherClient wsNewsContent = new WS_GG_Launcher.WS_GG_LauncherClient();
-                        DataTable feedNews = ConvertToDataTable(wsNewsContent.ws_getnewslist_by_game_language_count_all("TH", 4));
+                        WS_GG_Launcher.WS_GG_LauncherClient launcherClient = new WS_GG_Launcher.WS_GG_LauncherClient();
+                        DataTable feedNews = ConvertToDataTable(launcherClient.ws_getnewslist_by_game_language_count_all("TH", 4));
                         feedNews.TableName = "FeedNews";
-                        wsNewsContent.Close();
+                        launcherClient.Close();
 
                         DataSet feedData = new DataSet();
                         feedData.Tables.Add(feedNews);
@@ -992,7 +991,7 @@ namespace IxneLor
                     File.Delete(deskDir + "\\" + name + ".lnk");
 
                 }
-                string shortcutAddress = (string)Path.Combine(deskDir, name + ".lnk");
+                string shortcutAddress = Path.Combine(deskDir, name + ".lnk");
                 IWshRuntimeLibrary.WshShell shell = new IWshRuntimeLibrary.WshShell();
                 IWshRuntimeLibrary.IWshShortcut shortcut = (IWshRuntimeLibrary.IWshShortcut)shell.CreateShortcut(shortcutAddress);
                 shortcut.Description = name;
@@ -1018,17 +1017,17 @@ namespace IxneLor
                 {
                     if (System.Environment.OSVersion.Version.Minor.ToString() == "1")
                     {
-                        string deskDir = "C:\\Documents and Settings\\All Users\\Start Menu\\Programs\\LanlaRel Online";
+                        string startMenuDir = "C:\\Documents and Settings\\All Users\\Start Menu\\Programs\\LanlaRel Online";
 
                         string exeDir = GlobalClass.GetCYBEVIAPath();
 
                         Shell32.Shell shl = new Shell32.Shell();
 
-                        if (File.Exists(deskDir + "\\" + name + ".lnk"))
+                        if (File.Exists(startMenuDir + "\\" + name + ".lnk"))
                         {
-                            File.Delete(deskDir + "\\" + name + ".lnk");
+                            File.Delete(startMenuDir + "\\" + name + ".lnk");
                         }
-                        string shortcutAddress = (string)Path.Combine(deskDir, name + ".lnk");
+                        string shortcutAddress = Path.Combine(startMenuDir, name + ".lnk");
                         IWshRuntimeLibrary.WshShell shell = new IWshRuntimeLibrary.WshShell();
                         IWshRuntimeLibrary.IWshShortcut shortcut = (IWshRuntimeLibrary.IWshShortcut)shell.CreateShortcut(shortcutAddress);
                         shortcut.Description = name;
@@ -1039,17 +1038,17 @@ namespace IxneLor
                     }
                     else
                     {
-                        string deskDir = "C:\\ProgramData\\Microsoft\\Windows\\Start Menu\\Programs\\LanlaRel Online";
+                        string startMenuDir = "C:\\ProgramData\\Microsoft\\Windows\\Start Menu\\Programs\\LanlaRel Online";
 
                         string exeDir = GlobalClass.GetCYBEVIAPath();
 
                         Shell32.Shell shl = new Shell32.Shell();
 
-                        if (File.Exists(deskDir + "\\" + name + ".lnk"))
+                        if (File.Exists(startMenuDir + "\\" + name + ".lnk"))
                         {
-                            File.Delete(deskDir + "\\" + name + ".lnk");
+                            File.Delete(startMenuDir + "\\" + name + ".lnk");
                         }
-                        string shortcutAddress = (string)Path.Combine(deskDir, name + ".lnk");
+                        string shortcutAddress = Path.Combine(startMenuDir, name + ".lnk");
                         IWshRuntimeLibrary.WshShell shell = new IWshRuntimeLibrary.WshShell();
                         IWshRuntimeLibrary.IWshShortcut shortcut = (IWshRuntimeLibrary.IWshShortcut)shell.CreateShortcut(shortcutAddress);
                         shortcut.Description = name;
@@ -1061,17 +1060,17 @@ namespace IxneLor
                 }
                 else
                 {
-                    string deskDir = "C:\\ProgramData\\Microsoft\\Windows\\Start Menu\\Programs\\LanlaRel Online";
+                    string startMenuDir = "C:\\ProgramData\\Microsoft\\Windows\\Start Menu\\Programs\\LanlaRel Online";
 
                     string exeDir = GlobalClass.GetCYBEVIAPath();
 
                     Shell32.Shell shl = new Shell32.Shell();
 
-                    if (File.Exists(deskDir + "\\" + name + ".lnk"))
+                    if (File.Exists(startMenuDir + "\\" + name + ".lnk"))
                     {
-                        File.Delete(deskDir + "\\" + name + ".lnk");
+                        File.Delete(startMenuDir + "\\" + name + ".lnk");
                     }
-                    string shortcutAddress = (string)Path.Combine(deskDir, name + ".lnk");
+                    string shortcutAddress = Path.Combine(startMenuDir, name + ".lnk");
                     IWshRuntimeLibrary.WshShell shell = new IWshRuntimeLibrary.WshShell();
                     IWshRuntimeLibrary.IWshShortcut shortcut = (IWshRuntimeLibrary.IWshShortcut)shell.CreateShortcut(shortcutAddress);
                     shortcut.Description = name;
@@ -1214,8 +1213,8 @@ namespace IxneLor
 
         private void btnCloseApplication_Click(object sender, RoutedEventArgs e)
         {
-            MessageBoxResult btn = MessageBox.Show(Localization.LanguageDictionary.Current.Translate<string>("pMain_Alert_CloseWindows", "Content"), Localization.LanguageDictionary.Current.Translate<string>("pMain_btnLogout", "Text"), MessageBoxButton.YesNo, MessageBoxImage.Question);
-            if (btn == MessageBoxResult.Yes)
+            MessageBoxResult result = MessageBox.Show(Localization.LanguageDictionary.Current.Translate<string>("pMain_Alert_CloseWindows", "Content"), Localization.LanguageDictionary.Current.Translate<string>("pMain_btnLogout", "Text"), MessageBoxButton.YesNo, MessageBoxImage.Question);
+            if (result == MessageBoxResult.Yes)
             {
                 System.Windows.Application.Current.Shutdown(0);
             }
