@@ -428,16 +428,16 @@ namespace LanlaRel
             try
             {
                 string hashFile = null;
-                int progver = 0;
+                int i = 0;
                 MD5CryptoServiceProvider MD5 = new MD5CryptoServiceProvider();
                 FileStream file = null;
                 file = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.Read);
                 file.Position = 0;
                 byte[] retVal = MD5.ComputeHash(file);
                 file.Close();
-                for (progver = 0; progver <= retVal.Length - 1; progver++)
+                for (i = 0; i <= retVal.Length - 1; i++)
                 {
-                    hashFile += string.Format("{0:X2}", retVal[progver]);
+                    hashFile += string.Format("{0:X2}", retVal[i]);
                 }
                 return hashFile;
             }
@@ -784,9 +784,9 @@ namespace LanlaRel
             {
                 FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 StreamReader reader = new StreamReader(fs);
-                string text = reader.ReadToEnd();
+                string fileText = reader.ReadToEnd();
                 reader.Close();
-                result = GetMD5(text);
+                result = GetMD5(fileText);
             }
             catch { }
             return result;
