@@ -302,8 +302,7 @@ namespace LanlaRel
             {
                 sb.Append(b.ToString("x2").ToLower());
             }
-            String ecrString = sb.ToString();
-            return ecrString;
+            return sb.ToString();
         }
 
         /// <summary>
@@ -598,9 +597,7 @@ namespace LanlaRel
                                 hasGender = Q.Element("hasGender").Value
                             };
 
-                List<GameDetailConfig> results = games.ToList();
-
-                return results;
+                return games.ToList();
             }
             catch (Exception e)
             {
@@ -624,8 +621,7 @@ namespace LanlaRel
                                 GameImage = Q.Attribute("GameImage").Value
                             };
 
-                List<GameList> results = games.ToList();
-                return results;
+                return games.ToList();
             }
             catch (Exception e)
             {
@@ -648,8 +644,7 @@ namespace LanlaRel
                                 HashID = Convert.ToInt32(Q.Element("HashID").Value),
                                 HashValue = Q.Element("HashValue").Value,
                             };
-                List<GameHashConfig> ghashResults = ghash.ToList();
-                return ghashResults;
+                return ghash.ToList();
             }
             catch (Exception e)
             {
@@ -821,11 +816,10 @@ namespace LanlaRel
             }
             else
             {
-                String data = file_data;
-                Int32 length = data.Length;
+                Int32 length = file_data.Length;
                 Byte[] buffer = new Byte[length];
                 // The buffer allocated above is replaced, so its size does not matter.
-                buffer = Convert.FromBase64String(data);
+                buffer = Convert.FromBase64String(file_data);
 
                 using (MemoryStream ms = new MemoryStream(buffer))
                 {
@@ -851,8 +845,7 @@ namespace LanlaRel
                     byte[] imageBytes = m.ToArray();
 
                     // Convert byte[] to Base64 String
-                    string base64String = Convert.ToBase64String(imageBytes);
-                    return base64String;
+                    return Convert.ToBase64String(imageBytes);
                 }
             }
         }
