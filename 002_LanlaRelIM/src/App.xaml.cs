@@ -46,25 +46,25 @@ namespace LanlaRel.IM
             GlobalClass.ConfigFile = fileConf;
             // The timestamp query string gives every request a distinct URL, so a cached copy of
             // the switch is not reused.
-            System.Net.WebRequest client = System.Net.WebRequest.Create(GlobalClass.GetConfig("imconfig", "http://127.0.0.1/IMConfig/ImConfig.txt", false) + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss"));
+            System.Net.WebRequest request = System.Net.WebRequest.Create(GlobalClass.GetConfig("imconfig", "http://127.0.0.1/IMConfig/ImConfig.txt", false) + "?" + DateTime.Now.ToString("ddMMyyyyHHmmss"));
 
             // GetResponse can hold up startup for up to 20 seconds.
-            client.Timeout = 20 * 1000;
-            client.UseDefaultCredentials = true;
-            client.Proxy.Credentials = client.Credentials;
+            request.Timeout = 20 * 1000;
+            request.UseDefaultCredentials = true;
+            request.Proxy.Credentials = request.Credentials;
 
             string flagOnOffService = null;
             string msg = null;
             try
             {
-                using (System.Net.WebResponse myWebResponse = client.GetResponse())
+                using (System.Net.WebResponse myWebResponse = request.GetResponse())
                 using (System.IO.StreamReader myStreamReader = new System.IO.StreamReader(myWebResponse.GetResponseStream()))
                 {
                     string myString = myStreamReader.ReadToEnd(); //This will be your string with data   
-                    JObject o = JObject.Parse(myString);
+                    JObject imConfig = JObject.Parse(myString);
 
-                    flagOnOffService = (string)o["ServiceOnOff"];
-                    msg = (string)o["MSG"];
+                    flagOnOffService = (string)imConfig["ServiceOnOff"];
+                    msg = (string)imConfig["MSG"];
                 }
             }
             catch (Exception ex)
@@ -183,10 +183,10 @@ namespace LanlaRel.IM
                 #endregion
 
                 string ses_composite = "";
-                // Despite the name this is the current UTC time plus seven hours, so the count
+                // This is the current UTC time plus seven hours, so the count
                 // below is seconds since 1970 on a UTC+7 clock, not a standard Unix timestamp.
-                DateTime epochStart = DateTime.UtcNow.AddHours(7);
-                TimeSpan timeSpan = epochStart - (new DateTime(1970, 1, 1, 0, 0, 0));
+                DateTime nowUtcPlus7 = DateTime.UtcNow.AddHours(7);
+                TimeSpan timeSpan = nowUtcPlus7 - (new DateTime(1970, 1, 1, 0, 0, 0));
                 // This fallback ID is used when the hardware ID is 3 characters or fewer or a
                 // getter throws. It is the seconds with the "." removed, e.g. 1700000000.5 becomes
                 // "17000000005", and it changes on every start. It is formatted with a "." whatever
@@ -296,14 +296,14 @@ namespace LanlaRel.IM
         /// </summary>
         private bool IsRegistry()
         {
-            string rootInstallKey = @"Software\True Digital Plus\GGOnline";
+            string rootInstallKeyName = @"Software\True Digital Plus\GGOnline";
             RegistryKey rootInstallkey = Registry.CurrentUser;
-            rootInstallkey = Registry.CurrentUser.OpenSubKey(rootInstallKey, true);
+            rootInstallkey = Registry.CurrentUser.OpenSubKey(rootInstallKeyName, true);
 
             if (rootInstallkey == null)
             {
-                Registry.CurrentUser.CreateSubKey(rootInstallKey);
-                rootInstallkey = Registry.CurrentUser.OpenSubKey(rootInstallKey, true);
+                Registry.CurrentUser.CreateSubKey(rootInstallKeyName);
+                rootInstallkey = Registry.CurrentUser.OpenSubKey(rootInstallKeyName, true);
             }
 
             string rootInstallValue = (string)rootInstallkey.GetValue("InstallPath");
@@ -385,10 +385,10 @@ namespace LanlaRel.IM
             string ret = "";
             try
             {
-                string rootInstallKey = @"Software\True Digital Plus\CYBEVIA";
+                string rootInstallKeyName = @"Software\True Digital Plus\CYBEVIA";
                 RegistryKey rootInstallkey = Registry.CurrentUser;
-                Registry.CurrentUser.CreateSubKey(rootInstallKey);
-                rootInstallkey = Registry.CurrentUser.OpenSubKey(rootInstallKey, true);
+                Registry.CurrentUser.CreateSubKey(rootInstallKeyName);
+                rootInstallkey = Registry.CurrentUser.OpenSubKey(rootInstallKeyName, true);
                 ret = rootInstallkey.GetValue("InstallPath") + @"IM" + @"\";
             }
             catch (Exception)
