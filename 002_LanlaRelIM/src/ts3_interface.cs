@@ -273,12 +273,12 @@ namespace LanlaRel.IM
                 for (int i = 0; result[i] != 0; i++)
                 {
                     string name = String.Empty;
-                    IntPtr dest1 = IntPtr.Zero;
-                    error = ts3client.ts3client_getChannelVariableAsString(serverConnectionHandlerID, result[i], ChannelProperties.CHANNEL_NAME, out dest1);
+                    IntPtr namePtr = IntPtr.Zero;
+                    error = ts3client.ts3client_getChannelVariableAsString(serverConnectionHandlerID, result[i], ChannelProperties.CHANNEL_NAME, out namePtr);
                     // The name is copied before its native buffer is freed, so the Channel object
                     // never points into library memory.
-                    name = Marshal.PtrToStringAnsi(dest1);
-                    ts3client.ts3client_freeMemory(dest1);
+                    name = Marshal.PtrToStringAnsi(namePtr);
+                    ts3client.ts3client_freeMemory(namePtr);
                     list.Add(new Channel(result[i], name));
                 }
                 ts3client.ts3client_freeMemory((IntPtr)result);
@@ -301,10 +301,10 @@ namespace LanlaRel.IM
                 for (int i = 0; result[i] != 0; i++)
                 {
                     string name;
-                    IntPtr dest1 = IntPtr.Zero;
-                    error = ts3client.ts3client_getClientVariableAsString(serverConnectionHandlerID, result[i], ClientProperties.CLIENT_NICKNAME, out dest1);
-                    name = Marshal.PtrToStringAnsi(dest1);
-                    ts3client.ts3client_freeMemory(dest1);
+                    IntPtr namePtr = IntPtr.Zero;
+                    error = ts3client.ts3client_getClientVariableAsString(serverConnectionHandlerID, result[i], ClientProperties.CLIENT_NICKNAME, out namePtr);
+                    name = Marshal.PtrToStringAnsi(namePtr);
+                    ts3client.ts3client_freeMemory(namePtr);
                     list.Add(new Client(result[i], name));
                 }
                 ts3client.ts3client_freeMemory((IntPtr)result);
@@ -550,29 +550,29 @@ namespace LanlaRel.IM
         {
             String name;
 
-            IntPtr dest1 = IntPtr.Zero;
+            IntPtr namePtr = IntPtr.Zero;
 
             Console.WriteLine("onNewChannelEvent: {0} {1} {2}", serverConnectionHandlerID, channelID, channelParentID);
 
-            error = (ts3client.ts3client_getChannelVariableAsString(serverConnectionHandlerID, channelID, ChannelProperties.CHANNEL_NAME, out dest1));
+            error = (ts3client.ts3client_getChannelVariableAsString(serverConnectionHandlerID, channelID, ChannelProperties.CHANNEL_NAME, out namePtr));
             if (error == (int)ERROR_code.ERROR_ok)
             {
-                name = Marshal.PtrToStringAnsi(dest1);
+                name = Marshal.PtrToStringAnsi(namePtr);
                 Console.WriteLine("New channel: {0} {1}", channelID, name);
                 // Each successful event overwrites ChannelID and ChannelParentID, so they hold the
                 // most recently reported channel.
                 ChannelID = channelID;
                 ChannelParentID = channelParentID;
-                ts3client.ts3client_freeMemory(dest1);
+                ts3client.ts3client_freeMemory(namePtr);
             }
             else
             {
-                IntPtr dest2 = IntPtr.Zero;
-                if (ts3client.ts3client_getErrorMessage(error, out dest2) == (int)ERROR_code.ERROR_ok)
+                IntPtr messagePtr = IntPtr.Zero;
+                if (ts3client.ts3client_getErrorMessage(error, out messagePtr) == (int)ERROR_code.ERROR_ok)
                 {
-                    string msg = Marshal.PtrToStringAnsi(dest2);
+                    string msg = Marshal.PtrToStringAnsi(messagePtr);
                     Console.WriteLine("Error getting channel name in onNewChannelEvent: {0}", msg);
-                    ts3client.ts3client_freeMemory(dest2);
+                    ts3client.ts3client_freeMemory(messagePtr);
                 }
             }
 
@@ -584,15 +584,15 @@ namespace LanlaRel.IM
         {
             String name;
 
-            IntPtr dest1 = IntPtr.Zero;
-            error = (ts3client.ts3client_getChannelVariableAsString(serverConnectionHandlerID, channelID, ChannelProperties.CHANNEL_NAME, out dest1));
+            IntPtr namePtr = IntPtr.Zero;
+            error = (ts3client.ts3client_getChannelVariableAsString(serverConnectionHandlerID, channelID, ChannelProperties.CHANNEL_NAME, out namePtr));
             if (error == (int)ERROR_code.ERROR_ok)
             {
-                name = Marshal.PtrToStringAnsi(dest1);
+                name = Marshal.PtrToStringAnsi(namePtr);
                 Console.WriteLine("New channel created: {0}", name);
                 ChannelID = channelID;
                 ChannelParentID = channelParentID;
-                ts3client.ts3client_freeMemory(dest1);
+                ts3client.ts3client_freeMemory(namePtr);
                 // Set only when the name lookup succeeds. This is the flag Channel_Create resets
                 // and waits on.
                 TS3_isNewChannelCreated = true;
@@ -618,17 +618,17 @@ namespace LanlaRel.IM
         {
             String name;
 
-            IntPtr dest1 = IntPtr.Zero;
-            error = (ts3client.ts3client_getClientVariableAsString(serverConnectionHandlerID, clientID, ClientProperties.CLIENT_NICKNAME, out dest1));
+            IntPtr namePtr = IntPtr.Zero;
+            error = (ts3client.ts3client_getClientVariableAsString(serverConnectionHandlerID, clientID, ClientProperties.CLIENT_NICKNAME, out namePtr));
             if (error == (int)ERROR_code.ERROR_ok)
             {
-                name = Marshal.PtrToStringAnsi(dest1);
+                name = Marshal.PtrToStringAnsi(namePtr);
                 Console.WriteLine("New client: {0}", name);
                 // Like onClientMoveEvent, this overwrites ClientID and also ChannelID with the
                 // subscribed client's values.
                 ClientID = clientID;
                 ChannelID = newChannelID;
-                ts3client.ts3client_freeMemory(dest1);
+                ts3client.ts3client_freeMemory(namePtr);
             }
         }
 
@@ -641,11 +641,11 @@ namespace LanlaRel.IM
         {
             String name;
 
-            IntPtr dest1 = IntPtr.Zero;
-            error = (ts3client.ts3client_getClientVariableAsString(serverConnectionHandlerID, clientID, ClientProperties.CLIENT_NICKNAME, out dest1));
+            IntPtr namePtr = IntPtr.Zero;
+            error = (ts3client.ts3client_getClientVariableAsString(serverConnectionHandlerID, clientID, ClientProperties.CLIENT_NICKNAME, out namePtr));
             if (error == (int)ERROR_code.ERROR_ok)
             {
-                name = Marshal.PtrToStringAnsi(dest1);
+                name = Marshal.PtrToStringAnsi(namePtr);
                 if (status == (int)TalkStatus.STATUS_TALKING)
                 {
                     Console.WriteLine("Client \"{0}\" starts talking.", name);
@@ -654,7 +654,7 @@ namespace LanlaRel.IM
                 {
                     Console.WriteLine("Client \"{0}\" stops talking.", name);
                 }
-                ts3client.ts3client_freeMemory(dest1);
+                ts3client.ts3client_freeMemory(namePtr);
             }
         }
 
