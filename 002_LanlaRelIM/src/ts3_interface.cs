@@ -375,22 +375,14 @@ namespace LanlaRel.IM
         /// </summary>
         public uint Device_Playback_Volume_Mute(ulong serverConnectionHandlerID, Boolean isMute)
         {
-            uint result = 0;
-
-            result = ts3client.ts3client_setClientSelfVariableAsInt(serverConnectionHandlerID, ClientProperties.CLIENT_OUTPUT_MUTED, (isMute ? 1 : 0));
-
-            return result;
+            return ts3client.ts3client_setClientSelfVariableAsInt(serverConnectionHandlerID, ClientProperties.CLIENT_OUTPUT_MUTED, (isMute ? 1 : 0));
         }
 
         public uint Device_Playback_Volume_Set(ulong serverConnectionHandlerID, float volume)
         {
-            uint result = 0;
-
             // Formatted with two decimals, a "." and no group separators whatever the culture, so
             // 3.456 becomes "3.46".
-            result = ts3client.ts3client_setPlaybackConfigValue(serverConnectionHandlerID, "volume_modifier", volume.ToString("F2", System.Globalization.CultureInfo.InvariantCulture));
-
-            return result;
+            return ts3client.ts3client_setPlaybackConfigValue(serverConnectionHandlerID, "volume_modifier", volume.ToString("F2", System.Globalization.CultureInfo.InvariantCulture));
         }
 
         public float Device_Playback_Volume_Get(ulong serverConnectionHandlerID)
@@ -452,11 +444,7 @@ namespace LanlaRel.IM
 
         public uint Device_Capture_Volume_Mute(ulong serverConnectionHandlerID, Boolean isMute)
         {
-            uint result = 0;
-
-            result = ts3client.ts3client_setClientSelfVariableAsInt(serverConnectionHandlerID, ClientProperties.CLIENT_INPUT_MUTED, (isMute ? 1 : 0));
-
-            return result;
+            return ts3client.ts3client_setClientSelfVariableAsInt(serverConnectionHandlerID, ClientProperties.CLIENT_INPUT_MUTED, (isMute ? 1 : 0));
         }
 
         /// <summary>
