@@ -61,8 +61,8 @@ namespace LanlaRel.IM
                         request.UseDefaultCredentials = true;
                         request.Proxy.Credentials = request.Credentials;
                         WebResponse response = request.GetResponse();
-                        Stream myStreamReadRemote2 = response.GetResponseStream();
-                        StreamReader reader = new StreamReader(myStreamReadRemote2);
+                        Stream responseStream = response.GetResponseStream();
+                        StreamReader reader = new StreamReader(responseStream);
                         string rawJSONSetting = reader.ReadToEnd();
                         reader.Close();
                         response.Close();
