@@ -89,8 +89,8 @@ namespace LanlaRel.IM
                 this.TS3_isConnect = App.ts3.TS3_isConnect;
             }
 
-            ts3client.CapturDevice cd;
-            ts3client.PlayBackDevice pd;
+            ts3client.CapturDevice captureDevice;
+            ts3client.PlayBackDevice playbackDevice;
 
             try
             {
@@ -98,10 +98,10 @@ namespace LanlaRel.IM
             }
             catch{}
 
-            cd = App.ts3.Device_Capture_Default_Get();
-            pd = App.ts3.Device_Playback_Default_Get();
-            tbxDefaultMichophone.Text = cd.deviceName;
-            tbxDefaultSpeaker.Text = pd.deviceName;
+            captureDevice = App.ts3.Device_Capture_Default_Get();
+            playbackDevice = App.ts3.Device_Playback_Default_Get();
+            tbxDefaultMichophone.Text = captureDevice.deviceName;
+            tbxDefaultSpeaker.Text = playbackDevice.deviceName;
 
             try
             {
@@ -203,7 +203,7 @@ namespace LanlaRel.IM
             uint ui32Error = App.ts3.Device_Playback_Volume_Set(App.serverConnectionHandlerID, volume);
             // The value is passed as text with two decimals (7.5 gives "7.50") under
             // MICHOPHINE_VOLUME, the key the Loaded handler reads.
-            String Microphone_volume = GlobalClass.GetConfig("MICHOPHINE_VOLUME", e.NewValue.ToString("0.00"), true);
+            String speaker_volume = GlobalClass.GetConfig("MICHOPHINE_VOLUME", e.NewValue.ToString("0.00"), true);
         }
 
         private void rdoPushToTalk_Checked(object sender, RoutedEventArgs e)
