@@ -410,7 +410,7 @@ namespace LanlaRel.IM
             try
             {
                 // Captured before any reconnect; 0 when there is no session.
-                ulong pre_channel =(ulong)  (ts3 != null ? ts3.ChannelID : 0);
+                ulong pre_channel = (ts3 != null ? ts3.ChannelID : 0);
                 
                 // Answering Yes only closes the current session, and no new channel is opened in
                 // this call. Answering No leaves everything as it was.
