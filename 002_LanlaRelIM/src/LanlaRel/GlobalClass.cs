@@ -302,8 +302,7 @@ namespace LanlaRel
             {
                 sb.Append(b.ToString("x2").ToLower());
             }
-            String ecrString = sb.ToString();
-            return ecrString;
+            return sb.ToString();
         }
 
         /// <summary>
@@ -428,16 +427,16 @@ namespace LanlaRel
             try
             {
                 string hashFile = null;
-                int progver = 0;
+                int i = 0;
                 MD5CryptoServiceProvider MD5 = new MD5CryptoServiceProvider();
                 FileStream file = null;
                 file = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.Read);
                 file.Position = 0;
                 byte[] retVal = MD5.ComputeHash(file);
                 file.Close();
-                for (progver = 0; progver <= retVal.Length - 1; progver++)
+                for (i = 0; i <= retVal.Length - 1; i++)
                 {
-                    hashFile += string.Format("{0:X2}", retVal[progver]);
+                    hashFile += string.Format("{0:X2}", retVal[i]);
                 }
                 return hashFile;
             }
@@ -598,9 +597,7 @@ namespace LanlaRel
                                 hasGender = Q.Element("hasGender").Value
                             };
 
-                List<GameDetailConfig> results = games.ToList();
-
-                return results;
+                return games.ToList();
             }
             catch (Exception e)
             {
@@ -624,8 +621,7 @@ namespace LanlaRel
                                 GameImage = Q.Attribute("GameImage").Value
                             };
 
-                List<GameList> results = games.ToList();
-                return results;
+                return games.ToList();
             }
             catch (Exception e)
             {
@@ -648,8 +644,7 @@ namespace LanlaRel
                                 HashID = Convert.ToInt32(Q.Element("HashID").Value),
                                 HashValue = Q.Element("HashValue").Value,
                             };
-                List<GameHashConfig> ghashResults = ghash.ToList();
-                return ghashResults;
+                return ghash.ToList();
             }
             catch (Exception e)
             {
@@ -784,9 +779,9 @@ namespace LanlaRel
             {
                 FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 StreamReader reader = new StreamReader(fs);
-                string text = reader.ReadToEnd();
+                string fileText = reader.ReadToEnd();
                 reader.Close();
-                result = GetMD5(text);
+                result = GetMD5(fileText);
             }
             catch { }
             return result;
@@ -821,11 +816,10 @@ namespace LanlaRel
             }
             else
             {
-                String data = file_data;
-                Int32 length = data.Length;
+                Int32 length = file_data.Length;
                 Byte[] buffer = new Byte[length];
                 // The buffer allocated above is replaced, so its size does not matter.
-                buffer = Convert.FromBase64String(data);
+                buffer = Convert.FromBase64String(file_data);
 
                 using (MemoryStream ms = new MemoryStream(buffer))
                 {
@@ -851,8 +845,7 @@ namespace LanlaRel
                     byte[] imageBytes = m.ToArray();
 
                     // Convert byte[] to Base64 String
-                    string base64String = Convert.ToBase64String(imageBytes);
-                    return base64String;
+                    return Convert.ToBase64String(imageBytes);
                 }
             }
         }
