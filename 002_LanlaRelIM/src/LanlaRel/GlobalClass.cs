@@ -656,29 +656,29 @@ namespace LanlaRel
         /// Timeout is in milliseconds and is set on acReq. The request actually sent is req, which
         /// keeps the default timeout and cache settings.
         /// </summary>
-        public static String GetString_StreamReader(string gazouUrl)
+        public static String GetString_StreamReader(string url)
         {
             HttpRequestCachePolicy cacheRequestPolicy = new HttpRequestCachePolicy(HttpRequestCacheLevel.NoCacheNoStore);
-            HttpWebRequest acReq = (HttpWebRequest)HttpWebRequest.Create(gazouUrl);
+            HttpWebRequest acReq = (HttpWebRequest)HttpWebRequest.Create(url);
             acReq.CachePolicy = cacheRequestPolicy;
             acReq.Proxy = null;
             acReq.Timeout = 15;
 
-            HttpWebRequest req = (HttpWebRequest)HttpWebRequest.Create(gazouUrl);
+            HttpWebRequest req = (HttpWebRequest)HttpWebRequest.Create(url);
             HttpWebResponse res = (HttpWebResponse)req.GetResponse();
             // The body is decoded with the system ANSI code page, not the response charset.
             return new StreamReader(res.GetResponseStream(), System.Text.Encoding.Default).ReadToEnd();
         }
 
-        public static StreamReader GetStreamReader(string gazouUrl)
+        public static StreamReader GetStreamReader(string url)
         {
             HttpRequestCachePolicy cacheRequestPolicy = new HttpRequestCachePolicy(HttpRequestCacheLevel.NoCacheNoStore);
-            HttpWebRequest acReq = (HttpWebRequest)HttpWebRequest.Create(gazouUrl);
+            HttpWebRequest acReq = (HttpWebRequest)HttpWebRequest.Create(url);
             acReq.CachePolicy = cacheRequestPolicy;
             acReq.Proxy = null;
             acReq.Timeout = 15;
             
-            HttpWebRequest req = (HttpWebRequest)HttpWebRequest.Create(gazouUrl);
+            HttpWebRequest req = (HttpWebRequest)HttpWebRequest.Create(url);
             HttpWebResponse res = (HttpWebResponse)req.GetResponse();
             // The caller must dispose the reader to release the response.
             return new StreamReader(res.GetResponseStream(), System.Text.Encoding.Default);
