@@ -34,7 +34,7 @@ namespace LanlaRel.IM
         //สำหรับเก็บ Result ที่ได้มาจาก Web Service
         private WS_GG_Launcher.FriendList[] friendlistResult;
         private WS_GG_Launcher.grouplist[] grouplistResult;
-        // One friend list worker at a time, since they all fill friendlistResult and items1.
+        // One friend list worker at a time, since they all fill friendlistResult and friendItems.
         private SingleWorker searchWorker = new SingleWorker();
 
         public string SearchKeyword
@@ -88,7 +88,7 @@ namespace LanlaRel.IM
         }
 
         //สร้าง collection ไว้เก็บข้อมูลเพื่อนภายใน ส่วนของ Group 
-        ObservableCollection<ucFriendItem> items1 = new ObservableCollection<ucFriendItem>();
+        ObservableCollection<ucFriendItem> friendItems = new ObservableCollection<ucFriendItem>();
         ObservableCollection<ucGroupItem> groupItems = new ObservableCollection<ucGroupItem>();
 
         public ucFriendList()
@@ -402,10 +402,10 @@ namespace LanlaRel.IM
                     Debug.WriteLine(Environment.NewLine + i.ToString() + " : " + friendlistResult[i].UsernameFriend + "........................................." + sender + Environment.NewLine);
                     ucFriendItem friendListItem = new ucFriendItem(friendlistResult[i].UIDFriend, friendlistResult[i].UsernameFriend, friendlistResult[i].CodeNameFriend, friendlistResult[i].TextStatus, friendlistResult[i].ImgSourceFriend, friendlistResult[i].IDX);
                     friendListItem.MouseDoubleClick += ucFriendItem_MouseDoubleClick;
-                    items1.Add(friendListItem);
+                    friendItems.Add(friendListItem);
                 }
                 //คำสั่งนี้เป็นการบอกให้ control โชว์ข้อมูลใน collection items เป๊ะๆ
-                FriendLists.ItemsSource = items1;
+                FriendLists.ItemsSource = friendItems;
             }
             wMessenger.RequestRoster();
         }
@@ -445,8 +445,8 @@ namespace LanlaRel.IM
 
         public void Clear()
         {
-            items1.Clear();
-            FriendLists.ItemsSource = items1;
+            friendItems.Clear();
+            FriendLists.ItemsSource = friendItems;
         }
 
         private BitmapImage getProfilePic()
