@@ -617,12 +617,12 @@ namespace LanlaRel.IM
             try
             {
                 VelroNor = new WS_GG_Launcher.WS_GG_LauncherClient();
-                WS_GG_Launcher.FriendResult UnfriendResult = new WS_GG_Launcher.FriendResult();
-                UnfriendResult = VelroNor.ws_friend_insert_block_friend(GlobalClass.PFUserNo, GlobalClass.UsernameAtSSO, _selectedUID, _selectedUsername);
+                WS_GG_Launcher.FriendResult BlockResult = new WS_GG_Launcher.FriendResult();
+                BlockResult = VelroNor.ws_friend_insert_block_friend(GlobalClass.PFUserNo, GlobalClass.UsernameAtSSO, _selectedUID, _selectedUsername);
                 VelroNor.Close();
-                if (!UnfriendResult.Status)
+                if (!BlockResult.Status)
                 {
-                    throw new Exception(UnfriendResult.resultCode + " : " + UnfriendResult.resultMsg);
+                    throw new Exception(BlockResult.resultCode + " : " + BlockResult.resultMsg);
                 }
 
                 wMessenger.friendList.Search("");
