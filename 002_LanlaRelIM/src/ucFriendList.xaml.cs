@@ -333,9 +333,8 @@ namespace LanlaRel.IM
                 if (grouplistResult != null)
                 {
                     IEnumerable<WS_GG_Launcher.grouplist> rows = from x in grouplistResult where x.RoomName.ToLower().Contains(SearchKeyword.ToLower()) select x;
-                    foreach (WS_GG_Launcher.grouplist item in rows)
+                    foreach (WS_GG_Launcher.grouplist row in rows)
                     {
-                        WS_GG_Launcher.grouplist row = item;
                         ucGroupItem GroupListItemInner = new ucGroupItem(row.RoomName + "@conference.im.chat.example", row.RoomName);
                         GroupListItemInner.MouseDoubleClick += GroupListItem_MouseDoubleClick;
                         groupItems.Add(GroupListItemInner);
@@ -353,9 +352,8 @@ namespace LanlaRel.IM
                 groupItems.Clear();
                 if (grouplistResult != null)
                 {
-                    foreach (WS_GG_Launcher.grouplist item in grouplistResult)
+                    foreach (WS_GG_Launcher.grouplist row in grouplistResult)
                     {
-                        WS_GG_Launcher.grouplist row = item;
                         ucGroupItem GroupListItemInner = new ucGroupItem(row.RoomName + "@conference.im.chat.example", row.RoomName);
                         GroupListItemInner.MouseDoubleClick += GroupListItem_MouseDoubleClick;
                         groupItems.Add(GroupListItemInner);
@@ -451,9 +449,7 @@ namespace LanlaRel.IM
 
         private BitmapImage getProfilePic()
         {
-            BitmapImage logo = new BitmapImage(new Uri("https://auth.portal.example/authenticate_v2/PreviewImageQS.aspx?UID=" + GlobalClass.PFUserNo));
-
-            return logo;
+            return new BitmapImage(new Uri("https://auth.portal.example/authenticate_v2/PreviewImageQS.aspx?UID=" + GlobalClass.PFUserNo));
         }
 
         public void RefreshFriendlist()
