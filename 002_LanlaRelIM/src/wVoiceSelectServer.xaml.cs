@@ -174,10 +174,10 @@ namespace LanlaRel.IM
                 }
                 else
                 {
-                    System.Windows.Threading.Dispatcher m24Dispatcher = parrent.Dispatcher;
+                    System.Windows.Threading.Dispatcher chatDispatcher = parrent.Dispatcher;
                     // The jabber message is built and written on the chat window's dispatcher
                     // thread.
-                    m24Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, new Action(delegate
+                    chatDispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, new Action(delegate
                     {
                         System.Console.WriteLine("Begin send invite");
                         jabber.protocol.client.Message msg = new jabber.protocol.client.Message(parrent.jabberClient.Document);
