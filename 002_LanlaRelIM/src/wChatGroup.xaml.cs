@@ -205,14 +205,14 @@ namespace LanlaRel.IM
         }        
 
         [STAThread]
-        public bool AppendReceiveMsg(string fromuser, string str, string stamp)
+        public bool AppendReceiveMsg(string fromuser, string body, string stamp)
         {
-            string return_msg = "";
+            string codename = "";
             try
             {
                 // The sender id must parse as a long. If the lookup fails, the display name stays
                 // empty and the line starts with " : ".
-                return_msg = ws_gg_launcher.ws_friend_get_codename_for_uid(Convert.ToInt64(fromuser));
+                codename = ws_gg_launcher.ws_friend_get_codename_for_uid(Convert.ToInt64(fromuser));
             }
             catch 
             {
@@ -227,10 +227,10 @@ namespace LanlaRel.IM
                 ControlTemplate templateobj = this.Resources["TextBoxBaseControlTemplate"] as ControlTemplate;
                 // Incoming text that starts like the JSON MenuItemvoiceinvite_Click builds is
                 // treated as a voice invitation and is never shown as a normal chat line.
-                if (str.StartsWith("{\"TS3\":{\"Inviter\""))
+                if (body.StartsWith("{\"TS3\":{\"Inviter\""))
                 {
                     bool isMine = false;
-                    JSONObject obj = JSONObject.CreateFromString(str);
+                    JSONObject invitation = JSONObject.CreateFromString(body);
                     try
                     {
                         
@@ -238,9 +238,9 @@ namespace LanlaRel.IM
                         // list. A ClientName must equal the user name plus "@ggpassport". If the
                         // list is missing or malformed, the exception is swallowed and the
                         // invitation is shown.
-                        foreach (JSONObject ob in obj.Dictionary["Member"].Array)
+                        foreach (JSONObject member in invitation.Dictionary["Member"].Array)
                         {
-                            if (ob.Dictionary["ClientName"].String == GlobalClass.UserName + "@ggpassport")
+                            if (member.Dictionary["ClientName"].String == GlobalClass.UserName + "@ggpassport")
                             {
                                 isMine = true;
                             }
@@ -255,11 +255,11 @@ namespace LanlaRel.IM
                         {
                             // All five TS3 fields must be present. If any is missing, the empty
                             // catch drops the invitation without showing anything.
-                            string _Inviter = obj.Dictionary["TS3"].Dictionary["Inviter"].String;
-                            string _ClientID = obj.Dictionary["TS3"].Dictionary["ClientID"].String;
-                            string _ChannelID = obj.Dictionary["TS3"].Dictionary["ChannelID"].String;
-                            string _Host = obj.Dictionary["TS3"].Dictionary["Host"].String;
-                            string _Port = obj.Dictionary["TS3"].Dictionary["Port"].String;
+                            string _Inviter = invitation.Dictionary["TS3"].Dictionary["Inviter"].String;
+                            string _ClientID = invitation.Dictionary["TS3"].Dictionary["ClientID"].String;
+                            string _ChannelID = invitation.Dictionary["TS3"].Dictionary["ChannelID"].String;
+                            string _Host = invitation.Dictionary["TS3"].Dictionary["Host"].String;
+                            string _Port = invitation.Dictionary["TS3"].Dictionary["Port"].String;
 
                             // The final 2 is passed to the accept control as the group context,
                             // matching the 2 given to App.Talk_Close and to the chat log.
@@ -273,7 +273,7 @@ namespace LanlaRel.IM
                 else
                 {
                     return_message = new TextBox();
-                    return_message.Text = return_msg + " : " + str;
+                    return_message.Text = codename + " : " + body;
                     return_message.Background = System.Windows.Media.Brushes.WhiteSmoke;
                     return_message.Foreground = System.Windows.Media.Brushes.Black;
                     return_message.IsReadOnly = true;
