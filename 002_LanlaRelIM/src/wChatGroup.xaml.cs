@@ -331,8 +331,7 @@ namespace LanlaRel.IM
                 System.Diagnostics.Debug.WriteLine(Environment.NewLine + ex.Message);
             }
 
-            bool returnflag = true;
-            return returnflag;
+            return true;
 
 
         }
