@@ -104,9 +104,9 @@ namespace LanlaRel.IM
         {
             try
             {
-                Dispatcher iu = Application.Current.Dispatcher;
+                Dispatcher uiDispatcher = Application.Current.Dispatcher;
 
-                iu.BeginInvoke(new Action(() =>
+                uiDispatcher.BeginInvoke(new Action(() =>
                         {
                             for (int i = 0; i < this.RequestList.Count; i++)
                             {
@@ -126,7 +126,7 @@ namespace LanlaRel.IM
                                 }
                                 while (!this.room.IsParticipating)
                                 {
-                                    iu.Invoke(DispatcherPriority.Background, new Action(delegate { }));
+                                    uiDispatcher.Invoke(DispatcherPriority.Background, new Action(delegate { }));
                                 }
                                 ParticipantCollection participants = this.room.Participants;
                                 bool contains = false;
