@@ -85,19 +85,19 @@ namespace LanlaRel.IM
             try
             {
                 this.isValid = true;
-                string right = this.tbGroupname.Text;
+                string groupName = this.tbGroupname.Text;
                 // A failed check shows its own warning. An empty name then fails both checks, so
                 // two messages appear.
-                Checking(right);
+                Checking(groupName);
 
-                if (string.IsNullOrEmpty(right))
+                if (string.IsNullOrEmpty(groupName))
                 {
                     this.isValid = false;
                     System.Windows.MessageBox.Show("กรุณาระบุชื่อกลุ่ม");
                 }
                 if (isValid == true)
                 {
-                    wMessenger.GroupCreate(right);
+                    wMessenger.GroupCreate(groupName);
                 }
             }
             catch (Exception ex)
