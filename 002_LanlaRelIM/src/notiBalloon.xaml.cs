@@ -103,8 +103,8 @@ namespace LanlaRel.IM
         {
             // The cast requires the balloon to be hosted directly in a Popup. Closing that Popup
             // is what finally removes the balloon after the fade-out.
-            Popup pp = (Popup)Parent;
-            pp.IsOpen = false;
+            Popup popup = (Popup)Parent;
+            popup.IsOpen = false;
         }
     }
 }
