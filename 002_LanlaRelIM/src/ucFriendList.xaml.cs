@@ -34,7 +34,7 @@ namespace LanlaRel.IM
         //สำหรับเก็บ Result ที่ได้มาจาก Web Service
         private WS_GG_Launcher.FriendList[] friendlistResult;
         private WS_GG_Launcher.grouplist[] grouplistResult;
-        // One friend list worker at a time, since they all fill friendlistResult and items1.
+        // One friend list worker at a time, since they all fill friendlistResult and friendItems.
         private SingleWorker searchWorker = new SingleWorker();
 
         public string SearchKeyword
@@ -88,7 +88,7 @@ namespace LanlaRel.IM
         }
 
         //สร้าง collection ไว้เก็บข้อมูลเพื่อนภายใน ส่วนของ Group 
-        ObservableCollection<ucFriendItem> items1 = new ObservableCollection<ucFriendItem>();
+        ObservableCollection<ucFriendItem> friendItems = new ObservableCollection<ucFriendItem>();
         ObservableCollection<ucGroupItem> groupItems = new ObservableCollection<ucGroupItem>();
 
         public ucFriendList()
@@ -333,9 +333,8 @@ namespace LanlaRel.IM
                 if (grouplistResult != null)
                 {
                     IEnumerable<WS_GG_Launcher.grouplist> rows = from x in grouplistResult where x.RoomName.ToLower().Contains(SearchKeyword.ToLower()) select x;
-                    foreach (WS_GG_Launcher.grouplist item in rows)
+                    foreach (WS_GG_Launcher.grouplist row in rows)
                     {
-                        WS_GG_Launcher.grouplist row = item;
                         ucGroupItem GroupListItemInner = new ucGroupItem(row.RoomName + "@conference.im.chat.example", row.RoomName);
                         GroupListItemInner.MouseDoubleClick += GroupListItem_MouseDoubleClick;
                         groupItems.Add(GroupListItemInner);
@@ -353,9 +352,8 @@ namespace LanlaRel.IM
                 groupItems.Clear();
                 if (grouplistResult != null)
                 {
-                    foreach (WS_GG_Launcher.grouplist item in grouplistResult)
+                    foreach (WS_GG_Launcher.grouplist row in grouplistResult)
                     {
-                        WS_GG_Launcher.grouplist row = item;
                         ucGroupItem GroupListItemInner = new ucGroupItem(row.RoomName + "@conference.im.chat.example", row.RoomName);
                         GroupListItemInner.MouseDoubleClick += GroupListItem_MouseDoubleClick;
                         groupItems.Add(GroupListItemInner);
@@ -402,10 +400,10 @@ namespace LanlaRel.IM
                     Debug.WriteLine(Environment.NewLine + i.ToString() + " : " + friendlistResult[i].UsernameFriend + "........................................." + sender + Environment.NewLine);
                     ucFriendItem friendListItem = new ucFriendItem(friendlistResult[i].UIDFriend, friendlistResult[i].UsernameFriend, friendlistResult[i].CodeNameFriend, friendlistResult[i].TextStatus, friendlistResult[i].ImgSourceFriend, friendlistResult[i].IDX);
                     friendListItem.MouseDoubleClick += ucFriendItem_MouseDoubleClick;
-                    items1.Add(friendListItem);
+                    friendItems.Add(friendListItem);
                 }
                 //คำสั่งนี้เป็นการบอกให้ control โชว์ข้อมูลใน collection items เป๊ะๆ
-                FriendLists.ItemsSource = items1;
+                FriendLists.ItemsSource = friendItems;
             }
             wMessenger.RequestRoster();
         }
@@ -445,15 +443,13 @@ namespace LanlaRel.IM
 
         public void Clear()
         {
-            items1.Clear();
-            FriendLists.ItemsSource = items1;
+            friendItems.Clear();
+            FriendLists.ItemsSource = friendItems;
         }
 
         private BitmapImage getProfilePic()
         {
-            BitmapImage logo = new BitmapImage(new Uri("https://auth.portal.example/authenticate_v2/PreviewImageQS.aspx?UID=" + GlobalClass.PFUserNo));
-
-            return logo;
+            return new BitmapImage(new Uri("https://auth.portal.example/authenticate_v2/PreviewImageQS.aspx?UID=" + GlobalClass.PFUserNo));
         }
 
         public void RefreshFriendlist()
@@ -617,12 +613,12 @@ namespace LanlaRel.IM
             try
             {
                 VelroNor = new WS_GG_Launcher.WS_GG_LauncherClient();
-                WS_GG_Launcher.FriendResult UnfriendResult = new WS_GG_Launcher.FriendResult();
-                UnfriendResult = VelroNor.ws_friend_insert_block_friend(GlobalClass.PFUserNo, GlobalClass.UsernameAtSSO, _selectedUID, _selectedUsername);
+                WS_GG_Launcher.FriendResult BlockResult = new WS_GG_Launcher.FriendResult();
+                BlockResult = VelroNor.ws_friend_insert_block_friend(GlobalClass.PFUserNo, GlobalClass.UsernameAtSSO, _selectedUID, _selectedUsername);
                 VelroNor.Close();
-                if (!UnfriendResult.Status)
+                if (!BlockResult.Status)
                 {
-                    throw new Exception(UnfriendResult.resultCode + " : " + UnfriendResult.resultMsg);
+                    throw new Exception(BlockResult.resultCode + " : " + BlockResult.resultMsg);
                 }
 
                 wMessenger.friendList.Search("");
