@@ -406,8 +406,8 @@ namespace patcher
 			httpWebRequest.CachePolicy = cachePolicy;
 			httpWebRequest.Proxy = null;
 			httpWebRequest.Timeout = 1;
-			HttpWebRequest httpWebRequest2 = (HttpWebRequest)WebRequest.Create(url);
-			HttpWebResponse response = (HttpWebResponse)httpWebRequest2.GetResponse();
+			HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
+			HttpWebResponse response = (HttpWebResponse)request.GetResponse();
 			return new StreamReader(response.GetResponseStream(), Encoding.Default);
 		}
 
